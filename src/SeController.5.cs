@@ -72,22 +72,6 @@ public partial class SeController : MonoBehaviour
     public float[] shootout = new float[2];
   }
 
-  private enum MatchView
-  {
-    Pitch,
-    Overview,
-    Tactics,
-    PlayerStats
-  }
-
-  private enum StatsView
-  {
-    Statistics,
-    LiveScores,
-    LiveTable,
-    OtherGames
-  }
-
   private enum MatchPerspective
   {
     Overview,

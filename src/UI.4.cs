@@ -6,15 +6,6 @@ using DG.Tweening;
 
 public partial class UI : MonoBehaviour
 {
-    [HideInInspector]
-    private GameObject overlayCanvas = null;
-
-    private GameObject Menu = null;
-
-    private bool mainMenuMoving = false;
-
-    private GameObject settingsBlob = null;
-
 	/// <summary>
 	/// Wires the mobile side menu, top bar and tab strips; desktop builds go to SetupNavBarDesktop
 	/// instead. Every child is looked up by its hierarchy path, so overlayCanvas must already be

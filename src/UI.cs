@@ -65,7 +65,6 @@ public partial class UI : MonoBehaviour
 	public GameObject topBar;
 	public GameObject sideBar;
     GameObject modalController;
-    public static Dictionary<int, GameObject> screens;
 
 	private static UI instance;
 
