@@ -488,7 +488,7 @@ public class InternationalComp
 				nextroundfixtures = Constants.INTERNATIONAL_QUARTER_DATES;
 				// The managed club gets an elimination result only if no result has been set yet,
 				// so an earlier exit is never overwritten.
-				if (!cup.InCup.Contains (managedClub) && InternationalGame.Instance.GameResult == InternationalGame.CompResult.None) 
+				if (!cup.InCup.Contains (managedClub) && InternationalGame.Instance.GameResult == InternationalGame.CompResult.StillIn) 
                 {
 					InternationalGame.Instance.GameResult = InternationalGame.CompResult.Last16; 
 				}
@@ -500,7 +500,7 @@ public class InternationalComp
             else if (cup.InCup.Count == 4)
 			{
 				nextroundfixtures = Constants.INTERNATIONAL_SEMI_DATES;
-				if (!cup.InCup.Contains (managedClub) && InternationalGame.Instance.GameResult == InternationalGame.CompResult.None)
+				if (!cup.InCup.Contains (managedClub) && InternationalGame.Instance.GameResult == InternationalGame.CompResult.StillIn)
                 {
                     InternationalGame.Instance.GameResult = InternationalGame.CompResult.QuarterFinal;
                 }
@@ -830,7 +830,7 @@ public class InternationalComp
                 runnersup = 0;
             }
             
-            if (InternationalGame.Instance.GameResult == InternationalGame.CompResult.None)
+            if (InternationalGame.Instance.GameResult == InternationalGame.CompResult.StillIn)
             {
                 if (cup.InCup.Contains(userclubid))
                 {
@@ -923,7 +923,7 @@ public class InternationalComp
             // winner and loser here are third and fourth.
             if (cup.CurrentRound == 3)
             {
-                if (InternationalGame.Instance.GameResult == InternationalGame.CompResult.None)
+                if (InternationalGame.Instance.GameResult == InternationalGame.CompResult.StillIn)
                 {
                     if (winnerid == userclubid)
                     {

@@ -5,7 +5,7 @@ using CielaSpike;
 using System.Linq;
 using System;
 
-class InternationalGame : MonoBehaviour {
+partial class InternationalGame : MonoBehaviour {
 	public bool DEBUG_TOOLS_PROCESSING = false;
 	public static bool isDesktop = false;
 

@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// A player's line in a match report: his rating, minutes and the fixture events that were his.
+/// </summary>
+public class MatchReportPlayer
+{
+	public int playerID;
+	public int performance;
+	public int timeStarted;
+	public int timeFinished;
+	public List<Goal> goals = new List<Goal>();
+	public List<Assist> assists = new List<Assist>();
+	public List<Injury> injuries = new List<Injury>();
+	public List<GameEvent> yellow = new List<GameEvent>();
+	public List<GameEvent> red = new List<GameEvent>();
+	public List<Sub> sub = new List<Sub>();
+}

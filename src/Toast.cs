@@ -1,0 +1,32 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// A short message over the screen: ShowToast puts the text on the "Text" child, shows the toast
+/// and hides it again after a few seconds. A new message restarts the wait.
+/// </summary>
+public class Toast : MonoBehaviour
+{
+	private const float SHOW_SECONDS = 3f;
+
+	private Coroutine hideCoroutine;
+
+	public void ShowToast(string message)
+	{
+		gameObject.SetActive(true);
+		transform.Find("Text").GetComponent<Text>().text = message;
+		if (hideCoroutine != null)
+		{
+			StopCoroutine(hideCoroutine);
+		}
+		hideCoroutine = StartCoroutine(HideAfterDelay());
+	}
+
+	private IEnumerator HideAfterDelay()
+	{
+		yield return new WaitForSeconds(SHOW_SECONDS);
+		hideCoroutine = null;
+		gameObject.SetActive(false);
+	}
+}

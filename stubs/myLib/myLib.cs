@@ -1,0 +1,8 @@
+// Stands in for an outside library imported by SeController.3. The scripts import the namespace myLib but use nothing from it, so it only has
+// to exist; a namespace is seen from another assembly only through a type in it, hence the marker.
+namespace myLib
+{
+	internal static class NamespaceMarker
+	{
+	}
+}
