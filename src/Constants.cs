@@ -180,7 +180,7 @@ public class Constants
 
 	public static bool LIVE_SCORES_ENABLED = true;
 	public static bool INTERNATIONAL_ENABLED = true;
-	public static bool INTERNATIONAL_BETA_MODE = false;
+	public static bool INTERNATIONAL_BETA_MODE = true;
 
 	/// <summary>Set while a saved game is being loaded.</summary>
 	public static bool isGameLoading = false;

@@ -1998,7 +1998,7 @@ public class EngineQuick {
 
         // Check Debug for forcing results
 
-        if (Game.debugForceResults != Game.DebugForceResults.NONE) {
+        if (InternationalGame.debugForceResults != InternationalGame.DebugForceResults.OFF) {
 
             int managedClub = InternationalGame.Instance.ManagedClub[0].ClubID;
             if (fixture.clubid[0] == managedClub || fixture.clubid[1] == managedClub) {
@@ -2006,13 +2006,13 @@ public class EngineQuick {
                 int idx = fixture.clubid[0] == managedClub ? 0 : 1;
                 int invidx = idx == 0 ? 1 : 0;
 
-                switch (Game.debugForceResults) {
-                    case Game.DebugForceResults.WIN: {
+                switch (InternationalGame.debugForceResults) {
+                    case InternationalGame.DebugForceResults.WIN: {
                         fixture.score[idx] = 5;
                         fixture.score[invidx] = 0;
                         break;
                     }
-                    case Game.DebugForceResults.LOSE: {
+                    case InternationalGame.DebugForceResults.LOSE: {
                         fixture.score[idx] = 0;
                         fixture.score[invidx] = 5;
                         break;

@@ -248,12 +248,16 @@ public partial class Game : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Becomes the game manager (a second one removes itself) and loads the database.
+	/// Becomes the game manager and loads the database. A second one comes with the scene loaded
+	/// again while the game lives on (back from the match scene): the game sets up that scene's UI,
+	/// which carries on after the match, and the second one removes itself.
 	/// </summary>
 	private void Awake()
 	{
 		if (instance != null && instance != this)
 		{
+			instance.ui = UI.GetInstance();
+			instance.ui.SetupUI();
 			Destroy(gameObject);
 			return;
 		}
@@ -282,9 +286,10 @@ public partial class Game : MonoBehaviour
 		}
 	}
 
-	/// <summary>Starts the game: the start screen, then the sign-in with the server.</summary>
+	/// <summary>Starts the game: the notifications, the start screen, then the sign-in with the server.</summary>
 	public void GameStart()
 	{
+		NotificationController.InitialiseNotificationsPlugin();
 		InitGame();
 		GetInitialData();
 	}

@@ -344,7 +344,7 @@ public class InternationalClub
 		int opponentID = fixture.clubid[0] == managedClubID ? fixture.clubid[1] : fixture.clubid[0];
 		InternationalClub opponent;
 		short formation = Teams.TryGetValue(opponentID, out opponent) ? opponent.TeamFormation : (short)0;
-		InternationalMessages.Add((int)InternationalMessageType.N_FINAL_SCOUT_REPORT, fixture.clubid[0], fixture.clubid[1], fixture.Time.ToString("dd/MM/yyyy"), fixture.Time.ToString("HH:mm"), fixture.stadiumid, fixture.competitionid, formation);
+		InternationalMessages.Add((int)InternationalMessageType.N_FINAL_SCOUT_REPORT, fixture.clubid[0], fixture.clubid[1], fixture.Time.ToString("dd/MM/yyyy"), fixture.Time.ToString("HH:mm"), fixture.stadiumid, fixture.competitiontype, formation);
 	}
 	#endregion
 }

@@ -87,7 +87,7 @@ partial class InternationalGame : MonoBehaviour {
 	public ManagedClubInter[] ManagedClub;
 
 	//live scores
-	public TopPlayerStats g_LeadingPlayerstats;
+	public TopPlayerStats g_LeadingPlayerstats = new TopPlayerStats();
 	public InjuredPlayers g_injuredPlayers;
 	public TacticInfo g_tacticinfo;
 

@@ -1208,7 +1208,7 @@ public class InternationalMessages : Messages
                     message.FullText = "<size=50>" + Translation.GetText("scout-report") + "</size>\n";
                     message.FullText += "\n";
                     // Params layout: [0] and [1] clubs, [2] and [3] strings printed side by side,
-                    // [4] stadium id, [5] competition id, and [6] formation id. The formation must
+                    // [4] stadium id, [5] competition type, and [6] formation id. The formation must
                     // be boxed as a short, because unboxing an int there throws.
                     message.FullText += Helpers.getCompetitionName((int)message.Params[5]) + "\n";
                     message.FullText += InternationalClub.GetName((int)message.Params[0]) + " " + Translation.GetText("Versus") + " " + InternationalClub.GetName((int)message.Params[1]) + "\n";

@@ -395,7 +395,7 @@ public class MatchPreviewScreenInternational : MonoBehaviour {
 			comptype = InternationalGame.Instance.g_matchday_nextfix.competitiontype;
 		}
 
-		team.PickTeam(team.formationid, InternationalGame.Instance.CurrentDate, 0, compid, comptype);
+		team.PickTeam(team.formationid, InternationalGame.Instance.CurrentDate, 0, comptype, compid);
 		int[] m_lineup = team.lineup;
 
 		GameObject go = this.gameObject;

@@ -251,8 +251,9 @@ public class MatchReportScreenInt : MonoBehaviour
             int subsToDraw = players[playerID].sub.Count;
 
             rowHolder.transform.Find("Playername").GetComponent<Text>().text = Player.GetShortName(playerID);
-            // A new listener is added every time the report is drawn, and the old ones are never
-            // removed, so drawing twice opens the player page twice.
+            // The rows are reused from report to report, so the listener of the last one is removed
+            // first.
+            rowHolder.transform.Find("Playername").GetComponent<Button>().onClick.RemoveAllListeners();
             rowHolder.transform.Find("Playername").GetComponent<Button>().onClick.AddListener(() =>
             {
                 UI.GetInstance().ShowPlayerPageInt(playerID);
@@ -427,11 +428,13 @@ public class MatchReportScreenInt : MonoBehaviour
         motmgk.transform.Find("Playernamemotm").GetComponent<Text>().text = Player.GetName(playerID, false);
         motmgk.transform.Find("ratingnumber").GetComponent<Text>().text = manOfMatchPlayer.performance.ToString();
 
+        motm.transform.Find("Playernamemotm").GetComponent<Button>().onClick.RemoveAllListeners();
         motm.transform.Find("Playernamemotm").GetComponent<Button>().onClick.AddListener(() =>
         {
             UI.GetInstance().ShowPlayerPageInt(playerID);
         });
 
+        motmgk.transform.Find("Playernamemotm").GetComponent<Button>().onClick.RemoveAllListeners();
         motmgk.transform.Find("Playernamemotm").GetComponent<Button>().onClick.AddListener(() =>
         {
             UI.GetInstance().ShowPlayerPageInt(playerID);
@@ -681,6 +684,18 @@ public class MatchReportScreenInt : MonoBehaviour
         GameObject awayTeamEvents = timelineContainer.transform.Find("Timeline/AwayTeamEvents").gameObject;
         GameObject HomeHelperIncident = homeTeamEvents.transform.Find("HelperIncedent").gameObject;
         GameObject AwayHelperIncident = awayTeamEvents.transform.Find("HelperIncedent").gameObject;
+        // The screen is reused from match to match, so the markers of the last report drawn are
+        // removed first; the templates stay.
+        foreach (GameObject lane in new GameObject[] { homeTeamEvents, awayTeamEvents })
+        {
+            foreach (Transform marker in lane.transform)
+            {
+                if (marker.name == "HelperIncedent(Clone)")
+                {
+                    Destroy(marker.gameObject);
+                }
+            }
+        }
         // Kick-off, half time and full time labels
         timelineContainer.transform.Find("Timeline/KO").GetComponent<Text>().text = Game.instance.IsChinaBuild ? Translation.GetText("mrbar-ko") : Translation.GetText("kick-off-abbr");
         timelineContainer.transform.Find("Timeline/HT").GetComponent<Text>().text = Game.instance.IsChinaBuild ? Translation.GetText("mrbar-ht") : Translation.GetText("half-time-abbr");

@@ -344,6 +344,7 @@ public partial class ModalController : MonoBehaviour
             modal.transform.Find("BottomPanel/ScrollView/InfoPanel/Text").GetComponent<Text>().text = Translation.GetText("enter-name-title");
         }
         modal.transform.Find("BottomPanel/ScrollView/InfoPanel/InputField/ConfirmUsernameBtn/Text").GetComponent<Text>().text = Translation.GetText("confirm");
+        modal.AddComponent<UsernameChange>();
     }
 
     public void ShowSubmitBetaBugModal()
@@ -354,6 +355,7 @@ public partial class ModalController : MonoBehaviour
         {
             return;
         }
+        modal.AddComponent<HelpSubmitBetaBugReportInt>();
     }
 
     public void showSubmitBugModal()
@@ -374,6 +376,7 @@ public partial class ModalController : MonoBehaviour
 
         modal.transform.Find("BottomPanel/ScrollView/InfoPanel/Text").GetComponent<Text>().text = submittingText;
         modal.transform.Find("BottomPanel/ScrollView/InfoPanel/InputField/SubmitBtn/Text").GetComponent<Text>().text = Translation.GetText("confirm");
+        modal.transform.Find("BottomPanel/ScrollView").GetComponent<HelpSubmitBugView>().Init(modal.GetComponent<Help>());
     }
     public void showSendErrorReportModal()
     {

@@ -180,10 +180,10 @@ public class SaveInt : MonoBehaviour
             GameObject gameContainer = GameObject.Find("GameContainer").gameObject;
 
             SaveMetadataInt data = ES2.Load<SaveMetadataInt>(saveFilename + "?tag=metadata");
-            // The loaded object replaces the singleton before the component is added to
-            // GameContainer.
-            InternationalGame.Instance = (InternationalGame)ES2.LoadObject(saveFilename + "?tag=intergame");
+            // The component is added to GameContainer first, so the load fills it (ES2 reuses an
+            // InternationalGame in the scene) and only one game starts.
             gameContainer.AddComponent<InternationalGame>();
+            InternationalGame.Instance = (InternationalGame)ES2.LoadObject(saveFilename + "?tag=intergame");
             Game.instance.g_PlayerData = InternationalGame.Instance.g_PlayerData;
             UI.screens[0].SetActive(false);
             UI.GetInstance().CheckForAndCreateScreenIfNeededInt(201);

@@ -476,6 +476,9 @@ public partial class SeController : MonoBehaviour
 			InternationalGame.Instance.SaveFixtureFromSE(ref fixture, sm.matchStats, sm.matchSetup);
 		}
 		soundStop();
+		// The game's scene is built anew, so the screens kept from the old one go, as on a restart.
+		UI.screens.Clear();
+		UI.bottomBars.Clear();
 		SceneManager.LoadScene("SP_Generated_Scene");
 	}
 

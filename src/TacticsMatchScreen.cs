@@ -150,8 +150,8 @@ public class TacticsMatchScreen : MonoBehaviour
             currentLineup = new int[lineup.Length];
             Array.Copy(InternationalGame.Instance.ManagedClub[InternationalGame.Instance.g_currUser].Lineup, lineup, InternationalGame.Instance.ManagedClub[InternationalGame.Instance.g_currUser].Lineup.Length);
             Array.Copy(lineup, currentLineup, lineup.Length);
-            // National-team bench: up to 12 players starting at slot 10.
-            subLineup = lineup.Skip(10).Take(12).ToList();
+            // National-team bench: up to 12 players starting at slot 11.
+            subLineup = lineup.Skip(11).Take(12).ToList();
             Array.Copy(tacticsMatch.lineUp, newLineupForStats, tacticsMatch.lineUp.Length);
             // Only national-team mode pre-fills injuredPlayers, using the current game date.
             injuredPlayers.AddRange(lineup.Where(i => InternationalPlayer.IsInjured(i, InternationalGame.Instance.CurrentDate)));

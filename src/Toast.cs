@@ -3,8 +3,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// A short message over the screen: ShowToast puts the text on the "Text" child, shows the toast
-/// and hides it again after a few seconds. A new message restarts the wait.
+/// A short message over the screen: ShowToast puts the text on the "Text" child, shows it and
+/// hides it again after a few seconds. A new message restarts the wait. The toast object itself
+/// stays active, as callers look it up with GameObject.Find, which skips inactive objects.
 /// </summary>
 public class Toast : MonoBehaviour
 {
@@ -14,7 +15,7 @@ public class Toast : MonoBehaviour
 
 	public void ShowToast(string message)
 	{
-		gameObject.SetActive(true);
+		transform.Find("Text").gameObject.SetActive(true);
 		transform.Find("Text").GetComponent<Text>().text = message;
 		if (hideCoroutine != null)
 		{
@@ -27,6 +28,6 @@ public class Toast : MonoBehaviour
 	{
 		yield return new WaitForSeconds(SHOW_SECONDS);
 		hideCoroutine = null;
-		gameObject.SetActive(false);
+		transform.Find("Text").gameObject.SetActive(false);
 	}
 }

@@ -16,7 +16,8 @@ public class GameRun
 		return Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 	}
 
-	public static GameRun Play(string commands, string dataFolder = null)
+	// platform: a RuntimePlatform name (e.g. "Android") for the program to run as, instead of the desktop.
+	public static GameRun Play(string commands, string dataFolder = null, string platform = null)
 	{
 		// The program is built beside the tests: start/bin/<configuration>/<framework>/Start.dll.
 		DirectoryInfo framework = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
@@ -30,6 +31,10 @@ public class GameRun
 			UseShellExecute = false
 		};
 		start.Environment["UNITY_PERSISTENT_DATA_PATH"] = dataFolder ?? NewDataFolder();
+		if (platform != null)
+		{
+			start.Environment["UNITY_PLATFORM"] = platform;
+		}
 		using (Process process = Process.Start(start))
 		{
 			var log = process.StandardError.ReadToEndAsync();

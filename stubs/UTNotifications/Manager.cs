@@ -1,5 +1,5 @@
 // Stands in for the UTNotifications plugin (device notifications): nothing is shown; the
-// manager keeps what it was asked to schedule, by notification id.
+// manager keeps what it was asked to schedule, by notification id, and logs each request.
 using System;
 using System.Collections.Generic;
 
@@ -31,11 +31,13 @@ namespace UTNotifications
 		public void ScheduleNotification(int triggerInSeconds, string title, string text, int id, IDictionary<string, string> userData, string notificationProfile, int badgeNumber)
 		{
 			Scheduled[id] = new ScheduledNotification { due = DateTime.Now.AddSeconds(triggerInSeconds), title = title, text = text };
+			UnityEngine.Debug.Log("Notification " + id + " scheduled in " + triggerInSeconds + " s: " + title + ": " + text);
 		}
 
 		public void CancelNotification(int id)
 		{
 			Scheduled.Remove(id);
+			UnityEngine.Debug.Log("Notification " + id + " cancelled");
 		}
 	}
 }

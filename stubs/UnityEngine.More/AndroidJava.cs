@@ -1,6 +1,6 @@
 // Stands in for Unity's AndroidJavaObject and AndroidJavaClass (calls into Android's Java). There is no
-// Java here: every call is recorded in AndroidJavaObject.calls, and a call answering a Java object
-// answers a new stand-in object, other answers are the type's default.
+// Java here: every call is recorded in AndroidJavaObject.calls and logged, and a call answering a Java
+// object answers a new stand-in object, other answers are the type's default.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -36,7 +36,9 @@ namespace UnityEngine
 
 		protected void Record(string member, object[] args)
 		{
-			calls.Add(javaName + "." + member + "(" + string.Join(", ", args) + ")");
+			string call = javaName + "." + member + "(" + string.Join(", ", args) + ")";
+			calls.Add(call);
+			Debug.Log("java: " + call);
 		}
 
 		protected T Answer<T>(string member)

@@ -1,5 +1,5 @@
 // Stands in for Unity's Camera, Canvas, CanvasGroup, Ray, RaycastHit2D and Physics2D. Nothing is rendered
-// here: the screen maps one to one onto the world and nothing is hit by a ray.
+// here: the screen maps one to one onto the world, and a ray hits only what the typed drag command points at.
 namespace UnityEngine
 {
 	public class Camera : Behaviour
@@ -63,17 +63,17 @@ namespace UnityEngine
 		public Transform transform { get; set; }
 	}
 
-	// No 2D colliders exist here, so every cast hits nothing.
+	// No 2D colliders exist here: a cast hits the object under the typed drag command's pointer, if any.
 	public static class Physics2D
 	{
 		public static RaycastHit2D[] GetRayIntersectionAll(Ray ray, float distance)
 		{
-			return new RaycastHit2D[0];
+			return Host.PointerHits();
 		}
 
 		public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction)
 		{
-			return new RaycastHit2D[0];
+			return Host.PointerHits();
 		}
 	}
 }

@@ -1,6 +1,7 @@
 // Stands in for Unity's AsyncOperation and UnityEngine.SceneManagement (SceneManager, Scene,
-// LoadSceneMode). Scenes are not written here: loading one makes it the active scene on the next frame
-// and raises sceneLoaded, where the host builds what that scene would hold.
+// LoadSceneMode). Scenes are not written here: loading one (single mode) destroys the objects of the old
+// one but those kept by DontDestroyOnLoad, makes it the active scene on the next frame and raises
+// sceneLoaded, where the host builds what that scene would hold.
 using System.Collections.Generic;
 using UnityEngine.Events;
 
@@ -139,6 +140,7 @@ namespace UnityEngine.SceneManagement
 			{
 				if (mode == LoadSceneMode.Single)
 				{
+					Host.UnloadScene();
 					active = scene;
 				}
 				if (sceneLoaded != null)

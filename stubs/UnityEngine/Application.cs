@@ -1,5 +1,6 @@
 // Stands in for Unity's UnityEngine.Application, Screen, Time, Input, Debug and their enums: a desktop
-// player with a fixed frame time and no pointer or keys pressed. Debug writes to standard error, so that
+// player (unless the environment variable UNITY_PLATFORM names another platform) with a fixed frame
+// time, the typed drag command's pointer and no keys pressed. Debug writes to standard error, so that
 // standard output stays the program's screen.
 using System;
 using System.Collections.Generic;
@@ -32,7 +33,10 @@ namespace UnityEngine
 		// URLs the game asked to open, in order; nothing is opened here.
 		public static readonly List<string> OpenedURLs = new List<string>();
 
-		public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsPlayer;
+		// The environment variable that names another platform (a RuntimePlatform name, e.g. Android).
+		public const string PlatformVariable = "UNITY_PLATFORM";
+
+		public static RuntimePlatform platform { get; set; } = Enum.TryParse(Environment.GetEnvironmentVariable(PlatformVariable), out RuntimePlatform named) ? named : RuntimePlatform.WindowsPlayer;
 		public static string identifier { get; } = "com.standin.game";
 		public static string version { get; } = "1.0";
 		public static SystemLanguage systemLanguage { get; } = SystemLanguage.English;
@@ -109,19 +113,20 @@ namespace UnityEngine
 
 	public static class Input
 	{
+		// The pointer of the typed drag command (see Pointer.cs); button 0 is its only button.
 		public static Vector3 mousePosition
 		{
-			get { return Vector3.zero; }
+			get { return Host.PointerPosition; }
 		}
 
 		public static bool GetMouseButton(int button)
 		{
-			return false;
+			return button == 0 && Host.PointerHeld;
 		}
 
 		public static bool GetMouseButtonDown(int button)
 		{
-			return false;
+			return button == 0 && Host.PointerPressed;
 		}
 
 		public static bool GetKeyUp(KeyCode key)

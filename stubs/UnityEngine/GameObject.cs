@@ -226,7 +226,9 @@ namespace UnityEngine
 					}
 				}
 			}
-			return (T)(object)Supply(typeof(T));
+			// None on an active object: the object's own one, even while inactive, so that a supplied one
+			// is not added again at each call.
+			return (T)(object)GetComponent(typeof(T));
 		}
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)

@@ -2,9 +2,11 @@
 // script lifecycle, coroutines, end-of-frame destroys, and a frame loop with a fixed frame time that reads
 // typed commands, one a line, between frames:
 //   click PATH        clicks the Button (onClick) or Toggle (isOn flips) at PATH
-//   type PATH TEXT    sets an InputField's text, then ends the edit (onEndEdit)
+//   type PATH TEXT    sets an InputField's text, then ends the edit (onEndEdit); sets a Slider's value to the
+//                     number TEXT; with neither there, sets the Text's text
 //   show [PATH]       prints every active, non-empty text under PATH (or all roots) with its path
 //   wait SECONDS      runs frames for that much game time
+//   drag FROM TO      presses on the object at FROM, holds and moves, lets go over the object at TO
 // PATH is a hierarchy path from a root object, e.g. "Canvas/StartScreen/PlayBtn"; one holding spaces
 // may be put in double quotes. After each click or type, frames run until no coroutine is left running,
 // for at least two frames and at most five seconds of game time. The end of input ends the run.
@@ -80,6 +82,9 @@ namespace UnityEngine
 				case "show":
 					Show(Unquote(rest));
 					break;
+				case "drag":
+					Drag(rest);
+					break;
 				case "wait":
 					if (double.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out double seconds) && seconds >= 0)
 					{
@@ -91,7 +96,7 @@ namespace UnityEngine
 					}
 					break;
 				default:
-					output.WriteLine("error: unknown command '" + verb + "' (click, type, show, wait)");
+					output.WriteLine("error: unknown command '" + verb + "' (click, type, show, wait, drag)");
 					break;
 			}
 		}
@@ -146,7 +151,7 @@ namespace UnityEngine
 			return target;
 		}
 
-		static T Control<T>(GameObject target) where T : UI.Selectable
+		static T Control<T>(GameObject target) where T : Component
 		{
 			foreach (Component component in target.components)
 			{
@@ -208,9 +213,30 @@ namespace UnityEngine
 				return;
 			}
 			UI.InputField field = Control<UI.InputField>(target);
+			UI.Slider slider = Control<UI.Slider>(target);
+			if (field is null && slider is not null)
+			{
+				if (!float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float number))
+				{
+					output.WriteLine("error: a Slider takes a number");
+				}
+				else if (Usable(slider, path))
+				{
+					Guard(() => slider.value = number);
+					Settle();
+				}
+				return;
+			}
+			UI.Text label = Control<UI.Text>(target);
+			if (field is null && label is not null)
+			{
+				label.text = text;
+				Settle();
+				return;
+			}
 			if (field is null)
 			{
-				output.WriteLine("error: no InputField at " + path);
+				output.WriteLine("error: no InputField or Text at " + path);
 				return;
 			}
 			if (!Usable(field, path))

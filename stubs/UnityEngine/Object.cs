@@ -100,9 +100,19 @@ namespace UnityEngine
 			Host.QueueDestroy(obj);
 		}
 
+		// Keeps the object's root when a scene is loaded in the single mode.
 		public static void DontDestroyOnLoad(Object target)
 		{
-			// Scenes are not loaded here, so every object already outlives them.
+			GameObject node = target as GameObject ?? (target as Component)?.gameObject;
+			if (node is not null)
+			{
+				Transform root = node.rectTransform;
+				while (root.parentTransform is not null)
+				{
+					root = root.parentTransform;
+				}
+				Host.kept.Add(root.owner);
+			}
 		}
 
 		public static T Instantiate<T>(T original) where T : Object

@@ -98,6 +98,21 @@ namespace UnityEngine
 			}
 		}
 
+		internal static readonly HashSet<GameObject> kept = new HashSet<GameObject>();
+
+		// A scene loaded in the single mode destroys every root object not kept by DontDestroyOnLoad,
+		// at once, so the new scene's objects never meet the old ones.
+		internal static void UnloadScene()
+		{
+			foreach (GameObject root in roots.ToArray())
+			{
+				if (!kept.Contains(root) && !root.IsDestroyed())
+				{
+					DestroyObject(root);
+				}
+			}
+		}
+
 		internal static void Detach(GameObject node)
 		{
 			Transform parent = node.rectTransform.parentTransform;

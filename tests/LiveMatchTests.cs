@@ -1,0 +1,257 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using Xunit;
+
+public class LiveMatchTests
+{
+	const string Tactics = "OverlayCanvasMatch/TacticsScreen_Desktop";
+	const string TopPanel = "OverlayCanvasMatch/MatchOverlay/MatchDayTopPanel_Desktop";
+	const string Menu = "OverlayCanvasMatch/MatchOverlay/SideBarMatch/Menu/Panel";
+
+	[Fact]
+	public void AMatchWatchedLiveTakesASubstitutionAndATacticsChangeAndTheGameGoesOn()
+	{
+		using (LiveRun run = LiveRun.ToFirstMatch())
+		{
+			string start = run.Type("show " + TopPanel + "/ScorePanel");
+			for (int i = 0; i < 3; i++)
+			{
+				run.Type("click " + TopPanel + "/MatchControls/Speed");
+			}
+
+			// The first outfield player on the bench comes on for the striker, and the side turns attacking.
+			run.Type("click " + Menu + "/Tactics");
+			string shown = run.Type("show " + Tactics);
+			List<string> pitch = Shirts(shown, "TacticPitch/Formation");
+			List<string> bench = Shirts(shown, "SubBench");
+			run.Type("drag " + Tactics + "/SubBench/" + bench[0] + "/PlayerShirt " + Tactics + "/TacticPitch/Formation/" + pitch.Last() + "/PlayerShirt");
+			run.Type("click " + Tactics + "/TeamInstructions/Content/TeamInstrPanel/Mentality/RightBtn");
+			Assert.Contains("Mentality/Options/OptionsText: Attacking", run.Type("show " + Tactics + "/TeamInstructions"));
+			run.Type("click " + TopPanel + "/TacticsControls/ConfirmBtn");
+			run.Type("wait 3");
+			run.Type("click " + Menu + "/PlayerStats");
+			string players = run.Type("show OverlayCanvasMatch/PlayerStatsScreen");
+			Assert.True(Marked(players, Name(shown, bench[0]), "SubOn"), players);
+			Assert.True(Marked(players, Name(shown, pitch.Last()), "SubOff"), players);
+
+			// Confirming nothing new puts the screen back to the tactics the engine plays: the change holds.
+			run.Type("click " + Menu + "/Tactics");
+			run.Type("click " + TopPanel + "/TacticsControls/ConfirmBtn");
+			run.Type("click " + Menu + "/Tactics");
+			Assert.Contains("Mentality/Options/OptionsText: Attacking", run.Type("show " + Tactics + "/TeamInstructions"));
+			run.Type("click " + TopPanel + "/TacticsControls/ConfirmBtn");
+
+			// Half time, injuries and red cards stop the match on the tactics screen until confirmed.
+			string end = string.Empty;
+			for (int i = 0; i < 40 && !end.Contains("ContinueBtn/Text: Continue"); i++)
+			{
+				run.Type("click " + TopPanel + "/TacticsControls/ConfirmBtn");
+				run.Type("wait 10");
+				end = run.Type("show OverlayCanvasMatch/MatchOverlay");
+			}
+			Match fullTime = Regex.Match(end, @"CommentryBox/Text: Full time: .+ (\d+) - (\d+) ");
+			Assert.True(fullTime.Success, end);
+			Assert.Contains("ScorePanel/HomeScore: " + fullTime.Groups[1].Value + "\n", end);
+			Assert.Contains("ScorePanel/AwayScore: " + fullTime.Groups[2].Value + "\n", end);
+			Assert.Matches(@"ScorePanel/Time: 0\d:", start);
+			Assert.Matches(@"ScorePanel/Time: 9\d:", end);
+			run.Type("click " + Menu + "/Overview");
+			Assert.Matches(@"Stat1/HomeText: [1-9]\d? %", run.Type("show OverlayCanvasMatch/OverviewMode_Desktop/statsPanel"));
+
+			// Back in the game's scene: the match report of that score, then the game goes on.
+			run.Type("click OverlayCanvasMatch/MatchOverlay/ContinueBtn");
+			run.Type("wait 5");
+			string report = run.Type("show GameCanvas/MatchReportScreen/TopPanel/ScorePanel");
+			Assert.Contains("hometeamscore: " + fullTime.Groups[1].Value, report);
+			Assert.Contains("awayteamscore: " + fullTime.Groups[2].Value, report);
+			run.Type("click GameCanvas/MatchReportScreen/Continue/ContinueBtn");
+			Assert.Contains("PageName: Results & Fixtures", run.Type("show OverlayCanvas/TopBar"));
+			Assert.DoesNotContain("Exception", run.Finish());
+		}
+	}
+
+	[Fact]
+	public void AFourthSubstitutionIsRefused()
+	{
+		using (LiveRun run = LiveRun.ToFirstMatch())
+		{
+			run.Type("click " + Menu + "/Tactics");
+			string shown = run.Type("show " + Tactics);
+			List<string> pitch = Shirts(shown, "TacticPitch/Formation");
+			List<string> bench = Shirts(shown, "SubBench");
+			// Bench players come on for the last ones on the pitch (the striker's slot first): the fourth is refused.
+			for (int i = 0; i < 4; i++)
+			{
+				run.Type("drag " + Tactics + "/SubBench/" + bench[i] + "/PlayerShirt " + Tactics + "/TacticPitch/Formation/" + pitch[pitch.Count - 1 - i] + "/PlayerShirt");
+			}
+			Assert.Contains("/" + pitch[pitch.Count - 4] + "/", run.Type("show " + Tactics + "/TacticPitch/Formation"));
+			Assert.Contains("/" + bench[3] + "/", run.Type("show " + Tactics + "/SubBench"));
+			run.Type("click " + TopPanel + "/TacticsControls/ConfirmBtn");
+			for (int i = 0; i < 3; i++)
+			{
+				run.Type("click " + TopPanel + "/MatchControls/Speed");
+			}
+			run.Type("wait 5");
+			run.Type("click " + Menu + "/PlayerStats");
+			string players = run.Type("show OverlayCanvasMatch/PlayerStatsScreen");
+			Assert.Equal(new[] { true, true, true, false }, bench.Take(4).Select(shirt => Marked(players, Name(shown, shirt), "SubOn")));
+		}
+	}
+
+	[Fact]
+	public void AMatchFromASeedEndsWithTheGoalsAmongItsEventsAsScoresAndPlaysTheSameAgain()
+	{
+		int goals = 0;
+		for (int seed = 1; seed <= 10; seed++)
+		{
+			cSoccerEngine engine = Play(seed);
+			foreach (string side in new[] { "home", "away" })
+			{
+				int scored = engine.match.events.Count(e => e.state == cMatch.STATE_GOAL && e.scoringTeam() == side);
+				Assert.Equal(scored, engine.matchStats.teams[side].score);
+				goals += scored;
+			}
+			Assert.Equal(Events(engine), Events(Play(seed)));
+		}
+		Assert.True(goals > 0);
+	}
+
+	// Plays a whole match between two even sides, answering every question the engine asks at once.
+	static cSoccerEngine Play(int seed)
+	{
+		SeController controller = new SeController();
+		controller.seFixInfo = new SeFixtureInfo();
+		controller.seFixInfo.fixtureInfo.home = Side("Home");
+		controller.seFixInfo.fixtureInfo.away = Side("Away");
+		cSoccerEngine engine = new cSoccerEngine(seed, controller);
+		for (int i = 0; i < 10000 && !engine.match.finished; i++)
+		{
+			engine.update(5f);
+			engine.match.clearSuggestedTacticsChange();
+		}
+		Assert.True(engine.match.finished);
+		return engine;
+	}
+
+	static SeFixtureInfo.SeFixtureInfoTeamData Side(string name)
+	{
+		SeFixtureInfo.SeFixtureInfoTeamData side = new SeFixtureInfo.SeFixtureInfoTeamData { name = name, inst = new cInstructions { mentality = 3 } };
+		side.players = new SeFixtureInfo.SePlayerInfo[24];
+		for (int p = 0; p < side.players.Length; p++)
+		{
+			bool keeper = p == 1 || p == 12;
+			side.players[p] = new SeFixtureInfo.SePlayerInfo
+			{
+				id = p, surName = name + p, pos = keeper ? 1 : 2, rating = 70,
+				handling = keeper ? 14 : 0, shotStopping = keeper ? 14 : 0, oneOnOnes = keeper ? 14 : 0,
+				passing = 12, finishing = 12, tackling = 12, pace = 12, dribbling = 12, positioning = 12, stamina = 14
+			};
+		}
+		return side;
+	}
+
+	static List<string> Events(cSoccerEngine engine)
+	{
+		return engine.match.events.Select(e => e.time + " " + e.state + " " + e.team + " " + e.player).ToList();
+	}
+
+	// The player objects (Player<id>) of the shown tactics screen's pitch or bench, in the order shown,
+	// keepers left out.
+	static List<string> Shirts(string shown, string place)
+	{
+		return Regex.Matches(shown, "/" + place + @"/(Player\d+)/PlayerShirt/Pos: (\w+)").Where(m => m.Groups[2].Value != "GK").Select(m => m.Groups[1].Value).ToList();
+	}
+
+	static string Name(string shown, string shirt)
+	{
+		return Regex.Match(shown, "/" + shirt + @"/PlayerShirt/PlayerNameBox/Text: (.+)\n").Groups[1].Value;
+	}
+
+	// Whether the match's player stats show that mark (SubOn, SubOff) on a row of the named player;
+	// both sides are listed, and the managed one may be either.
+	static bool Marked(string players, string name, string mark)
+	{
+		return Regex.Matches(players, @"(\w+Players/Player \d+)/Name: " + Regex.Escape(name) + "\n").Any(m => players.Contains(m.Groups[1].Value + "/" + mark + "/Text: "));
+	}
+}
+
+/// <summary>
+/// Runs the program and types one command at a time, handing back what that command printed, so a
+/// test can pick its next command from what the screen shows (the line-up differs from run to run).
+/// </summary>
+sealed class LiveRun : IDisposable
+{
+	const string Marker = "end-of-command";
+	readonly Process process;
+	readonly System.Threading.Tasks.Task<string> log;
+
+	LiveRun()
+	{
+		DirectoryInfo framework = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
+		string program = Path.Combine(framework.Parent.Parent.Parent.Parent.FullName, "start", "bin", framework.Parent.Name, framework.Name, "Start.dll");
+		ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + program + "\"")
+		{
+			RedirectStandardInput = true,
+			RedirectStandardOutput = true,
+			RedirectStandardError = true,
+			UseShellExecute = false
+		};
+		start.Environment["UNITY_PERSISTENT_DATA_PATH"] = GameRun.NewDataFolder();
+		process = Process.Start(start);
+		log = process.StandardError.ReadToEndAsync();
+	}
+
+	// A new game with England in free play, on to its first match, watched live: the results, the
+	// tactics (picked by the assistant, as the line-up may hold an injured player), the preview; the
+	// messages of the days before may take more steps.
+	public static LiveRun ToFirstMatch()
+	{
+		LiveRun run = new LiveRun();
+		run.Type("click GameCanvas/MainMenu/InternationalMode/IntGameBtn");
+		run.Type("click GameCanvas/TeamSelectScreen/TeamInfo/FreePlayBtn");
+		run.Type("wait 5");
+		for (int i = 0; i < 30 && !run.Type("show OverlayCanvasMatch/MatchOverlay").Contains("ScorePanel/HomeScore: 0"); i++)
+		{
+			run.Type("click GameCanvas/TacticsScreen/AutoPickButton");
+			run.Type("click OverlayCanvas/TopBar/ContinueBtn");
+		}
+		Assert.Contains("ScorePanel/HomeScore: 0", run.Type("show OverlayCanvasMatch/MatchOverlay"));
+		return run;
+	}
+
+	public string Type(string command)
+	{
+		process.StandardInput.WriteLine(command);
+		process.StandardInput.WriteLine("show " + Marker);
+		StringBuilder printed = new StringBuilder();
+		string line;
+		while ((line = process.StandardOutput.ReadLine()) != null && line != "error: no object at " + Marker)
+		{
+			printed.Append(line).Append('\n');
+		}
+		return printed.ToString();
+	}
+
+	// Ends the input and gives back what the program logged.
+	public string Finish()
+	{
+		process.StandardInput.Close();
+		process.StandardOutput.ReadToEnd();
+		process.WaitForExit();
+		return log.Result;
+	}
+
+	public void Dispose()
+	{
+		if (!process.HasExited)
+		{
+			Finish();
+		}
+		process.Dispose();
+	}
+}

@@ -1,0 +1,49 @@
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+public class PlayerTests
+{
+	const string NewGame = "click GameCanvas/MainMenu/InternationalMode/IntGameBtn\nclick GameCanvas/TeamSelectScreen/TeamInfo/FreePlayBtn\nclick OverlayCanvas/SideBar/Menu/Panel/Squad\n";
+	const string Profile = "OverlayCanvas/ModalPanel(Clone)/PlayerProfileModal_Desktop_Int(Clone)";
+	const string Search = "GameCanvas/searchScreen/";
+	const string AgeModal = "OverlayCanvas/ModalPanel(Clone)/PlayerAgeModal_Desktop_Int(Clone)/BottomPanel/Content/";
+
+	[Fact]
+	public void AProfileShowsThePlayerAndTheSearchFiltersEnglandsPool()
+	{
+		// England's B. Fenton, compared with his fellow left back H. Millworth; then the seven players
+		// of the pool outside the squad searched by name (the three whose names hold "field"), by age
+		// (20 to 26), and by a name no one has.
+		string search = "click " + Search + "SearchBtn\nshow " + Search + "SearchResults/ResultsContainer\nclick " + Search + "ResetBtn\n";
+		GameRun run = GameRun.Play(NewGame + "click GameCanvas/SquadScreen/SquadContainer/ScrollView/SquadPanel/Player815\n"
+			+ "show \"" + Profile + "\"\nclick \"" + Profile + "/BottomPanel/ProfileNavBar/StatsTab\"\nshow \"" + Profile + "/BottomPanel/Container/StatsContent\"\n"
+			+ "click \"" + Profile + "/BottomPanel/Container/ActionButtons/ComparePlayer\"\n"
+			+ "click \"" + Profile + "/BottomPanel/Container/SquadContent/SquadContainer/ScrollView/SquadPanel/Player816\"\n"
+			+ "show \"" + Profile + "/BottomPanel/Container/ComparePlayer\"\nclick \"" + Profile + "/TopPanel/CloseBtn\"\n"
+			+ "click GameCanvas/SquadScreen/AddPlayerButton\n"
+			+ "type " + Search + "Container/InputField field\n" + search
+			+ "click " + Search + "Container/Panel/AgeSearch/Button\ntype \"" + AgeModal + "MaxAgeSlider\" 26\ntype \"" + AgeModal + "MinAgeSlider\" 20\n"
+			+ "click \"" + AgeModal + "ConfirmBtn\"\nshow " + Search + "Container/Panel/AgeSearch\n" + search
+			+ "type " + Search + "Container/InputField zzz\n" + search);
+
+		Assert.Contains(Profile + "/TopPanel/Player Name: Ben Fenton", run.Output);
+		Assert.Contains(Profile + "/BottomPanel/Container/ProfileContent/PlayerBio/Nationality/Text: English", run.Output);
+		Assert.Contains(Profile + "/BottomPanel/Container/ProfileContent/Position/Value: DL", run.Output);
+		Assert.Contains(Profile + "/BottomPanel/Container/ProfileContent/PlayerBio/AgeBox/Value: 22", run.Output);
+		Assert.Contains(Profile + "/BottomPanel/Container/StatsContent/CurrentSeasonsStats/Apps/Value: 0 (0)", run.Output);
+		Assert.Contains(Profile + "/BottomPanel/Container/ComparePlayer/Player2/Name: H. Millworth", run.Output);
+		Assert.Equal(8, Regex.Matches(run.Output, @"/ComparePlayer/ComparisonContent/Stat\d/P2StatVal: \d+").Count);
+
+		string[] results = run.Output.Split(Search + "Container/Panel/AgeSearch/Button/Text: 20 - 26");
+		Assert.Equal(2, results.Length);
+		string[] byName = Regex.Matches(results[0], @"/PlayerName: (.+)").Select(m => m.Groups[1].Value).ToArray();
+		Assert.Equal(new[] { "H. Halfield", "R. Kerrfield", "T. Cotfield" }, byName.OrderBy(name => name));
+		int[] ages = Regex.Matches(results[1], @"/PlayerAge: (\d+)").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
+		Assert.NotEmpty(ages);
+		Assert.All(ages, age => Assert.InRange(age, 20, 26));
+		Assert.Single(Regex.Matches(run.Output, "NoPlayersRow/Text: "));
+		Assert.EndsWith(Search + "SearchResults/ResultsContainer/ScrollView/Panel/NoPlayersRow/Text: No results yet", run.Output.Trim());
+		Assert.DoesNotContain("Exception", run.Log);
+	}
+}
