@@ -13,7 +13,7 @@ public class PlayerTests
 	public void AProfileShowsThePlayerAndTheSearchFiltersEnglandsPool()
 	{
 		// England's B. Fenton, compared with his fellow left back H. Millworth; then the seven players
-		// of the pool outside the squad searched by name (the three whose names hold "field"), by age
+		// of the pool outside the squad searched by name (the four whose names hold "field"), by age
 		// (20 to 26), and by a name no one has.
 		string search = "click " + Search + "SearchBtn\nshow " + Search + "SearchResults/ResultsContainer\nclick " + Search + "ResetBtn\n";
 		GameRun run = GameRun.Play(NewGame + "click GameCanvas/SquadScreen/SquadContainer/ScrollView/SquadPanel/Player815\n"
@@ -38,7 +38,7 @@ public class PlayerTests
 		string[] results = run.Output.Split(Search + "Container/Panel/AgeSearch/Button/Text: 20 - 26");
 		Assert.Equal(2, results.Length);
 		string[] byName = Regex.Matches(results[0], @"/PlayerName: (.+)").Select(m => m.Groups[1].Value).ToArray();
-		Assert.Equal(new[] { "H. Halfield", "R. Kerrfield", "T. Cotfield" }, byName.OrderBy(name => name));
+		Assert.Equal(new[] { "H. Halfield", "M. Woodfield", "R. Kerrfield", "T. Cotfield" }, byName.OrderBy(name => name));
 		int[] ages = Regex.Matches(results[1], @"/PlayerAge: (\d+)").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
 		Assert.NotEmpty(ages);
 		Assert.All(ages, age => Assert.InRange(age, 20, 26));

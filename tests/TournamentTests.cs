@@ -64,11 +64,12 @@ public class TournamentTests
 
 		List<KeyValuePair<string, string[]>> steps = Steps(run.Output);
 		List<int> reports = Enumerable.Range(0, steps.Count).Where(i => steps[i].Key == "Match Report").ToList();
-		// The two friendlies and the first group match, each on its own day and each once.
-		Assert.True(reports.Count >= 3);
+		// The friendlies (two, or one when the friendly draw finds no second partner) and the first
+		// group match, each on its own day and each once.
 		string[] dates = reports.Select(i => Value(steps[i].Value, Report + "MatchStats/Competition/Date")).ToArray();
 		Assert.Equal(dates.Length, dates.Distinct().Count());
-		Assert.Equal(new[] { "Wed 06 Jun 2018", "Sat 09 Jun 2018", "Thu 14 Jun 2018" }, dates.Take(3));
+		int group = Array.IndexOf(dates, "Thu 14 Jun 2018");
+		Assert.True(group >= 1);
 		foreach (int i in reports)
 		{
 			string home = Value(steps[i].Value, Report + "TopPanel/HomeTeam/teamname");
@@ -84,7 +85,7 @@ public class TournamentTests
 			Assert.Equal(Value(steps[i].Value, Report + "TopPanel/ScorePanel/awayteamscore"), Value(results, prefix + "/Score/AwayScore"));
 		}
 		// The group match counts in the group table shown with the results.
-		string[] table = steps[reports[2] + 1].Value;
+		string[] table = steps[reports[group] + 1].Value;
 		int england = Enumerable.Range(1, 4).First(r => Value(table, Results + "GroupHelper/Row" + r + "/TeamName") == "England");
 		Assert.Equal("1", Value(table, Results + "GroupHelper/Row" + england + "/Played"));
 		Assert.DoesNotContain("Exception", run.Log);
@@ -93,11 +94,11 @@ public class TournamentTests
 	[Fact]
 	public void TheReportOfTheSecondMatchShowsItsOwnEventsOnly()
 	{
-		// The report screen is used again for each match; the second friendly's report must show
-		// what the same report opened afresh from the schedule shows.
+		// The report screen is used again for each match; the second match's report must show what
+		// the same report opened afresh from the schedule shows.
 		string profile = "OverlayCanvas/ModalPanel(Clone)/PlayerProfileModal_Desktop_Int(Clone)/TopPanel";
 		string manOfTheMatch = "click " + Report + "MatchStats/Manofthematch/Playernamemotm\nclick " + Report + "MatchStats/goalkeepermanofthematch/Playernamemotm\n";
-		GameRun run = GameRun.Play(QuickGame(0) + Repeat(Continue + "show " + Report + "MatchStats\n" + manOfTheMatch + "show " + profile + "\nclick " + profile + "/CloseBtn\n", 20)
+		GameRun run = GameRun.Play(QuickGame(0) + Repeat(Continue + "show " + Report + "MatchStats\n" + manOfTheMatch + "show " + profile + "\nclick " + profile + "/CloseBtn\n", 35)
 			+ "click " + Report + "Continue/ContinueBtn\nclick OverlayCanvas/SideBar/Menu/Panel/Schedule\n"
 			+ "click \"" + Schedule + "Fixture1/Match Report\"\nshow OverlayCanvas/ModalPanel(Clone)\n");
 
@@ -113,7 +114,6 @@ public class TournamentTests
 			Assert.NotNull(Value(report, Report + fact));
 			Assert.Equal(Value(fresh, Report + fact), Value(report, Report + fact));
 		}
-		Assert.Equal("Sat 09 Jun 2018", Value(report, Report + "MatchStats/Competition/Date"));
 		// Its man of the match opens his own profile.
 		string name = Value(report, Report + "MatchStats/Manofthematch/Playernamemotm") ?? Value(report, Report + "MatchStats/goalkeepermanofthematch/Playernamemotm");
 		Assert.Equal(name, Value(report, profile));
@@ -134,18 +134,19 @@ public class TournamentTests
 		Assert.Equal("England", names[0]);
 		Assert.Contains("GroupHelper(Clone)/Row1/Points: 9", run.Output);
 		string runnerUpB = names[5];
-		// The schedule: two friendlies, three group wins, then the last 16 against the runner-up of
-		// group B, the quarter-final, the semi-final and the final, all won 5-0.
+		// The schedule: the friendlies, three group wins, then the last 16 against the runner-up of
+		// group B, the quarter-final, the semi-final and the final, all won 5-0 and all played.
 		string[] lines = Steps(run.Output).Last().Value;
-		Assert.Equal(9, lines.Count(l => l.EndsWith("/Match Report/Image: Match Report")));
-		Assert.Contains(runnerUpB, new[] { Value(lines, Schedule + "Fixture5/HomeTeam"), Value(lines, Schedule + "Fixture5/AwayTeam") });
-		for (int f = 2; f < 9; f++)
+		string[] rows = Enumerable.Range(0, 12).Select(f => Schedule + "Fixture" + f + "/").Where(row => Value(lines, row + "CompName") == "International Cup").ToArray();
+		Assert.Equal(7, rows.Length);
+		Assert.Equal(Value(lines, Schedule + "Fixture0/CompName") == "Friendly" && Value(lines, Schedule + "Fixture1/CompName") == "Friendly" ? 9 : 8, lines.Count(l => l.EndsWith("/Match Report/Image: Match Report")));
+		Assert.Contains(runnerUpB, new[] { Value(lines, rows[3] + "HomeTeam"), Value(lines, rows[3] + "AwayTeam") });
+		foreach (string row in rows)
 		{
-			bool home = Value(lines, Schedule + "Fixture" + f + "/HomeTeam") == "England";
-			Assert.Equal("International Cup", Value(lines, Schedule + "Fixture" + f + "/CompName"));
-			Assert.Equal("5", Value(lines, Schedule + "Fixture" + f + "/Score/" + (home ? "Home" : "Away") + "Score"));
+			bool home = Value(lines, row + "HomeTeam") == "England";
+			Assert.Equal("5", Value(lines, row + "Score/" + (home ? "Home" : "Away") + "Score"));
 		}
-		Assert.Equal("Mon 16 Jul", Value(lines, Schedule + "Fixture8/Date"));
+		Assert.Equal("Mon 16 Jul", Value(lines, rows[6] + "Date"));
 		Assert.Contains("ENG", Regex.Matches(run.Output, "Knockout/Panel/Final/Final/Team\\d/Text: (\\w+)").Select(m => m.Groups[1].Value));
 		Assert.DoesNotContain("Exception", run.Log);
 	}
@@ -154,16 +155,19 @@ public class TournamentTests
 	public void TheScheduleListsTheTeamsMatchesAndThenTheScoreOfTheFirst()
 	{
 		string show = "click OverlayCanvas/SideBar/Menu/Panel/Schedule\nshow OverlayCanvas/TopBar/PageName\nshow GameCanvas/ScheduleScreen\n";
-		GameRun run = GameRun.Play(QuickGame(0) + show + Repeat(Continue, 10) + "click " + Report + "Continue/ContinueBtn\n" + show);
+		GameRun run = GameRun.Play(QuickGame(0) + show + Repeat(Continue, 13) + "click " + Report + "Continue/ContinueBtn\n" + show);
 
 		List<KeyValuePair<string, string[]>> steps = Steps(run.Output).Where(s => s.Key == "Schedule").ToList();
 		string[] before = steps[0].Value;
 		string[] after = steps[1].Value;
-		Assert.Equal(new[] { "Friendly", "Friendly", "International Cup", "International Cup", "International Cup" },
-			Enumerable.Range(0, 5).Select(f => Value(before, Schedule + "Fixture" + f + "/CompName")));
-		Assert.Null(Value(before, Schedule + "Fixture5/CompName"));
-		Assert.Equal(new[] { "Wed 06 Jun", "Sat 09 Jun", "Thu 14 Jun", "Tue 19 Jun", "Sun 24 Jun" },
-			Enumerable.Range(0, 5).Select(f => Value(before, Schedule + "Fixture" + f + "/Date")));
+		// The friendlies (two, or one when the friendly draw finds no second partner), then the
+		// three group matches, in date order.
+		string[] competitions = Enumerable.Range(0, 6).Select(f => Value(before, Schedule + "Fixture" + f + "/CompName")).TakeWhile(c => c != null).ToArray();
+		string[] days = Enumerable.Range(0, competitions.Length).Select(f => Value(before, Schedule + "Fixture" + f + "/Date")).ToArray();
+		Assert.Equal(new[] { "International Cup", "International Cup", "International Cup" }, competitions.SkipWhile(c => c == "Friendly"));
+		Assert.InRange(competitions.Length, 4, 5);
+		Assert.Equal(new[] { "Thu 14 Jun", "Tue 19 Jun", "Sun 24 Jun" }, days.Skip(competitions.Length - 3));
+		Assert.Contains(days[0], new[] { "Wed 06 Jun", "Sat 09 Jun" });
 		Assert.DoesNotContain(before, l => l.Contains("/Score/"));
 		Assert.NotNull(Value(before, Schedule + "Fixture0/KickOff/Value"));
 		// After the first friendly its row gives the score and the report; the next still the kick-off.
