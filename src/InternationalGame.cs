@@ -1816,10 +1816,10 @@ partial class InternationalGame : MonoBehaviour {
                             clubsInvolved[1] = fix.clubid[0];
                             sentBiggestUpset = true;
                         }
-                        else if (GetClubRatingDifference(fix.clubid[0], fix.clubid[1]) > upsetSizeSecond && !sentBiggestUpset)
+                        else if (GetClubRatingDifference(fix.clubid[1], fix.clubid[0]) > upsetSizeSecond && !sentBiggestUpset)
                         {
                             megaUpsetFix = fix;
-                            upsetSizeSecond = GetClubRatingDifference(fix.clubid[0], fix.clubid[1]);
+                            upsetSizeSecond = GetClubRatingDifference(fix.clubid[1], fix.clubid[0]);
                             clubsInvolved[0] = fix.clubid[1];
                             clubsInvolved[1] = fix.clubid[0];
                         }
@@ -1887,10 +1887,10 @@ partial class InternationalGame : MonoBehaviour {
                             clubsInvolved[1] = fix.clubid[0];
                             sentBiggestUpset = true;
                         }
-                        else if (GetClubRatingDifference(fix.clubid[0], fix.clubid[1]) > upsetSizeSecond && !sentBiggestUpset)
+                        else if (GetClubRatingDifference(fix.clubid[1], fix.clubid[0]) > upsetSizeSecond && !sentBiggestUpset)
                         {
                             megaUpsetFix = fix;
-                            upsetSizeSecond = GetClubRatingDifference(fix.clubid[0], fix.clubid[1]);
+                            upsetSizeSecond = GetClubRatingDifference(fix.clubid[1], fix.clubid[0]);
                             clubsInvolved[0] = fix.clubid[1];
                             clubsInvolved[1] = fix.clubid[0];
                         }
