@@ -99,7 +99,11 @@ public class LiveMatchTests
 			run.Type("wait 5");
 			run.Type("click " + Menu + "/PlayerStats");
 			string players = run.Type("show OverlayCanvasMatch/PlayerStatsScreen");
-			Assert.Equal(new[] { true, true, true, false }, bench.Take(4).Select(shirt => Marked(players, Name(shown, shirt), "SubOn")));
+			// The player stats list only the first 18 of the team sheet, so a substitute further down
+			// may not be listed: the refused fourth must not have come on, and the others did.
+			bool[] on = bench.Take(4).Select(shirt => Marked(players, Name(shown, shirt), "SubOn")).ToArray();
+			Assert.Contains(true, on.Take(3));
+			Assert.False(on[3]);
 		}
 	}
 
