@@ -135,25 +135,12 @@ public class Schedule
 			game.g_LiveTable = new List<LiveTableOutput>();
 		}
 
-		// The set count is read on each pass, so sets filed while playing are still seen.
-		for (int x = 0; x < schedule.Count && schedule[x].Date <= game.CurrentDate; x++)
+		PlayUpTo(game.CurrentDate, userFixture, liveScores, (fix, date) =>
 		{
-			FixtureSet set = schedule[x];
-			foreach (Fixture fix in new List<Fixture>(set.Fixtures))
-			{
-				if (IsSameTie(fix, userFixture) || IsPlayed(fix))
-				{
-					continue;
-				}
-				game.PreFixture(fix, set.Date);
-				EngineQuick.PlayFixtureInt(fix, set.Date);
-				game.PostFixture(fix, set.Date);
-				if (liveScores && set.Date == userFixture.Time)
-				{
-					Matchday.SetTodaysFixturesLiveScores(fix, set.Date, userFixture);
-				}
-			}
-		}
+			game.PreFixture(fix, date);
+			EngineQuick.PlayFixtureInt(fix, date);
+			game.PostFixture(fix, date);
+		});
 
 		if (liveScores)
 		{
@@ -176,7 +163,20 @@ public class Schedule
 			game.g_LiveTable = new List<LiveTableOutput>();
 		}
 
-		for (int x = 0; x < schedule.Count && schedule[x].Date <= game.CurrentDate; x++)
+		PlayUpTo(game.CurrentDate, userFixture, liveScores, (fix, date) =>
+		{
+			Game.PreFixture(fix, date);
+			EngineQuick.PlayFixture(fix, date);
+			Game.PostFixture(fix, date);
+		});
+	}
+
+	// Plays every unplayed fixture of the sets up to today but the user's own tie, filling the live
+	// scores with the games that kick off with it. The set count is read on each pass, so sets filed
+	// while playing are still seen.
+	void PlayUpTo(DateTime today, Fixture userFixture, bool liveScores, Action<Fixture, DateTime> play)
+	{
+		for (int x = 0; x < schedule.Count && schedule[x].Date <= today; x++)
 		{
 			FixtureSet set = schedule[x];
 			foreach (Fixture fix in new List<Fixture>(set.Fixtures))
@@ -185,9 +185,7 @@ public class Schedule
 				{
 					continue;
 				}
-				Game.PreFixture(fix, set.Date);
-				EngineQuick.PlayFixture(fix, set.Date);
-				Game.PostFixture(fix, set.Date);
+				play(fix, set.Date);
 				if (liveScores && set.Date == userFixture.Time)
 				{
 					Matchday.SetTodaysFixturesLiveScores(fix, set.Date, userFixture);
