@@ -453,13 +453,13 @@ public class TacticsScreenInternational : MonoBehaviour
             if (posOffPitch == dragIx)
             {
                 //switch the captains etc....
-                PlayerInstructionSwap(dragId, hitId, hitIx);
+                PlayerInstructionSwap(dragId, hitId, dragIx);
             }
             else if (posOffPitch == hitIx)
             {
                 // The hit player is the starter going off, so his roles pass to the dragged
                 // player.
-                PlayerInstructionSwap(hitId, dragId, dragIx);
+                PlayerInstructionSwap(hitId, dragId, hitIx);
             }
             else
             {

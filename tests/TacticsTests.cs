@@ -32,9 +32,18 @@ public class TacticsTests
 		Assert.NotEqual(captains[0], captains[1]);
 		Assert.NotEqual(tempos[0], tempos[1]);
 
+		// A forward from the bench comes on for the penalty taker (a forward), and the free kick taker
+		// (a defender) goes to the bench for a defender: each role goes with the slot, then it is saved.
+		string taker = Holder(first.Output, "PenaltyTaker");
+		string freeKicks = Holder(first.Output, "FreeKicks");
+		string forward = Regex.Match(first.Output, Bench + @"(Player\d+)/PlayerShirt/Pos: F").Groups[1].Value;
+		string defender = Regex.Match(first.Output, Bench + @"(Player\d+)/PlayerShirt/Pos: D").Groups[1].Value;
 		GameRun second = GameRun.Play(Continue + Tactics + "show GameCanvas/TacticsScreen\n"
 			+ "drag " + Bench + reserve + "/PlayerShirt " + Pitch + keeper + "/PlayerShirt\n"
 			+ "drag " + Pitch + reserve + "/PlayerShirt " + Pitch + outfield + "/PlayerShirt\n"
+			+ "drag " + Bench + forward + "/PlayerShirt " + Pitch + taker + "/PlayerShirt\n"
+			+ "drag " + Pitch + freeKicks + "/PlayerShirt " + Bench + defender + "/PlayerShirt\n"
+			+ "click OverlayCanvas/SideBar/Menu/Panel/Settings\nclick \"OverlayCanvas/ModalPanel(Clone)/SettingsModal/BottomPanel/SettingsContents/Save/Button\"\n"
 			+ "click OverlayCanvas/SideBar/Menu/Panel/Overview\n" + Tactics + "show OverlayCanvas/TopBar/PageName\nshow GameCanvas/TacticsScreen\n", data);
 		Assert.Equal(new[] { captains[1], captains[1] }, Values(second.Output, "Captain"));
 		Assert.Equal(new[] { tempos[1], tempos[1] }, Values(second.Output, "Tempo"));
@@ -44,7 +53,19 @@ public class TacticsTests
 		Assert.Contains(Pitch + reserve + "/PlayerShirt/Pos: GK", after);
 		Assert.Contains(Bench + keeper + "/", after);
 		Assert.Contains(Pitch + outfield + "/", after);
+		ManagedClubInter saved = ES2.Load<InternationalGame>(System.IO.Path.Combine(data, "SM2018_save_INT") + "?tag=intergame").ManagedClub[0];
+		Assert.Equal("Player" + saved.PenaltyTakerID, forward);
+		Assert.Equal("Player" + saved.DeadballTakerID, defender);
+		Assert.Equal(new[] { saved.CaptainID, saved.PenaltyTakerID, saved.DeadballTakerID, saved.CornerTakerID, saved.PlaymakerID },
+			new[] { saved.Captain, saved.PenaltyTaker, saved.DeadballTaker, saved.CornerTaker, saved.Playmaker }.Select(slot => saved.Lineup[slot]));
 		Assert.DoesNotContain("Exception", first.Log + second.Log);
+	}
+
+	// The pitch player who holds a role in the first tactics shown: the one whose name ends the role's.
+	static string Holder(string output, string role)
+	{
+		string name = Values(output, role)[0];
+		return Regex.Matches(output, Pitch + @"(Player\d+)/PlayerShirt/PlayerNameBox/Text: (.+)").First(m => name.EndsWith(" " + m.Groups[2].Value)).Groups[1].Value;
 	}
 
 	static string[] Values(string output, string option)
