@@ -1,12 +1,11 @@
 using System.Collections.Generic;
-using SimpleJSON;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
 
 /// <summary>
 /// The in-app store (Unity IAP): the products the shop screens sell, their store prices, and
-/// buying them. A paid purchase is sent to the game's server, which decides what it grants.
+/// buying them.
 /// </summary>
 public class Shop : IStoreListener
 {
@@ -89,38 +88,9 @@ public class Shop : IStoreListener
 		this.controller = controller;
 	}
 
-	public void OnInitializeFailed(InitializationFailureReason error)
-	{
-		Debug.Log("Shop: the store did not start: " + error);
-	}
-
 	public void OnPurchaseFailed(Product product, PurchaseFailureReason reason)
 	{
 		RestoreLabel();
 		Helpers.ShowToast(Translation.GetText("purchase-failed"));
-	}
-
-	public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e)
-	{
-		RestoreLabel();
-		Dictionary<string, string> data = new Dictionary<string, string>();
-		data.Add("action", "purchase");
-		data.Add("productid", e.purchasedProduct.definition.id);
-		data.Add("transactionid", e.purchasedProduct.transactionID);
-		data.Add("custid", PlayerPrefs.GetString("prefservercid"));
-		new AjaxRequest().Post(data, PurchaseCallback);
-		return PurchaseProcessingResult.Complete;
-	}
-
-	static void PurchaseCallback(WWW response)
-	{
-		JSONNode answer = JSON.Parse(response.text);
-		if (answer == null || !answer["success"].AsBool)
-		{
-			Helpers.ShowToast(Translation.GetText("purchase-failed"));
-			return;
-		}
-		// The server answers with the account's new credit balance.
-		Game.instance.SaveSMCreditValue(answer["CustomerSPData"]["Credits"].AsInt);
 	}
 }

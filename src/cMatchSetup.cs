@@ -9,8 +9,6 @@ public class cMatchSetup
 
 	public class cDimensions
 	{
-		public float length = 104f;
-		public float width = 68f;
 		public float centreCircle = 9.15f;
 		public float penaltyspot = 11f;
 		/// <summary>

@@ -42,6 +42,7 @@ public class ServicesTests
 		string data = GameRun.NewDataFolder();
 		GameRun run = GameRun.Play("click GameCanvas/MainMenu/FacebookConnect/FBButton\nclick GameCanvas/MainMenu/FacebookConnect/FBButton\n", data);
 
+		Assert.Contains("Facebook login asked: public_profile, email", run.Log);
 		Assert.DoesNotContain("facebooklogin", Requests(data));
 		Assert.DoesNotContain("preffacebookid", Prefs(data));
 		Assert.DoesNotContain("Exception", run.Log);

@@ -1,8 +1,9 @@
 // Stands in for the UI effects package (Coffee.UIEffects). src/ imports the namespace but asks nothing of
-// its components, so only the effect component itself is here; it draws nothing.
+// it, so it only has to exist; a namespace is seen from another assembly only through a type in it,
+// hence the marker.
 namespace Coffee.UIEffects
 {
-	public class UIEffect : UnityEngine.MonoBehaviour
+	internal static class NamespaceMarker
 	{
 	}
 }

@@ -1,6 +1,6 @@
-// Stands in for the Facebook SDK (sign-in). Nothing reaches Facebook: login answers cancelled,
-// unless a test has set FB.TestUserId, in which case it completes as that user. A graph call
-// answers only the id of the logged-in user, so an asked-for email is never there.
+// Stands in for the Facebook SDK (sign-in). Nothing reaches Facebook: a login asked is logged and
+// answers cancelled, unless a test has set FB.TestUserId, in which case it completes as that user.
+// A graph call answers only the id of the logged-in user, so an asked-for email is never there.
 using System;
 using System.Collections.Generic;
 
@@ -12,9 +12,7 @@ namespace Facebook.Unity
 
 	public enum HttpMethod
 	{
-		GET,
-		POST,
-		DELETE
+		GET
 	}
 
 	public interface IResult
@@ -72,6 +70,7 @@ namespace Facebook.Unity
 
 		public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
 		{
+			UnityEngine.Debug.Log("Facebook login asked: " + string.Join(", ", permissions));
 			Result result = new Result { ResultDictionary = new Dictionary<string, object>() };
 			if (TestUserId == null)
 			{

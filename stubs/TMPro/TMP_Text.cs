@@ -1,5 +1,5 @@
-// Stands in for TextMeshPro's TMPro.TMP_Text and TextMeshProUGUI: text components, printed by the frame
-// loop's `show` like UnityEngine.UI.Text.
+// Stands in for TextMeshPro's TMPro.TMP_Text: a text component, printed by the frame loop's `show` like
+// UnityEngine.UI.Text.
 using UnityEngine.UI;
 
 namespace TMPro
@@ -7,9 +7,5 @@ namespace TMPro
 	public abstract class TMP_Text : MaskableGraphic
 	{
 		public string text { get; set; } = string.Empty;
-	}
-
-	public class TextMeshProUGUI : TMP_Text
-	{
 	}
 }

@@ -1,4 +1,4 @@
-// Stands in for Unity's audio: AudioSource, AudioClip and UnityEngine.Audio.AudioMixer. No sound is
+// Stands in for Unity's audio: AudioSource, AudioClip and the namespace UnityEngine.Audio. No sound is
 // played here; a source keeps what it was asked (its clip, volume, looping, and playing or not).
 namespace UnityEngine
 {
@@ -46,8 +46,9 @@ namespace UnityEngine
 
 namespace UnityEngine.Audio
 {
-	// UI.cs imports this namespace but asks nothing of the mixer.
-	public class AudioMixer : Object
+	// UI.cs imports this namespace but asks nothing of it; a namespace is seen from another assembly
+	// only through a type in it, hence the marker.
+	internal static class NamespaceMarker
 	{
 	}
 }

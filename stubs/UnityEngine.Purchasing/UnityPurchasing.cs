@@ -1,39 +1,17 @@
 // Stands in for Unity IAP (billing). The store knows the products the game configures and
-// nothing else: no prices, and every purchase is answered failed (unpaid). Only a test's own call
-// to UnityPurchasing.TestCompletePurchase hands a purchase to the game as paid.
+// nothing else: no prices, and every purchase is answered failed (unpaid).
 using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
 {
 	public enum ProductType
 	{
-		Consumable,
-		NonConsumable
-	}
-
-	public enum PurchaseProcessingResult
-	{
-		Complete,
-		Pending
+		Consumable
 	}
 
 	public enum PurchaseFailureReason
 	{
-		PurchasingUnavailable,
-		ExistingPurchasePending,
-		ProductUnavailable,
-		SignatureInvalid,
-		UserCancelled,
-		PaymentDeclined,
-		DuplicateTransaction,
-		Unknown
-	}
-
-	public enum InitializationFailureReason
-	{
-		PurchasingUnavailable,
-		NoProductsAvailable,
-		AppNotKnown
+		PaymentDeclined
 	}
 
 	public class StandardPurchasingModule
@@ -83,7 +61,6 @@ namespace UnityEngine.Purchasing
 		public ProductDefinition definition { get; private set; }
 		public ProductMetadata metadata { get; private set; }
 		public bool availableToPurchase { get { return true; } }
-		public string transactionID { get; internal set; }
 	}
 
 	public class ProductCollection
@@ -101,16 +78,6 @@ namespace UnityEngine.Purchasing
 		}
 	}
 
-	public class PurchaseEventArgs
-	{
-		internal PurchaseEventArgs(Product product)
-		{
-			purchasedProduct = product;
-		}
-
-		public Product purchasedProduct { get; private set; }
-	}
-
 	public interface IExtensionProvider
 	{
 	}
@@ -125,8 +92,6 @@ namespace UnityEngine.Purchasing
 	public interface IStoreListener
 	{
 		void OnInitialized(IStoreController controller, IExtensionProvider extensions);
-		void OnInitializeFailed(InitializationFailureReason error);
-		PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
 		void OnPurchaseFailed(Product product, PurchaseFailureReason reason);
 	}
 
@@ -148,25 +113,10 @@ namespace UnityEngine.Purchasing
 			}
 		}
 
-		static Store store;
-
 		public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
 		{
-			store = new Store { listener = listener, products = new ProductCollection(builder.products) };
+			Store store = new Store { listener = listener, products = new ProductCollection(builder.products) };
 			listener.OnInitialized(store, store);
-		}
-
-		/// <summary>
-		/// For tests only: hands the game a paid purchase of the product, as the store would after
-		/// a payment. Returns what the game answered, or null when the store or product is unknown.
-		/// </summary>
-		public static PurchaseProcessingResult? TestCompletePurchase(string productId)
-		{
-			Product product = store == null ? null : store.products.WithID(productId);
-			if (product == null)
-				return null;
-			product.transactionID = "test-" + productId;
-			return store.listener.ProcessPurchase(new PurchaseEventArgs(product));
 		}
 	}
 }

@@ -9,18 +9,6 @@ namespace UnityEngine.UI
 	{
 		public Color normalColor { get; set; }
 		public Color disabledColor { get; set; }
-
-		// Unity's default tints: white, and a half-transparent light grey when disabled.
-		public static ColorBlock defaultColorBlock
-		{
-			get
-			{
-				ColorBlock block = new ColorBlock();
-				block.normalColor = new Color(1f, 1f, 1f, 1f);
-				block.disabledColor = new Color(200f / 255f, 200f / 255f, 200f / 255f, 128f / 255f);
-				return block;
-			}
-		}
 	}
 
 	public class Selectable : UIBehaviour
@@ -35,7 +23,8 @@ namespace UnityEngine.UI
 
 		public bool interactable { get; set; } = true;
 		public Transition transition { get; set; } = Transition.ColorTint;
-		public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
+		// Unity's default tints: white, and a half-transparent light grey when disabled.
+		public ColorBlock colors { get; set; } = new ColorBlock { normalColor = new Color(1f, 1f, 1f, 1f), disabledColor = new Color(200f / 255f, 200f / 255f, 200f / 255f, 128f / 255f) };
 
 		// With no event system and no keyboard focus here, selecting a control changes nothing.
 		public void Select()

@@ -69,11 +69,6 @@ namespace UnityEngine
 			return a > b ? a : b;
 		}
 
-		public static int Max(int a, int b)
-		{
-			return a > b ? a : b;
-		}
-
 		public static int Clamp(int value, int min, int max)
 		{
 			return value < min ? min : value > max ? max : value;

@@ -75,11 +75,6 @@ namespace UnityEngine
 			this.content = content;
 		}
 
-		public byte[] bytes
-		{
-			get { return (byte[])content.Clone(); }
-		}
-
 		public string text
 		{
 			get { return new UTF8Encoding(false).GetString(content).TrimStart('\uFEFF'); }
