@@ -1070,7 +1070,7 @@ public class cSoccerEngine
 			{
 				if (t.onPitch(p))
 				{
-					float drain = t.tactics.lineUp[p] == 1 ? 0.05f : (0.2f + (20 - P(side, p).stamina) * 0.008f) * press;
+					float drain = t.tactics.lineUp[p] == 1 ? 0.05f : (0.2f + (20 - Own(side, p, P(side, p).stamina, false)) * 0.008f) * press;
 					fitF[side][p] = Math.Max(20, fitF[side][p] - mins * drain);
 				}
 				ps[p].fitness = (float)Math.Round(fitF[side][p]);
@@ -1098,6 +1098,17 @@ public class cSoccerEngine
 	}
 
 	/// <summary>
+	/// A field of the player's own kind (a keeper's keeper fields, an outfielder's outfield fields)
+	/// left at 0, as LoadTeamToSE leaves the managed side's stamina and, at home, its passing,
+	/// crossing, corners and distribution, has no effect: neutral stands in, the 10 that the actions
+	/// measure from, or what takes the field out of its mean. The other kind's are read as they are.
+	/// </summary>
+	private float Own(string side, int p, float value, bool keeperField, float neutral = 10)
+	{
+		return value == 0 && ((P(side, p).pos & 1) != 0) == keeperField ? neutral : value;
+	}
+
+	/// <summary>
 	/// How fit and well the player is, 0.42 to 1.
 	/// </summary>
 	private float Form(string side, int player)
@@ -1108,7 +1119,7 @@ public class cSoccerEngine
 	private float PassSkill(string side, int p)
 	{
 		SeFixtureInfo.SePlayerInfo i = P(side, p);
-		float s = match.teams[side].tactics.lineUp[p] == 1 ? i.distribution : (i.passing * 2 + i.control + i.creativity) / 4;
+		float s = match.teams[side].tactics.lineUp[p] == 1 ? Own(side, p, i.distribution, true) : (Own(side, p, i.passing, false, (i.control + i.creativity) / 2) * 2 + i.control + i.creativity) / 4;
 		return s * Form(side, p);
 	}
 
@@ -1139,7 +1150,7 @@ public class cSoccerEngine
 	private float Cross(string side, int p)
 	{
 		SeFixtureInfo.SePlayerInfo i = P(side, p);
-		return (i.crossing * 2 + i.passing) / 3 * Form(side, p);
+		return (Own(side, p, i.crossing, false) * 2 + Own(side, p, i.passing, false)) / 3 * Form(side, p);
 	}
 
 	private float Keeping(string side, int p)
@@ -1154,7 +1165,7 @@ public class cSoccerEngine
 	private float Skill(string side, int p, int which)
 	{
 		SeFixtureInfo.SePlayerInfo i = P(side, p);
-		float s = which == 3 ? i.corners : which == 4 ? i.freekicks : which == 5 ? i.penalties : which == 6 ? i.longshots : i.savingPenalties;
+		float s = which == 3 ? Own(side, p, i.corners, false) : which == 4 ? i.freekicks : which == 5 ? i.penalties : which == 6 ? i.longshots : i.savingPenalties;
 		return s * Form(side, p);
 	}
 

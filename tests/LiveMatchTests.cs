@@ -125,12 +125,35 @@ public class LiveMatchTests
 		Assert.True(goals > 0);
 	}
 
-	// Plays a whole match between two even sides, answering every question the engine asks at once.
-	static cSoccerEngine Play(int seed)
+	[Fact]
+	public void TheManagedSideLoadedWithFieldsAtZeroHoldsAnEvenSide()
+	{
+		// LoadTeamToSE leaves the managed side's stamina and, at home, its passing (crossing, corners
+		// and distribution too) at 0, which has no effect: the even sides stay even.
+		int scored = 0;
+		int conceded = 0;
+		for (int seed = 1; seed <= 100; seed++)
+		{
+			SeFixtureInfo.SeFixtureInfoTeamData home = Side("Home");
+			foreach (SeFixtureInfo.SePlayerInfo player in home.players)
+			{
+				player.passing = 0;
+				player.stamina = 0;
+			}
+			cSoccerEngine engine = Play(seed, home);
+			scored += engine.matchStats.teams["home"].score;
+			conceded += engine.matchStats.teams["away"].score;
+		}
+		Assert.True(scored * 5 > conceded * 4, scored + " - " + conceded);
+	}
+
+	// Plays a whole match between two even sides (or the home side given), answering every question
+	// the engine asks at once.
+	static cSoccerEngine Play(int seed, SeFixtureInfo.SeFixtureInfoTeamData home = null)
 	{
 		SeController controller = new SeController();
 		controller.seFixInfo = new SeFixtureInfo();
-		controller.seFixInfo.fixtureInfo.home = Side("Home");
+		controller.seFixInfo.fixtureInfo.home = home ?? Side("Home");
 		controller.seFixInfo.fixtureInfo.away = Side("Away");
 		cSoccerEngine engine = new cSoccerEngine(seed, controller);
 		for (int i = 0; i < 10000 && !engine.match.finished; i++)
@@ -153,7 +176,7 @@ public class LiveMatchTests
 			{
 				id = p, surName = name + p, pos = keeper ? 1 : 2, rating = 70,
 				handling = keeper ? 14 : 0, shotStopping = keeper ? 14 : 0, oneOnOnes = keeper ? 14 : 0,
-				passing = 12, finishing = 12, tackling = 12, pace = 12, dribbling = 12, positioning = 12, stamina = 14
+				passing = 12, control = 12, creativity = 12, finishing = 12, tackling = 12, pace = 12, dribbling = 12, positioning = 12, stamina = 14
 			};
 		}
 		return side;
