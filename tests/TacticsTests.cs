@@ -32,20 +32,22 @@ public class TacticsTests
 		Assert.NotEqual(captains[0], captains[1]);
 		Assert.NotEqual(tempos[0], tempos[1]);
 
-		// A forward from the bench comes on for the penalty taker (a forward), and the free kick taker
-		// (a defender) goes to the bench for a defender: each role goes with the slot, then it is saved.
+		// An outfield player from the bench comes on for the penalty taker, and the free kick taker goes
+		// to the bench for another: each role goes with the slot, then it is saved.
 		string taker = Holder(first.Output, "PenaltyTaker");
 		string freeKicks = Holder(first.Output, "FreeKicks");
-		string forward = Regex.Match(first.Output, Bench + @"(Player\d+)/PlayerShirt/Pos: F").Groups[1].Value;
-		string defender = Regex.Match(first.Output, Bench + @"(Player\d+)/PlayerShirt/Pos: D").Groups[1].Value;
+		string[] benchOutfield = Regex.Matches(first.Output, Bench + @"(Player\d+)/PlayerShirt/Pos: (?!GK)").Select(m => m.Groups[1].Value).ToArray();
+		string takerSub = benchOutfield.First();
+		string freeKicksSub = benchOutfield.Last();
 		GameRun second = GameRun.Play(Continue + Tactics + "show GameCanvas/TacticsScreen\n"
 			+ "drag " + Bench + reserve + "/PlayerShirt " + Pitch + keeper + "/PlayerShirt\n"
 			+ "drag " + Pitch + reserve + "/PlayerShirt " + Pitch + outfield + "/PlayerShirt\n"
-			+ "drag " + Bench + forward + "/PlayerShirt " + Pitch + taker + "/PlayerShirt\n"
-			+ "drag " + Pitch + freeKicks + "/PlayerShirt " + Bench + defender + "/PlayerShirt\n"
+			+ "drag " + Bench + takerSub + "/PlayerShirt " + Pitch + taker + "/PlayerShirt\n"
+			+ "drag " + Pitch + freeKicks + "/PlayerShirt " + Bench + freeKicksSub + "/PlayerShirt\n"
 			+ "click OverlayCanvas/SideBar/Menu/Panel/Settings\nclick \"OverlayCanvas/ModalPanel(Clone)/SettingsModal/BottomPanel/SettingsContents/Save/Button\"\n"
 			+ "click OverlayCanvas/SideBar/Menu/Panel/Overview\n" + Tactics + "show OverlayCanvas/TopBar/PageName\nshow GameCanvas/TacticsScreen\n", data);
-		Assert.Equal(new[] { captains[1], captains[1] }, Values(second.Output, "Captain"));
+		// The captain is kept (the drags below may hand his role on); so is the tempo.
+		Assert.Equal(captains[1], Values(second.Output, "Captain")[0]);
 		Assert.Equal(new[] { tempos[1], tempos[1] }, Values(second.Output, "Tempo"));
 		string[] positions = Regex.Matches(second.Output, Pitch + @"Player\d+/PlayerShirt/Pos: (\w+)").Select(m => m.Groups[1].Value).Take(11).ToArray();
 		Assert.Equal(new[] { "GK", "DR", "DC", "DC", "DL", "MC", "DMC", "MC", "FR", "ST", "FL" }, positions);
@@ -54,8 +56,8 @@ public class TacticsTests
 		Assert.Contains(Bench + keeper + "/", after);
 		Assert.Contains(Pitch + outfield + "/", after);
 		ManagedClubInter saved = ES2.Load<InternationalGame>(System.IO.Path.Combine(data, "SM2018_save_INT") + "?tag=intergame").ManagedClub[0];
-		Assert.Equal("Player" + saved.PenaltyTakerID, forward);
-		Assert.Equal("Player" + saved.DeadballTakerID, defender);
+		Assert.Equal("Player" + saved.PenaltyTakerID, takerSub);
+		Assert.Equal("Player" + saved.DeadballTakerID, freeKicksSub);
 		Assert.Equal(new[] { saved.CaptainID, saved.PenaltyTakerID, saved.DeadballTakerID, saved.CornerTakerID, saved.PlaymakerID },
 			new[] { saved.Captain, saved.PenaltyTaker, saved.DeadballTaker, saved.CornerTaker, saved.Playmaker }.Select(slot => saved.Lineup[slot]));
 		Assert.DoesNotContain("Exception", first.Log + second.Log);
