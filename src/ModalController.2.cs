@@ -427,19 +427,6 @@ public partial class ModalController : MonoBehaviour {
 					// An international career saves directly through SaveInt.
 					SaveInt.SaveData(true);
 				});
-				// The matchday type and forced results rows, on the Settings toggles.
-				contents.transform.Find("MatchdayType").gameObject.SetActive(true);
-				Text matchdayTypeText = contents.transform.Find("MatchdayType/Button/Text").GetComponent<Text>();
-				matchdayTypeText.text = InternationalGame.Instance.ManagedClub[InternationalGame.Instance.g_currUser].MatchdayType == 0 ? "Quick Engine" : "2D Pitch";
-				contents.transform.Find("MatchdayType/Button").GetComponent<Button>().onClick.AddListener(delegate {
-					Settings.ToggleMatchdayType(matchdayTypeText);
-				});
-				contents.transform.Find("ForceResults").gameObject.SetActive(true);
-				Text forceResultsText = contents.transform.Find("ForceResults/Button/Text").GetComponent<Text>();
-				forceResultsText.text = Settings.GetForceResultsText();
-				contents.transform.Find("ForceResults/Button").GetComponent<Button>().onClick.AddListener(delegate {
-					Settings.ToggleForceResults(forceResultsText);
-				});
 			}
 		} else {
 			contents.transform.Find("MatchdayType").gameObject.SetActive(false);

@@ -1,5 +1,3 @@
-using System.IO;
-using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -8,38 +6,25 @@ public class EndGameTests
 	[Fact]
 	public void AfterTheFinalTheEndScreenNamesTheWinnerThenTheStatsLeadBackToTheMenu()
 	{
-		const string settings = "OverlayCanvas/ModalPanel(Clone)/SettingsModal";
-		StringBuilder commands = new StringBuilder();
-		commands.Append("click GameCanvas/MainMenu/InternationalMode/IntGameBtn\n");
-		commands.Append("click GameCanvas/TeamSelectScreen/GroupList/GroupListView/ScrollView/GroupListContent/Group0/Team2\n");
-		commands.Append("click GameCanvas/TeamSelectScreen/TeamInfo/FreePlayBtn\nwait 5\n");
-		// Quick matches, always lost: the managed team is out after the group stage.
-		commands.Append("click OverlayCanvas/SideBar/Menu/Panel/Settings\n");
-		commands.Append("click " + settings + "/BottomPanel/SettingsContents/MatchdayType/Button\n");
-		commands.Append("click " + settings + "/BottomPanel/SettingsContents/ForceResults/Button\n");
-		commands.Append("click " + settings + "/BottomPanel/SettingsContents/ForceResults/Button\n");
-		commands.Append("click " + settings + "/TopPanel/CloseBtn\n");
-		for (int i = 0; i < 300; i++)
-		{
-			commands.Append("click OverlayCanvas/TopBar/ContinueBtn\nclick GameCanvas/TacticsScreen/AutoPickButton\n");
-			commands.Append("show GameCanvas/EndGameScreen/WinnerInfo\nclick GameCanvas/EndGameScreen/ContinueBtn\n");
-		}
-		commands.Append("show GameCanvas/StatsScreen/Panel/CompStats/Winner\nshow GameCanvas/StatsScreen/Panel/TeamStats/CompStatus\n");
-		commands.Append("click GameCanvas/StatsScreen/Panel/BottomPanel/ReturnMainMenuBtn\nwait 2\nshow GameCanvas/MainMenu\n");
-		string data = GameRun.NewDataFolder();
+		WholeTournament played = WholeTournament.Played.Value;
 
-		GameRun run = GameRun.Play(commands.ToString(), data);
-
-		// Shown once, after the final, with the team that won it.
-		MatchCollection endScreen = Regex.Matches(run.Output, "EndGameScreen/WinnerInfo/TeamName: (.+)");
-		Assert.Single(endScreen);
-		string winner = endScreen[0].Groups[1].Value;
-		Assert.NotEqual("Egypt", winner);
-		Assert.Contains("CompStats/Winner/Value: " + winner, run.Output);
-		Assert.Contains("TeamStats/CompStatus/Value: Out in the group stage", run.Output);
+		// Shown on the final's day, with one of its two sides; the stats name both.
+		Assert.Contains("Game Date: Mon 16 Jul 2018", played.EndScreen);
+		string winner = Regex.Match(played.EndScreen, "EndGameScreen/WinnerInfo/TeamName: (.+)").Groups[1].Value;
+		string home = Regex.Match(played.FinalDay, "/HomeName: (.+)").Groups[1].Value;
+		string away = Regex.Match(played.FinalDay, "/AwayName: (.+)").Groups[1].Value;
+		Assert.Contains(winner, new[] { home, away });
+		Assert.Contains("CompStats/Winner/Value: " + winner + "\n", played.Stats);
+		Assert.Contains("CompStats/Second/Value: " + (winner == home ? away : home) + "\n", played.Stats);
+		// How far the team went: out after its three group matches, or after the last 16, the
+		// quarter-finals or the semi-finals (then the play-off), or in the final.
+		int matches = Regex.Matches(played.Schedule, "/CompName: International Cup\n").Count;
+		string status = winner == "England" ? "Winner" : home == "England" || away == "England" ? "Runner-up"
+			: new[] { "Out in the group stage", "Out in the last 16", "Out in the quarter-finals", null, "Out in the semi-finals" }[matches - 3];
+		Assert.Contains("TeamStats/CompStatus/Value: " + status + "\n", played.Stats);
 		// Back at the start screen, with the finished game's save gone.
-		Assert.Contains("GameCanvas/MainMenu/InternationalMode/IntGameBtn/Text: International Mode", run.Output);
-		Assert.Empty(Directory.GetFiles(data, "SM2018_save_INT*", SearchOption.AllDirectories));
-		Assert.DoesNotContain("Exception", run.Log);
+		Assert.Contains("GameCanvas/MainMenu/InternationalMode/IntGameBtn/Text: International Mode", played.Menu);
+		Assert.False(played.SaveKept);
+		Assert.DoesNotContain("Exception", played.Log);
 	}
 }

@@ -1,4 +1,3 @@
-using System.Text;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -64,23 +63,13 @@ public class InboxTests
 	[Fact]
 	public void TheGroupStageSendsItsNewsAndTheLeadingPlayers()
 	{
-		StringBuilder commands = new StringBuilder(NewGame);
-		commands.Append("click OverlayCanvas/SideBar/Menu/Panel/Settings\n");
-		commands.Append("click OverlayCanvas/ModalPanel(Clone)/SettingsModal/BottomPanel/SettingsContents/MatchdayType/Button\n");
-		commands.Append("click OverlayCanvas/ModalPanel(Clone)/SettingsModal/TopPanel/CloseBtn\n");
-		for (int i = 0; i < 200; i++)
-		{
-			commands.Append(Continue + "click GameCanvas/TacticsScreen/AutoPickButton\n");
-		}
-		commands.Append("click OverlayCanvas/SideBar/Menu/Panel/Overview\nshow " + Inbox + "\n");
+		WholeTournament played = WholeTournament.Played.Value;
 
-		GameRun run = GameRun.Play(commands.ToString());
-
-		Assert.Contains("MessageHeader: Group A complete", run.Output);
-		Assert.Contains("MessageHeader: Group H complete", run.Output);
-		Assert.Contains("MessageHeader: Group stage complete", run.Output);
-		Assert.Matches("MessageHeader: .+ (leads the scoring|leads the assists|keeps them out)", run.Output);
-		Assert.DoesNotContain("ERROR: Message type", run.Output);
-		Assert.DoesNotContain("Exception", run.Log);
+		Assert.Contains("MessageHeader: Group A complete", played.Inbox);
+		Assert.Contains("MessageHeader: Group H complete", played.Inbox);
+		Assert.Contains("MessageHeader: Group stage complete", played.Inbox);
+		Assert.Matches("MessageHeader: .+ (leads the scoring|leads the assists|keeps them out)", played.Inbox);
+		Assert.DoesNotContain("ERROR: Message type", played.Inbox);
+		Assert.DoesNotContain("Exception", played.Log);
 	}
 }

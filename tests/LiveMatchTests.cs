@@ -194,7 +194,9 @@ sealed class LiveRun : IDisposable
 	readonly Process process;
 	readonly System.Threading.Tasks.Task<string> log;
 
-	LiveRun()
+	public readonly List<string> Reports = new List<string>();
+
+	LiveRun(string dataFolder)
 	{
 		DirectoryInfo framework = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
 		string program = Path.Combine(framework.Parent.Parent.Parent.Parent.FullName, "start", "bin", framework.Parent.Name, framework.Name, "Start.dll");
@@ -205,7 +207,7 @@ sealed class LiveRun : IDisposable
 			RedirectStandardError = true,
 			UseShellExecute = false
 		};
-		start.Environment["UNITY_PERSISTENT_DATA_PATH"] = GameRun.NewDataFolder();
+		start.Environment["UNITY_PERSISTENT_DATA_PATH"] = dataFolder ?? GameRun.NewDataFolder();
 		process = Process.Start(start);
 		log = process.StandardError.ReadToEndAsync();
 	}
@@ -215,10 +217,7 @@ sealed class LiveRun : IDisposable
 	// messages of the days before may take more steps.
 	public static LiveRun ToFirstMatch()
 	{
-		LiveRun run = new LiveRun();
-		run.Type("click GameCanvas/MainMenu/InternationalMode/IntGameBtn");
-		run.Type("click GameCanvas/TeamSelectScreen/TeamInfo/FreePlayBtn");
-		run.Type("wait 5");
+		LiveRun run = NewGame();
 		for (int i = 0; i < 30 && !run.Type("show OverlayCanvasMatch/MatchOverlay").Contains("ScorePanel/HomeScore: 0"); i++)
 		{
 			run.Type("click GameCanvas/TacticsScreen/AutoPickButton");
@@ -226,6 +225,64 @@ sealed class LiveRun : IDisposable
 		}
 		Assert.Contains("ScorePanel/HomeScore: 0", run.Type("show OverlayCanvasMatch/MatchOverlay"));
 		return run;
+	}
+
+	// A new game with England (the team picked at first) in free play, on its first day.
+	public static LiveRun NewGame(string dataFolder = null)
+	{
+		LiveRun run = new LiveRun(dataFolder);
+		run.Type("click GameCanvas/MainMenu/InternationalMode/IntGameBtn");
+		run.Type("click GameCanvas/TeamSelectScreen/TeamInfo/FreePlayBtn");
+		run.Type("wait 5");
+		return run;
+	}
+
+	// Goes on as a player does until `stop` holds of what is shown (the top bar, or the report of a
+	// match just played) and gives that back. The assistant picks the line-up when the tactics
+	// screen asks for one; each match of the managed side is watched live, sped up, to full time
+	// (half time, injuries and red cards confirmed on the tactics screen), and its report is read
+	// (kept in Reports) and left for the day's results.
+	public string PlayOn(Func<string, bool> stop)
+	{
+		const string Match = "OverlayCanvasMatch/MatchOverlay";
+		for (int step = 0; step < 600; step++)
+		{
+			string shown = Type("show OverlayCanvas/TopBar");
+			if (Type("show " + Match).Contains("ScorePanel/HomeScore: "))
+			{
+				for (int i = 0; i < 3; i++)
+				{
+					Type("click " + Match + "/MatchDayTopPanel_Desktop/MatchControls/Speed");
+				}
+				for (int i = 0; i < 200 && !Type("show " + Match + "/ContinueBtn").Contains("ContinueBtn/Text: Continue"); i++)
+				{
+					Type("click " + Match + "/MatchDayTopPanel_Desktop/TacticsControls/ConfirmBtn");
+					Type("wait 10");
+				}
+				Type("click " + Match + "/ContinueBtn");
+				Type("wait 5");
+				shown = Type("show GameCanvas/MatchReportScreen/TopPanel") + Type("show GameCanvas/MatchReportScreen/MatchStats/Competition");
+				Reports.Add(shown);
+			}
+			if (stop(shown))
+			{
+				return shown;
+			}
+			if (shown.Contains("PageName: Tactics"))
+			{
+				Type("click GameCanvas/TacticsScreen/AutoPickButton");
+			}
+			// The report hides the top bar and has a continue button of its own.
+			Type(shown.Contains("OverlayCanvas/TopBar/") ? "click OverlayCanvas/TopBar/ContinueBtn" : "click GameCanvas/MatchReportScreen/Continue/ContinueBtn");
+		}
+		throw new InvalidOperationException("the game did not get to what was looked for");
+	}
+
+	// Plays on to the report of the managed side's next match and gives it back.
+	public string NextReport()
+	{
+		int played = Reports.Count;
+		return PlayOn(shown => Reports.Count > played);
 	}
 
 	public string Type(string command)

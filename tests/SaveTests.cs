@@ -25,19 +25,24 @@ public class SaveTests
 	public void ContinueRestoresTheGameAsItWasSaved()
 	{
 		string data = GameRun.NewDataFolder();
-		string play = NewGame + "click OverlayCanvas/SideBar/Menu/Panel/Settings\nclick " + Settings + "BottomPanel/SettingsContents/MatchdayType/Button\nclick " + Settings + "TopPanel/CloseBtn\n"
-			+ string.Concat(Enumerable.Repeat("click GameCanvas/TacticsScreen/AutoPickButton\nclick OverlayCanvas/TopBar/ContinueBtn\n", 12))
-			+ "click OverlayCanvas/SideBar/Menu/Panel/Settings\nclick " + Settings + "BottomPanel/SettingsContents/Save/Button\nclick " + Settings + "TopPanel/CloseBtn\n";
-		GameRun first = GameRun.Play(play + View, data);
+		string first;
+		// The first match watched live, then the game saved from the settings.
+		using (LiveRun run = LiveRun.NewGame(data))
+		{
+			run.NextReport();
+			run.Type("click GameCanvas/MatchReportScreen/Continue/ContinueBtn");
+			run.Type("click OverlayCanvas/SideBar/Menu/Panel/Settings\nclick " + Settings + "BottomPanel/SettingsContents/Save/Button\nclick " + Settings + "TopPanel/CloseBtn");
+			first = run.Type(View);
+		}
 		GameRun second = GameRun.Play("click GameCanvas/MainMenu/InternationalMode/IntGameBtn\nshow OverlayCanvas\nclick " + Modal + "IntGameBtn\n" + View, data);
 
-		string team = Lines(first.Output, "OverlayCanvas/TopBar/TeamName: ").First().Substring("OverlayCanvas/TopBar/TeamName: ".Length);
+		string team = Lines(first, "OverlayCanvas/TopBar/TeamName: ").First().Substring("OverlayCanvas/TopBar/TeamName: ".Length);
 		Assert.Contains(Modal + "GameDetails/TeamName: " + team, second.Output);
-		Assert.DoesNotContain("Game Date: Fri 01 Jun 2018", first.Output);
-		Assert.NotEmpty(Lines(first.Output, "GameCanvas/ScheduleScreen/Schedule/ScheduleContainer/ScrollView/SchedulePanel/Fixture0/Score/"));
+		Assert.DoesNotContain("Game Date: Fri 01 Jun 2018", first);
+		Assert.NotEmpty(Lines(first, "GameCanvas/ScheduleScreen/Schedule/ScheduleContainer/ScrollView/SchedulePanel/Fixture0/Score/"));
 		foreach (string prefix in new[] { "OverlayCanvas/TopBar/GameCalendar/", "GameCanvas/SquadScreen/", "GameCanvas/ScheduleScreen/", "GameCanvas/OverviewScreen/OverviewInbox/" })
 		{
-			Assert.Equal(Lines(first.Output, prefix), Lines(second.Output, prefix));
+			Assert.Equal(Lines(first, prefix), Lines(second.Output, prefix));
 		}
 		Assert.DoesNotContain("Exception", second.Log);
 	}

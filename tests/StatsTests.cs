@@ -1,36 +1,34 @@
-using System.Text;
+using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class StatsTests
 {
+	const string Top = "GameCanvas/MatchReportScreen/TopPanel/";
+
 	[Fact]
-	public void AWonTournamentEndsOnTheStatsScreenWithItsAwardsThenGoesBackToTheMenu()
+	public void AfterTheTournamentTheStatsAddUpTheTeamsMatchesAndNameTheAwards()
 	{
-		const string Settings = "OverlayCanvas/ModalPanel(Clone)/SettingsModal/BottomPanel/SettingsContents/";
-		StringBuilder commands = new StringBuilder();
-		commands.Append("click GameCanvas/MainMenu/InternationalMode/IntGameBtn\nclick GameCanvas/TeamSelectScreen/TeamInfo/FreePlayBtn\nwait 5\n");
-		// Quick matches, always won: the settings' matchday type and forced results.
-		commands.Append("click OverlayCanvas/SideBar/Menu/Panel/Settings\nclick " + Settings + "MatchdayType/Button\nclick " + Settings + "ForceResults/Button\nclick OverlayCanvas/ModalPanel(Clone)\n");
-		// Day after day to the final; the winner's screen leads to the stats screen, which leads back to the menu.
-		for (int i = 0; i < 400; i++)
+		WholeTournament played = WholeTournament.Played.Value;
+
+		// The team's matches in the tournament, as their reports gave them: its goals, then the other side's.
+		int[][] matches = played.Reports.Where(report => report.Contains("/Competition/Comp: International Cup\n")).Select(report =>
 		{
-			commands.Append("click GameCanvas/EndGameScreen/ContinueBtn\nshow GameCanvas/StatsScreen/Panel\nclick GameCanvas/StatsScreen/Panel/BottomPanel/ReturnMainMenuBtn\n");
-			commands.Append("click GameCanvas/TacticsScreen/AutoPickButton\nclick OverlayCanvas/TopBar/ContinueBtn\nclick GameCanvas/MatchReportScreen/Continue/ContinueBtn\n");
-		}
-		commands.Append("wait 3\nshow\n");
-
-		GameRun run = GameRun.Play(commands.ToString());
-
-		Assert.Contains("StatsScreen/Panel/CompStats/Winner/Value: England", run.Output);
-		Assert.Contains("StatsScreen/Panel/TeamStats/MatchesPlayed/Value: 7", run.Output);
-		Assert.Contains("StatsScreen/Panel/TeamStats/MatchesWon/Value: 7", run.Output);
-		Assert.Contains("StatsScreen/Panel/TeamStats/GoalsScored/Value: 35", run.Output);
-		Assert.Contains("StatsScreen/Panel/TeamStats/CleanSheets/Value: 7", run.Output);
+			int home = int.Parse(report.Split('\n').First(line => line.StartsWith(Top + "ScorePanel/hometeamscore: ")).Split(": ")[1]);
+			int away = int.Parse(report.Split('\n').First(line => line.StartsWith(Top + "ScorePanel/awayteamscore: ")).Split(": ")[1]);
+			return report.Contains(Top + "HomeTeam/teamname: England\n") ? new[] { home, away } : new[] { away, home };
+		}).ToArray();
+		Assert.Contains(matches.Length, new[] { 3, 4, 5, 7 });
+		Assert.Contains("TeamStats/MatchesPlayed/Value: " + matches.Length + "\n", played.Stats);
+		Assert.Contains("TeamStats/MatchesWon/Value: " + matches.Count(m => m[0] > m[1]) + "\n", played.Stats);
+		Assert.Contains("TeamStats/GoalsScored/Value: " + matches.Sum(m => m[0]) + "\n", played.Stats);
+		Assert.Contains("TeamStats/GoalsConceded/Value: " + matches.Sum(m => m[1]) + "\n", played.Stats);
+		Assert.Contains("TeamStats/CleanSheets/Value: " + matches.Count(m => m[1] == 0) + "\n", played.Stats);
 		foreach (string award in new[] { "GoldenBoot", "GoldenBall", "GoldenGlove", "BestYoungPlayer" })
 		{
-			Assert.Matches(@"StatsScreen/Panel/Awards/" + award + @"/Value: \w\. \w", run.Output);
+			Assert.Matches(@"StatsScreen/Panel/Awards/" + award + @"/Value: \w\. \w", played.Stats);
 		}
-		string after = run.Output.Substring(run.Output.LastIndexOf("StatsScreen/Panel"));
-		Assert.Contains("GameCanvas/MainMenu/InternationalMode/IntGameBtn/Text: International Mode", after);
+		// The team of the tournament: eleven players, each with a rating.
+		Assert.Equal(11, Regex.Matches(played.Stats, @"/BestTeam/.+/PlayerRating/Text: \d").Count);
 	}
 }

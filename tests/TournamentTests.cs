@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -7,47 +8,13 @@ using Xunit;
 
 public class TournamentTests
 {
-	const string Rows = "OverlayCanvas/ModalPanel(Clone)/SettingsModal/BottomPanel/SettingsContents/";
-	const string Continue = "click OverlayCanvas/TopBar/ContinueBtn\nclick GameCanvas/TacticsScreen/AutoPickButton\nshow OverlayCanvas/TopBar/PageName\n";
 	const string Results = "GameCanvas/MatchdayResultsFixtureScreen/OverviewContainer/Container/Contents/ScrollView/FixturePanel/";
 	const string Schedule = "GameCanvas/ScheduleScreen/Schedule/ScheduleContainer/ScrollView/SchedulePanel/";
 	const string Report = "GameCanvas/MatchReportScreen/";
 
-	// A free game as England (the team picked at first) on the quick engine, with force results
-	// clicked the given number of times (1: always win, 2: always lose).
-	static string QuickGame(int forceClicks)
+	static string[] Lines(string output)
 	{
-		return "click GameCanvas/MainMenu/InternationalMode/IntGameBtn\n"
-			+ "click GameCanvas/TeamSelectScreen/TeamInfo/FreePlayBtn\n"
-			+ "click OverlayCanvas/SideBar/Menu/Panel/Settings\nclick " + Rows + "MatchdayType/Button\n"
-			+ string.Concat(Enumerable.Repeat("click " + Rows + "ForceResults/Button\n", forceClicks))
-			+ "click OverlayCanvas/ModalPanel(Clone)/SettingsModal/TopPanel/CloseBtn\n";
-	}
-
-	static string Repeat(string commands, int times)
-	{
-		return string.Concat(Enumerable.Repeat(commands, times));
-	}
-
-	// The output cut at each top bar page name: the page, then what was shown after it.
-	static List<KeyValuePair<string, string[]>> Steps(string output)
-	{
-		List<KeyValuePair<string, string[]>> steps = new List<KeyValuePair<string, string[]>>();
-		List<string> lines = null;
-		foreach (string line in output.Split('\n').Select(l => l.TrimEnd('\r')))
-		{
-			if (line.StartsWith("OverlayCanvas/TopBar/PageName: "))
-			{
-				lines = new List<string>();
-				steps.Add(new KeyValuePair<string, string[]>(line.Substring(31), null));
-			}
-			else if (lines != null)
-			{
-				lines.Add(line);
-				steps[steps.Count - 1] = new KeyValuePair<string, string[]>(steps[steps.Count - 1].Key, lines.ToArray());
-			}
-		}
-		return steps;
+		return output.Split('\n');
 	}
 
 	static string Value(IEnumerable<string> lines, string path)
@@ -57,38 +24,37 @@ public class TournamentTests
 	}
 
 	[Fact]
-	public void AQuickMatchIsPlayedOnceAndItsScoreIsOnTheMatchdayResults()
+	public void AMatchIsPlayedOnceAndItsScoreIsOnTheMatchdayResults()
 	{
-		string shows = "show " + Report + "TopPanel\nshow " + Report + "MatchStats/Competition/Date\nshow GameCanvas/MatchdayResultsFixtureScreen\n";
-		GameRun run = GameRun.Play(QuickGame(0) + Repeat(Continue + shows, 45));
-
-		List<KeyValuePair<string, string[]>> steps = Steps(run.Output);
-		List<int> reports = Enumerable.Range(0, steps.Count).Where(i => steps[i].Key == "Match Report").ToList();
-		// The friendlies (two, or one when the friendly draw finds no second partner) and the first
-		// group match, each on its own day and each once.
-		string[] dates = reports.Select(i => Value(steps[i].Value, Report + "MatchStats/Competition/Date")).ToArray();
-		Assert.Equal(dates.Length, dates.Distinct().Count());
-		int group = Array.IndexOf(dates, "Thu 14 Jun 2018");
-		Assert.True(group >= 1);
-		foreach (int i in reports)
+		using (LiveRun run = LiveRun.NewGame())
 		{
-			string home = Value(steps[i].Value, Report + "TopPanel/HomeTeam/teamname");
-			string away = Value(steps[i].Value, Report + "TopPanel/AwayTeam/teamname");
-			Assert.Contains("England", new[] { home, away });
-			// The next step is the day's results, with this match and its score.
-			Assert.Equal("Results & Fixtures", steps[i + 1].Key);
-			string[] results = steps[i + 1].Value;
-			string row = Regex.Match(string.Join("\n", results), "/(Fixture \\d+)/HomeName: " + Regex.Escape(home) + "\n[^\n]*/AwayName: " + Regex.Escape(away)).Groups[1].Value;
-			Assert.NotEqual("", row);
-			string prefix = results.First(l => l.Contains("/" + row + "/HomeName")).Split(new[] { row }, StringSplitOptions.None)[0] + row;
-			Assert.Equal(Value(steps[i].Value, Report + "TopPanel/ScorePanel/hometeamscore"), Value(results, prefix + "/Score/HomeScore"));
-			Assert.Equal(Value(steps[i].Value, Report + "TopPanel/ScorePanel/awayteamscore"), Value(results, prefix + "/Score/AwayScore"));
+			// The friendlies (two, or one when the friendly draw finds no second partner) and the
+			// first group match, each watched live on its own day.
+			List<string> dates = new List<string>();
+			string results = string.Empty;
+			for (int match = 0; match < 3 && !dates.Contains("Thu 14 Jun 2018"); match++)
+			{
+				string[] report = Lines(run.NextReport());
+				dates.Add(Value(report, Report + "MatchStats/Competition/Date"));
+				string home = Value(report, Report + "TopPanel/HomeTeam/teamname");
+				string away = Value(report, Report + "TopPanel/AwayTeam/teamname");
+				Assert.Contains("England", new[] { home, away });
+				// The next step is the day's results, with this match and its score.
+				results = run.Type("click " + Report + "Continue/ContinueBtn\nshow OverlayCanvas/TopBar/PageName\nshow GameCanvas/MatchdayResultsFixtureScreen");
+				Assert.Contains("PageName: Results & Fixtures", results);
+				string row = Regex.Match(results, "/(Fixture \\d+)/HomeName: " + Regex.Escape(home) + "\n[^\n]*/AwayName: " + Regex.Escape(away)).Groups[1].Value;
+				Assert.NotEqual("", row);
+				string prefix = Lines(results).First(l => l.Contains("/" + row + "/HomeName")).Split(new[] { row }, StringSplitOptions.None)[0] + row;
+				Assert.Equal(Value(report, Report + "TopPanel/ScorePanel/hometeamscore"), Value(Lines(results), prefix + "/Score/HomeScore"));
+				Assert.Equal(Value(report, Report + "TopPanel/ScorePanel/awayteamscore"), Value(Lines(results), prefix + "/Score/AwayScore"));
+			}
+			Assert.Equal("Thu 14 Jun 2018", dates.Last());
+			Assert.Equal(dates.Count, dates.Distinct().Count());
+			// The group match counts once in the group table shown with the results.
+			int england = Enumerable.Range(1, 4).First(r => Value(Lines(results), Results + "GroupHelper/Row" + r + "/TeamName") == "England");
+			Assert.Equal("1", Value(Lines(results), Results + "GroupHelper/Row" + england + "/Played"));
+			Assert.DoesNotContain("Exception", run.Finish());
 		}
-		// The group match counts in the group table shown with the results.
-		string[] table = steps[reports[group] + 1].Value;
-		int england = Enumerable.Range(1, 4).First(r => Value(table, Results + "GroupHelper/Row" + r + "/TeamName") == "England");
-		Assert.Equal("1", Value(table, Results + "GroupHelper/Row" + england + "/Played"));
-		Assert.DoesNotContain("Exception", run.Log);
 	}
 
 	[Fact]
@@ -97,85 +63,130 @@ public class TournamentTests
 		// The report screen is used again for each match; the second match's report must show what
 		// the same report opened afresh from the schedule shows.
 		string profile = "OverlayCanvas/ModalPanel(Clone)/PlayerProfileModal_Desktop_Int(Clone)/TopPanel";
-		string manOfTheMatch = "click " + Report + "MatchStats/Manofthematch/Playernamemotm\nclick " + Report + "MatchStats/goalkeepermanofthematch/Playernamemotm\n";
-		GameRun run = GameRun.Play(QuickGame(0) + Repeat(Continue + "show " + Report + "MatchStats\n" + manOfTheMatch + "show " + profile + "\nclick " + profile + "/CloseBtn\n", 35)
-			+ "click " + Report + "Continue/ContinueBtn\nclick OverlayCanvas/SideBar/Menu/Panel/Schedule\n"
-			+ "click \"" + Schedule + "Fixture1/Match Report\"\nshow OverlayCanvas/ModalPanel(Clone)\n");
-
-		List<KeyValuePair<string, string[]>> steps = Steps(run.Output);
-		string[] report = steps.Where(s => s.Key == "Match Report").ElementAt(1).Value;
 		string modal = "OverlayCanvas/ModalPanel(Clone)/MatchReportModal_Desktop_Int(Clone)/";
-		string[] fresh = steps.Last().Value.Where(l => l.StartsWith(modal)).Select(l => Report + l.Substring(modal.Length)).ToArray();
-		Func<string[], string[]> timeline = lines => lines.Where(l => l.Contains("/HelperIncedent(Clone)/")).OrderBy(l => l).ToArray();
-		Assert.NotEmpty(timeline(fresh));
-		Assert.Equal(timeline(fresh), timeline(report));
-		foreach (string fact in new[] { "MatchStats/Competition/Date", "MatchStats/MatchFactscontents/Possession/HomeText", "MatchStats/MatchFactscontents/shots/AwayText" })
+		using (LiveRun run = LiveRun.NewGame())
 		{
-			Assert.NotNull(Value(report, Report + fact));
-			Assert.Equal(Value(fresh, Report + fact), Value(report, Report + fact));
+			run.NextReport();
+			run.Type("click " + Report + "Continue/ContinueBtn");
+			run.NextReport();
+			string[] report = Lines(run.Type("show " + Report + "MatchStats"));
+			string shown = run.Type("click " + Report + "MatchStats/Manofthematch/Playernamemotm\nclick " + Report + "MatchStats/goalkeepermanofthematch/Playernamemotm\nshow " + profile);
+			run.Type("click " + profile + "/CloseBtn\nclick " + Report + "Continue/ContinueBtn\nclick OverlayCanvas/SideBar/Menu/Panel/Schedule");
+			string[] fresh = Lines(run.Type("click \"" + Schedule + "Fixture1/Match Report\"\nshow OverlayCanvas/ModalPanel(Clone)")).Where(l => l.StartsWith(modal)).Select(l => Report + l.Substring(modal.Length)).ToArray();
+
+			Func<string[], string[]> timeline = lines => lines.Where(l => l.Contains("/HelperIncedent(Clone)/")).OrderBy(l => l).ToArray();
+			Assert.NotEmpty(timeline(fresh));
+			Assert.Equal(timeline(fresh), timeline(report));
+			foreach (string fact in new[] { "MatchStats/Competition/Date", "MatchStats/MatchFactscontents/Possession/HomeText", "MatchStats/MatchFactscontents/shots/AwayText" })
+			{
+				Assert.NotNull(Value(report, Report + fact));
+				Assert.Equal(Value(fresh, Report + fact), Value(report, Report + fact));
+			}
+			// Its man of the match opens his own profile.
+			string name = Value(report, Report + "MatchStats/Manofthematch/Playernamemotm") ?? Value(report, Report + "MatchStats/goalkeepermanofthematch/Playernamemotm");
+			Assert.Equal(name, Value(Lines(shown), profile));
+			Assert.DoesNotContain("Exception", run.Finish());
 		}
-		// Its man of the match opens his own profile.
-		string name = Value(report, Report + "MatchStats/Manofthematch/Playernamemotm") ?? Value(report, Report + "MatchStats/goalkeepermanofthematch/Playernamemotm");
-		Assert.Equal(name, Value(report, profile));
-		Assert.DoesNotContain("Exception", run.Log);
+	}
+
+	// The ties of a knockout round on the competition screen, in order (e.g. "Last16Left/Match0",
+	// "Final/Final").
+	static string[] Ties(string knockouts, string round)
+	{
+		return Regex.Matches(knockouts, "Knockout/Panel/(" + round + @"[^/]*(/Match\d)?)/Title/Text: ").Select(m => m.Groups[1].Value).ToArray();
+	}
+
+	static string[] Sides(string[] lines, string tie)
+	{
+		return new[] { 1, 2 }.Select(side => Value(lines, "GameCanvas/CompetitionScreen/Knockout/Panel/" + tie + "/Team" + side + "/Text")).OrderBy(code => code).ToArray();
+	}
+
+	// The side that went through: more goals, else more penalties.
+	static string Through(string[] lines, string tie)
+	{
+		Func<int, string, int> number = (side, what) => int.Parse(Value(lines, "GameCanvas/CompetitionScreen/Knockout/Panel/" + tie + "/Team" + side + "/" + what + "/Text") ?? "0");
+		int lead = number(1, "ScoreImage") - number(2, "ScoreImage");
+		lead = lead != 0 ? lead : number(1, "PenScoreImage") - number(2, "PenScoreImage");
+		Assert.NotEqual(0, lead);
+		return Value(lines, "GameCanvas/CompetitionScreen/Knockout/Panel/" + tie + "/Team" + (lead > 0 ? 1 : 2) + "/Text");
 	}
 
 	[Fact]
-	public void AlwaysWinningTheTeamWinsItsGroupMeetsTheRunnerUpOfTheNextAndWinsTheFinal()
+	public void AWholeTournamentGoesFromItsGroupsThroughTheKnockoutsToTheFinal()
 	{
-		GameRun run = GameRun.Play(QuickGame(1) + Repeat(Continue + "show GameCanvas/EndGameScreen/WinnerInfo\n", 330)
-			+ "click OverlayCanvas/SideBar/Menu/Panel/Competitions\nclick GameCanvas/CompetitionScreen/Headings/Headers/TablesTab\nshow GameCanvas/CompetitionScreen/GroupStages\n"
-			+ "click GameCanvas/CompetitionScreen/Headings/Headers/KnockoutTab\nshow GameCanvas/CompetitionScreen/Knockout/Panel/Final/Final\n"
-			+ "click OverlayCanvas/SideBar/Menu/Panel/Schedule\nshow GameCanvas/ScheduleScreen\n");
+		WholeTournament played = WholeTournament.Played.Value;
 
-		Assert.Contains("GameCanvas/EndGameScreen/WinnerInfo/TeamName: England", run.Output);
-		// The group tables, A then B, four rows each in table order.
-		string[] names = Regex.Matches(run.Output, "GroupHelper\\(Clone\\)/Row\\d/TeamName: (.+)").Select(m => m.Groups[1].Value.TrimEnd('\r')).ToArray();
-		Assert.Equal("England", names[0]);
-		Assert.Contains("GroupHelper(Clone)/Row1/Points: 9", run.Output);
-		string runnerUpB = names[5];
-		// The schedule: the friendlies, three group wins, then the last 16 against the runner-up of
-		// group B, the quarter-final, the semi-final and the final, all won 5-0 and all played.
-		string[] lines = Steps(run.Output).Last().Value;
-		string[] rows = Enumerable.Range(0, 12).Select(f => Schedule + "Fixture" + f + "/").Where(row => Value(lines, row + "CompName") == "International Cup").ToArray();
-		Assert.Equal(7, rows.Length);
-		Assert.Equal(Value(lines, Schedule + "Fixture0/CompName") == "Friendly" && Value(lines, Schedule + "Fixture1/CompName") == "Friendly" ? 9 : 8, lines.Count(l => l.EndsWith("/Match Report/Image: Match Report")));
-		Assert.Contains(runnerUpB, new[] { Value(lines, rows[3] + "HomeTeam"), Value(lines, rows[3] + "AwayTeam") });
-		foreach (string row in rows)
+		// Eight groups of four, each side with its three matches: points for wins and draws, goal
+		// differences adding up to nothing in a group, each table in order of points.
+		List<Dictionary<string, int>> rows = new List<Dictionary<string, int>>();
+		foreach (Match field in Regex.Matches(played.Tables, @"GroupHelper\(Clone\)/Row\d/(Pos|Played|Won|Drawn|Lost|GoalDiff|Points): (.+)"))
 		{
-			bool home = Value(lines, row + "HomeTeam") == "England";
-			Assert.Equal("5", Value(lines, row + "Score/" + (home ? "Home" : "Away") + "Score"));
+			if (field.Groups[1].Value == "Pos")
+			{
+				rows.Add(new Dictionary<string, int>());
+			}
+			rows.Last()[field.Groups[1].Value] = int.Parse(field.Groups[2].Value);
 		}
-		Assert.Equal("Mon 16 Jul", Value(lines, rows[6] + "Date"));
-		Assert.Contains("ENG", Regex.Matches(run.Output, "Knockout/Panel/Final/Final/Team\\d/Text: (\\w+)").Select(m => m.Groups[1].Value));
-		Assert.DoesNotContain("Exception", run.Log);
+		Assert.Equal(32, rows.Count);
+		foreach (Dictionary<string, int> row in rows)
+		{
+			Assert.Equal(3, row["Played"]);
+			Assert.Equal(3, row["Won"] + row["Drawn"] + row["Lost"]);
+			Assert.Equal(3 * row["Won"] + row["Drawn"], row["Points"]);
+		}
+		for (int group = 0; group < 8; group++)
+		{
+			List<Dictionary<string, int>> table = rows.Skip(4 * group).Take(4).ToList();
+			Assert.Equal(0, table.Sum(row => row["GoalDiff"]));
+			Assert.Equal(table.Select(row => row["Points"]).OrderByDescending(p => p), table.Select(row => row["Points"]));
+		}
+
+		// The knockouts up to the final's day: sixteen sides; the sides that went through each pair
+		// of ties, on goals or on penalties, meet in the next round; the semi-finals' losers meet
+		// for third place.
+		string[] lines = Lines(played.Knockouts);
+		string[][] rounds = new[] { "Last16", "QtrFinal", "Semi", "Final/Final" }.Select(round => Ties(played.Knockouts, round)).ToArray();
+		Assert.Equal(new[] { 8, 4, 2, 1 }, rounds.Select(round => round.Length));
+		Assert.Equal(16, rounds[0].SelectMany(tie => Sides(lines, tie)).Distinct().Count());
+		for (int round = 1; round < 4; round++)
+		{
+			for (int tie = 0; tie < rounds[round].Length; tie++)
+			{
+				Assert.Equal(new[] { Through(lines, rounds[round - 1][2 * tie]), Through(lines, rounds[round - 1][2 * tie + 1]) }.OrderBy(code => code), Sides(lines, rounds[round][tie]));
+			}
+		}
+		Assert.Equal(rounds[2].SelectMany(tie => Sides(lines, tie)).Except(Sides(lines, rounds[3][0])).OrderBy(code => code), Sides(lines, "Final/3-4PLAYOFF"));
+		Through(lines, "Final/3-4PLAYOFF");
+		Assert.DoesNotContain("Exception", played.Log);
 	}
 
 	[Fact]
 	public void TheScheduleListsTheTeamsMatchesAndThenTheScoreOfTheFirst()
 	{
-		string show = "click OverlayCanvas/SideBar/Menu/Panel/Schedule\nshow OverlayCanvas/TopBar/PageName\nshow GameCanvas/ScheduleScreen\n";
-		GameRun run = GameRun.Play(QuickGame(0) + show + Repeat(Continue, 13) + "click " + Report + "Continue/ContinueBtn\n" + show);
+		string show = "click OverlayCanvas/SideBar/Menu/Panel/Schedule\nshow GameCanvas/ScheduleScreen";
+		using (LiveRun run = LiveRun.NewGame())
+		{
+			string[] before = Lines(run.Type(show));
+			run.NextReport();
+			string[] after = Lines(run.Type("click " + Report + "Continue/ContinueBtn\n" + show));
 
-		List<KeyValuePair<string, string[]>> steps = Steps(run.Output).Where(s => s.Key == "Schedule").ToList();
-		string[] before = steps[0].Value;
-		string[] after = steps[1].Value;
-		// The friendlies (two, or one when the friendly draw finds no second partner), then the
-		// three group matches, in date order.
-		string[] competitions = Enumerable.Range(0, 6).Select(f => Value(before, Schedule + "Fixture" + f + "/CompName")).TakeWhile(c => c != null).ToArray();
-		string[] days = Enumerable.Range(0, competitions.Length).Select(f => Value(before, Schedule + "Fixture" + f + "/Date")).ToArray();
-		Assert.Equal(new[] { "International Cup", "International Cup", "International Cup" }, competitions.SkipWhile(c => c == "Friendly"));
-		Assert.InRange(competitions.Length, 4, 5);
-		Assert.Equal(new[] { "Thu 14 Jun", "Tue 19 Jun", "Sun 24 Jun" }, days.Skip(competitions.Length - 3));
-		Assert.Contains(days[0], new[] { "Wed 06 Jun", "Sat 09 Jun" });
-		Assert.DoesNotContain(before, l => l.Contains("/Score/"));
-		Assert.NotNull(Value(before, Schedule + "Fixture0/KickOff/Value"));
-		// After the first friendly its row gives the score and the report; the next still the kick-off.
-		Assert.NotNull(Value(after, Schedule + "Fixture0/Score/HomeScore"));
-		Assert.Equal("Match Report", Value(after, Schedule + "Fixture0/Match Report/Image"));
-		Assert.Null(Value(after, Schedule + "Fixture1/Score/HomeScore"));
-		Assert.NotNull(Value(after, Schedule + "Fixture1/KickOff/Value"));
-		Assert.DoesNotContain("Exception", run.Log);
+			// The friendlies (two, or one when the friendly draw finds no second partner), then the
+			// three group matches, in date order.
+			string[] competitions = Enumerable.Range(0, 6).Select(f => Value(before, Schedule + "Fixture" + f + "/CompName")).TakeWhile(c => c != null).ToArray();
+			string[] days = Enumerable.Range(0, competitions.Length).Select(f => Value(before, Schedule + "Fixture" + f + "/Date")).ToArray();
+			Assert.Equal(new[] { "International Cup", "International Cup", "International Cup" }, competitions.SkipWhile(c => c == "Friendly"));
+			Assert.InRange(competitions.Length, 4, 5);
+			Assert.Equal(new[] { "Thu 14 Jun", "Tue 19 Jun", "Sun 24 Jun" }, days.Skip(competitions.Length - 3));
+			Assert.Contains(days[0], new[] { "Wed 06 Jun", "Sat 09 Jun" });
+			Assert.DoesNotContain(before, l => l.Contains("/Score/"));
+			Assert.NotNull(Value(before, Schedule + "Fixture0/KickOff/Value"));
+			// After the first friendly its row gives the score and the report; the next still the kick-off.
+			Assert.NotNull(Value(after, Schedule + "Fixture0/Score/HomeScore"));
+			Assert.Equal("Match Report", Value(after, Schedule + "Fixture0/Match Report/Image"));
+			Assert.Null(Value(after, Schedule + "Fixture1/Score/HomeScore"));
+			Assert.NotNull(Value(after, Schedule + "Fixture1/KickOff/Value"));
+			Assert.DoesNotContain("Exception", run.Finish());
+		}
 	}
 
 	// The rules under the screens, on the game's own objects.
@@ -370,5 +381,39 @@ public class TournamentTests
 			Assert.False(game.Competition.matchban.ContainsKey(twoYellows));
 			Assert.False(InternationalPlayer.IsSuspended(twoYellows, 74, cup.competitiontype, 0));
 		});
+	}
+}
+
+/// <summary>
+/// One whole tournament as England, played as a player does (LiveRun.PlayOn), shared by the tests of
+/// the jobs that need it to end: on the final's day the results, the competition's tables and
+/// knockouts, the schedule and the inbox are looked at; then the game goes on to the end screen,
+/// its stats and back to the start screen.
+/// </summary>
+sealed class WholeTournament
+{
+	public static readonly Lazy<WholeTournament> Played = new Lazy<WholeTournament>(() => new WholeTournament());
+	public readonly string FinalDay, Tables, Knockouts, Schedule, Inbox, EndScreen, Stats, Menu, Log;
+	public readonly List<string> Reports;
+	public readonly bool SaveKept;
+
+	WholeTournament()
+	{
+		string data = GameRun.NewDataFolder();
+		using (LiveRun run = LiveRun.NewGame(data))
+		{
+			run.PlayOn(shown => shown.Contains("Game Date: Mon 16 Jul 2018") && shown.Contains("PageName: Results & Fixtures"));
+			FinalDay = run.Type("show GameCanvas/MatchdayResultsFixtureScreen");
+			Tables = run.Type("click OverlayCanvas/SideBar/Menu/Panel/Competitions\nclick GameCanvas/CompetitionScreen/Headings/Headers/TablesTab\nshow GameCanvas/CompetitionScreen/GroupStages");
+			Knockouts = run.Type("click GameCanvas/CompetitionScreen/Headings/Headers/KnockoutTab\nshow GameCanvas/CompetitionScreen/Knockout");
+			Schedule = run.Type("click OverlayCanvas/SideBar/Menu/Panel/Schedule\nshow GameCanvas/ScheduleScreen");
+			Inbox = run.Type("click OverlayCanvas/SideBar/Menu/Panel/Overview\nshow GameCanvas/OverviewScreen/OverviewInbox");
+			EndScreen = run.PlayOn(shown => shown.Contains("PageName: Tournament Over")) + run.Type("show GameCanvas/EndGameScreen");
+			Stats = run.Type("click GameCanvas/EndGameScreen/ContinueBtn\nshow GameCanvas/StatsScreen/Panel");
+			Menu = run.Type("click GameCanvas/StatsScreen/Panel/BottomPanel/ReturnMainMenuBtn\nwait 2\nshow GameCanvas/MainMenu");
+			Reports = run.Reports;
+			Log = run.Finish();
+		}
+		SaveKept = Directory.GetFiles(data, "SM2018_save_INT*", SearchOption.AllDirectories).Length > 0;
 	}
 }
