@@ -89,6 +89,7 @@ public class LiveMatchTests
 			{
 				run.Type("drag " + Tactics + "/SubBench/" + bench[i] + "/PlayerShirt " + Tactics + "/TacticPitch/Formation/" + pitch[pitch.Count - 1 - i] + "/PlayerShirt");
 			}
+			Assert.Contains("Toast/Text: You have used all your substitutes.", run.Type("show Toast"));
 			Assert.Contains("/" + pitch[pitch.Count - 4] + "/", run.Type("show " + Tactics + "/TacticPitch/Formation"));
 			Assert.Contains("/" + bench[3] + "/", run.Type("show " + Tactics + "/SubBench"));
 			run.Type("click " + TopPanel + "/TacticsControls/ConfirmBtn");

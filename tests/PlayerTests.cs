@@ -8,6 +8,7 @@ public class PlayerTests
 	const string Profile = "OverlayCanvas/ModalPanel(Clone)/PlayerProfileModal_Desktop_Int(Clone)";
 	const string Search = "GameCanvas/searchScreen/";
 	const string AgeModal = "OverlayCanvas/ModalPanel(Clone)/PlayerAgeModal_Desktop_Int(Clone)/BottomPanel/Content/";
+	const string Refusal = "OverlayCanvas/ModalPanel(Clone)/ConfirmModal_Int(Clone)";
 
 	[Fact]
 	public void AProfileShowsThePlayerAndTheSearchFiltersEnglandsPool()
@@ -17,7 +18,8 @@ public class PlayerTests
 		// (20 to 26), and by a name no one has.
 		string search = "click " + Search + "SearchBtn\nshow " + Search + "SearchResults/ResultsContainer\nclick " + Search + "ResetBtn\n";
 		GameRun run = GameRun.Play(NewGame + "click GameCanvas/SquadScreen/SquadContainer/ScrollView/SquadPanel/Player815\n"
-			+ "show \"" + Profile + "\"\nclick \"" + Profile + "/BottomPanel/ProfileNavBar/StatsTab\"\nshow \"" + Profile + "/BottomPanel/Container/StatsContent\"\n"
+			+ "show \"" + Profile + "\"\nclick \"" + Profile + "/BottomPanel/Container/ProfileContent/PlayerBio/BoostPanel/BoostFitness\"\n"
+			+ "show \"" + Refusal + "\"\nclick \"" + Refusal + "/BottomPanel/CancelBtn\"\nclick \"" + Profile + "/BottomPanel/ProfileNavBar/StatsTab\"\nshow \"" + Profile + "/BottomPanel/Container/StatsContent\"\n"
 			+ "click \"" + Profile + "/BottomPanel/Container/ActionButtons/ComparePlayer\"\n"
 			+ "click \"" + Profile + "/BottomPanel/Container/SquadContent/SquadContainer/ScrollView/SquadPanel/Player816\"\n"
 			+ "show \"" + Profile + "/BottomPanel/Container/ComparePlayer\"\nclick \"" + Profile + "/TopPanel/CloseBtn\"\n"
@@ -32,6 +34,8 @@ public class PlayerTests
 		Assert.Contains(Profile + "/BottomPanel/Container/ProfileContent/Position/Value: DL", run.Output);
 		Assert.Contains(Profile + "/BottomPanel/Container/ProfileContent/PlayerBio/AgeBox/Value: 22", run.Output);
 		Assert.Contains(Profile + "/BottomPanel/Container/StatsContent/CurrentSeasonsStats/Apps/Value: 0 (0)", run.Output);
+		// Without credits a fitness boost is refused, unless he is fully fit and it is off.
+		Assert.Contains(run.Output.Contains("PlayerBio/Fitness/Value: 100%") ? "BoostFitness is not interactable" : Refusal + "/BottomPanel/ModalText: You do not have enough credits.", run.Output);
 		Assert.Contains(Profile + "/BottomPanel/Container/ComparePlayer/Player2/Name: H. Millworth", run.Output);
 		Assert.Equal(8, Regex.Matches(run.Output, @"/ComparePlayer/ComparisonContent/Stat\d/P2StatVal: \d+").Count);
 

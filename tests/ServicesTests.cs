@@ -82,13 +82,14 @@ public class ServicesTests
 		const string Bundles = Modals + "ShopModal_Int(Clone)/BottomPanel/Content/BundlesContainer/";
 		GameRun run = GameRun.Play("click GameCanvas/MainMenu/InternationalMode/IntGameBtn\nclick GameCanvas/TeamSelectScreen/TeamInfo/ShopCreditsPanel/Shop\nshow " + Panel + "\n"
 			+ "click " + Bundles + "Left/Bundle1/BuyNowButton\nclick " + Bundles + "Centre/Bundle2/BuyNowButton\nclick " + Bundles + "Right/Bundle3/BuyNowButton\n"
-			+ "show " + Panel + "\nshow GameCanvas/TeamSelectScreen/TeamInfo/ShopCreditsPanel\n", data);
+			+ "show GameCanvas/Toast\nshow " + Panel + "\nshow GameCanvas/TeamSelectScreen/TeamInfo/ShopCreditsPanel\n", data);
 
 		Assert.Contains("Bundle1/TitleBox/BundleTitle: International Ticket", run.Output);
 		Assert.Contains("Bundle2/TitleBox/BundleTitle: 7 Day International Pass", run.Output);
 		Assert.Contains("Bundle3/TitleBox/BundleTitle: 30 Day International Pass", run.Output);
 		Assert.Contains("Bundle3/BuyNowButton/Text: Buy Now", run.Output.Substring(run.Output.LastIndexOf("Bundle1/TitleBox")));
 		Assert.Contains("ShopCreditsPanel/CreditsText: x0 International Tickets", run.Output);
+		Assert.Contains("GameCanvas/Toast/Text: The purchase could not be completed.", run.Output);
 		Assert.DoesNotContain("purchase", Requests(data));
 		Assert.DoesNotContain("prefnumintertickets", Prefs(data));
 		Assert.Contains("prefinterpassexpire\t0000-00-00 00:00:00", Prefs(data));
@@ -107,6 +108,12 @@ public class ServicesTests
 		Assert.Contains(Rows + "ChangeName/Button/Text: Alfie Ramsey", run.Output);
 		Assert.Contains("\"action\":\"savemanagername\",\"managername\":\"Alfie Ramsey\"", Requests(data));
 		Assert.DoesNotContain("\"managername\":\"Al\"", Requests(data));
+
+		// From the start screen, where there is no top bar, the settings row and the saved name show it.
+		GameRun start = GameRun.Play(StartSettings + "click " + Rows + "ChangeName/Button\ntype UsernameInput Bobby Moore\nclick " + Confirm + "\nshow " + Rows + "ChangeName\n", data);
+		Assert.Contains(Rows + "ChangeName/Button/Text: Bobby Moore", start.Output);
+		Assert.Contains("playerusernamekey1234\tBobby Moore", Prefs(data));
+		Assert.DoesNotContain("Exception", start.Log);
 	}
 
 	[Fact]

@@ -99,6 +99,7 @@ public class TacticsTests
 			Matchday.TacticsValid injured = Matchday.ValidateTacticsInt();
 			Assert.False(injured.success);
 			Assert.Equal("tact-submit-inj-suspended-err", injured.reason);
+			Assert.Equal("You have injured or suspended players in your line-up.", Translation.GetText(injured.reason));
 			game.g_injuredPlayers.InjuryEnd[903][0] = game.CurrentDate;
 			Assert.True(Matchday.ValidateTacticsInt().success);
 		}

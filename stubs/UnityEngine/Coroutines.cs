@@ -41,6 +41,7 @@ namespace UnityEngine
 		internal Wait wait;
 		internal int readyFrame;
 		internal double resumeAt;
+		internal bool timer;
 		internal Coroutine waitingFor;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)

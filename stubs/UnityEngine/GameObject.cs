@@ -15,10 +15,12 @@ namespace UnityEngine
 		internal readonly RectTransform rectTransform;
 		internal bool activeSelfState = true;
 		// supplied: stands for something the scene held; asset: a prefab template outside the scene;
-		// fresh: supplied by the lookup that returned it and not used since.
+		// fresh: supplied by the lookup that returned it and not used since; sought: that lookup was
+		// GameObject.Find.
 		internal bool supplied;
 		internal bool asset;
 		internal bool fresh;
+		internal bool sought;
 		string tagName = "Untagged";
 
 		public GameObject()
@@ -296,7 +298,12 @@ namespace UnityEngine
 					return null;
 				}
 				first = new GameObject(parts[0], null, true, false);
-				first.fresh = parts.Length == 1;
+				if (parts.Length == 1)
+				{
+					first.fresh = true;
+					first.sought = true;
+					return first;
+				}
 			}
 			else if (Host.Walk(first, parts, false) is not null || !first.ActiveInScene)
 			{
@@ -304,6 +311,10 @@ namespace UnityEngine
 				return null;
 			}
 			Transform found = first.rectTransform.FindPath(parts, 1);
+			if (found is not null)
+			{
+				found.owner.sought = found.owner.fresh;
+			}
 			return found is not null && found.owner.ActiveInScene ? found.owner : null;
 		}
 

@@ -8,8 +8,10 @@
 //   wait SECONDS      runs frames for that much game time
 //   drag FROM TO      presses on the object at FROM, holds and moves, lets go over the object at TO
 // PATH is a hierarchy path from a root object, e.g. "Canvas/StartScreen/PlayBtn"; one holding spaces
-// may be put in double quotes. After each click or type, frames run until no coroutine is left running,
-// for at least two frames and at most five seconds of game time. The end of input ends the run.
+// may be put in double quotes. After each click, type or drag, frames run until no coroutine is at work,
+// for at least two frames and at most five seconds of game time; one counting down a timed wait of two
+// seconds or more (a message's time on the screen, a poll, a timeout) is not waited for, so the next
+// command sees what such a wait still shows. The end of input ends the run.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -22,6 +24,9 @@ namespace UnityEngine
 	{
 		public const float FrameTime = 1f / 30f;
 		const double SettleSeconds = 5.0;
+		// A timed wait this long or longer is a timer that goes on by itself: a message's time on the
+		// screen, a poll, a timeout. Shorter ones are a command's pauses, animations and loading steps.
+		const float TimerSeconds = 2f;
 
 		internal static readonly List<GameObject> roots = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -311,16 +316,27 @@ namespace UnityEngine
 			return path;
 		}
 
-		// Frames run until no coroutine is left, at least two and at most SettleSeconds of game time.
+		// Frames run until no coroutine is at work, at least two and at most SettleSeconds of game time.
 		static void Settle()
 		{
 			double until = now + SettleSeconds;
 			Frame();
 			Frame();
-			while (!quitRequested && now < until && coroutines.Exists(c => !c.done))
+			while (!quitRequested && now < until && coroutines.Exists(AtWork))
 			{
 				Frame();
 			}
+		}
+
+		// A coroutine is at work until it ends, except while it counts down a timer or waits for one
+		// that does.
+		static bool AtWork(Coroutine coroutine)
+		{
+			if (coroutine.done || (coroutine.wait == Coroutine.Wait.Seconds && coroutine.timer))
+			{
+				return false;
+			}
+			return coroutine.wait != Coroutine.Wait.Routine || coroutine.waitingFor.done || AtWork(coroutine.waitingFor);
 		}
 
 		static void RunFor(double seconds)
@@ -444,6 +460,7 @@ namespace UnityEngine
 				{
 					coroutine.wait = Coroutine.Wait.Seconds;
 					coroutine.resumeAt = now + delay.seconds;
+					coroutine.timer = delay.seconds >= TimerSeconds;
 					return;
 				}
 				if (yielded is WaitForEndOfFrame)

@@ -1,7 +1,9 @@
 // Stands in for Unity's UnityEngine.Object: the base of every engine object. A destroyed object compares
 // equal to null, as in Unity. An object that the stand-in supplied for a lookup and that the code has not
 // used yet (see GameObject.Find) answers "== null" with true and is dropped, so code that checks for an
-// absent object before building it builds it; "!= null", "if (obj)" and any use keep it.
+// absent object before building it builds it; "!= null", "if (obj)" and any use keep it, but for one that
+// GameObject.Find supplied those checks answer that it is absent too: a search of the scene for an object
+// that nothing built finds nothing, as in Unity, while a prefab's child asked by Transform.Find is kept.
 using System;
 using System.Collections.Generic;
 
@@ -29,9 +31,14 @@ namespace UnityEngine
 			return IsDestroyed();
 		}
 
+		// True when the object is there for "!= null" and "if (obj)" (see above).
 		internal bool PresentForTest()
 		{
 			GameObject owner = OwnerObject();
+			if (owner is not null && owner.fresh && owner.sought)
+			{
+				return !AbsentForEquality();
+			}
 			if (owner is not null)
 			{
 				owner.fresh = false;
