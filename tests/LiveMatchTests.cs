@@ -84,14 +84,22 @@ public class LiveMatchTests
 			string shown = run.Type("show " + Tactics);
 			List<string> pitch = Shirts(shown, "TacticPitch/Formation");
 			List<string> bench = Shirts(shown, "SubBench");
-			// Bench players come on for the last ones on the pitch (the striker's slot first): the fourth is refused.
-			for (int i = 0; i < 4; i++)
+			// Bench players come on for the last ones on the pitch (the striker's slot first), an injured
+			// one being refused: the fourth is refused.
+			List<string> came = new List<string>();
+			int next = 0;
+			for (; came.Count < 3; next++)
 			{
-				run.Type("drag " + Tactics + "/SubBench/" + bench[i] + "/PlayerShirt " + Tactics + "/TacticPitch/Formation/" + pitch[pitch.Count - 1 - i] + "/PlayerShirt");
+				run.Type("drag " + Tactics + "/SubBench/" + bench[next] + "/PlayerShirt " + Tactics + "/TacticPitch/Formation/" + pitch[pitch.Count - 1 - came.Count] + "/PlayerShirt");
+				if (run.Type("show " + Tactics + "/TacticPitch/Formation").Contains("/" + bench[next] + "/"))
+				{
+					came.Add(bench[next]);
+				}
 			}
+			run.Type("drag " + Tactics + "/SubBench/" + bench[next] + "/PlayerShirt " + Tactics + "/TacticPitch/Formation/" + pitch[pitch.Count - 4] + "/PlayerShirt");
 			Assert.Contains("Toast/Text: You have used all your substitutes.", run.Type("show Toast"));
 			Assert.Contains("/" + pitch[pitch.Count - 4] + "/", run.Type("show " + Tactics + "/TacticPitch/Formation"));
-			Assert.Contains("/" + bench[3] + "/", run.Type("show " + Tactics + "/SubBench"));
+			Assert.Contains("/" + bench[next] + "/", run.Type("show " + Tactics + "/SubBench"));
 			run.Type("click " + TopPanel + "/TacticsControls/ConfirmBtn");
 			for (int i = 0; i < 3; i++)
 			{
@@ -102,9 +110,8 @@ public class LiveMatchTests
 			string players = run.Type("show OverlayCanvasMatch/PlayerStatsScreen");
 			// The player stats list only the first 18 of the team sheet, so a substitute further down
 			// may not be listed: the refused fourth must not have come on, and the others did.
-			bool[] on = bench.Take(4).Select(shirt => Marked(players, Name(shown, shirt), "SubOn")).ToArray();
-			Assert.Contains(true, on.Take(3));
-			Assert.False(on[3]);
+			Assert.Contains(came, shirt => Marked(players, Name(shown, shirt), "SubOn"));
+			Assert.False(Marked(players, Name(shown, bench[next]), "SubOn"));
 		}
 	}
 
