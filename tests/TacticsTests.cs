@@ -1,7 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using UnityEngine;
 using Xunit;
 
 public class TacticsTests
@@ -80,19 +80,11 @@ public class TacticsTests
 	[Fact]
 	public void AnInjuredOrBannedStarterMakesTheLineupInvalid()
 	{
-		Game previousGame = Game.instance;
-		InternationalGame previousInternational = InternationalGame.Instance;
-		bool previousMode = Game.isInternational;
-		try
+		TournamentTests.WithGame(game =>
 		{
-			Game.instance = null;
-			InternationalGame.Instance = null;
-			Game.isInternational = true;
-			new GameObject("GameContainer").AddComponent<Game>();
-			InternationalGame game = new GameObject("InternationalGame").AddComponent<InternationalGame>();
+			// The managed side's players are the test's own.
 			game.CurrentDate = new DateTime(2018, 6, 16, 10, 0, 0);
-			game.g_injuredPlayers = new InjuredPlayers();
-			game.ManagedClub = new[] { new ManagedClubInter { ClubID = 64 } };
+			game.g_PlayerData = new Dictionary<int, PlayerData>();
 			for (int i = 0; i < 23; i++)
 			{
 				game.ManagedClub[0].Lineup[i] = 901 + i;
@@ -125,13 +117,7 @@ public class TacticsTests
 			Assert.Equal("You have injured or suspended players in your line-up.", Translation.GetText(injured.reason));
 			game.g_injuredPlayers.InjuryEnd[903][0] = game.CurrentDate;
 			Assert.True(Matchday.ValidateTacticsInt().success);
-		}
-		finally
-		{
-			Game.instance = previousGame;
-			InternationalGame.Instance = previousInternational;
-			Game.isInternational = previousMode;
-		}
+		});
 	}
 
 	static void Injure(InternationalGame game, int playerID, DateTime start, DateTime end)

@@ -216,7 +216,7 @@ public class TournamentTests
 	}
 
 	// A game with the database loaded and England managed, run by the test's own calls.
-	static void WithGame(Action<InternationalGame> test)
+	internal static void WithGame(Action<InternationalGame> test)
 	{
 		Game previousGame = Game.instance;
 		InternationalGame previousInternational = InternationalGame.Instance;
