@@ -196,7 +196,7 @@ public class Attributes
 		}
 		for (int g = 0; g < attributes.groupedAttrs.Length - 1; g++)
 		{
-			attributes.groupedAttrs[g + 1] = g < groups.Length ? GroupRating(attributes.attrs, groups[g]) : -1;
+			attributes.groupedAttrs[g + 1] = g < groups.Length ? GroupRating(attributes.attrs, groups[g]) : 0;
 		}
 		return attributes;
 	}

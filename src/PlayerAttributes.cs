@@ -3,8 +3,8 @@
 /// attrsDisplay the same values with 0 for those that do not apply to him (outfield skills of a
 /// keeper); groupedAttrs summaries on the rating scale: OVERALL, DEFENCE and ATTACK, then four
 /// detail groups for a keeper (shot stopping, distribution, one on ones, aerial ability) or six
-/// for an outfield player (tackling, shooting, passing, dribbling, strength, pace). Unused or
-/// hidden slots are -1.
+/// for an outfield player (tackling, shooting, passing, dribbling, strength, pace). A keeper's two
+/// unused slots are 0.
 /// </summary>
 public class PlayerAttributes
 {

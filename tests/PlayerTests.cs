@@ -13,7 +13,8 @@ public class PlayerTests
 	[Fact]
 	public void AProfileShowsThePlayerAndTheSearchFiltersEnglandsPool()
 	{
-		// England's B. Fenton, compared with his fellow left back H. Millworth; then the seven players
+		// England's B. Fenton, compared with his fellow left back H. Millworth (eight rows), and the
+		// keepers J. Halfield and M. Carrford compared (six rows, no exception); then the seven players
 		// of the pool outside the squad searched by name (the four whose names hold "field"), by age
 		// (20 to 26), and by a name no one has.
 		string search = "click " + Search + "SearchBtn\nshow " + Search + "SearchResults/ResultsContainer\nclick " + Search + "ResetBtn\n";
@@ -22,6 +23,9 @@ public class PlayerTests
 			+ "show \"" + Refusal + "\"\nclick \"" + Refusal + "/BottomPanel/CancelBtn\"\nclick \"" + Profile + "/BottomPanel/ProfileNavBar/StatsTab\"\nshow \"" + Profile + "/BottomPanel/Container/StatsContent\"\n"
 			+ "click \"" + Profile + "/BottomPanel/Container/ActionButtons/ComparePlayer\"\n"
 			+ "click \"" + Profile + "/BottomPanel/Container/SquadContent/SquadContainer/ScrollView/SquadPanel/Player816\"\n"
+			+ "show \"" + Profile + "/BottomPanel/Container/ComparePlayer\"\nclick \"" + Profile + "/TopPanel/CloseBtn\"\n"
+			+ "click GameCanvas/SquadScreen/SquadContainer/ScrollView/SquadPanel/Player811\nclick \"" + Profile + "/BottomPanel/Container/ActionButtons/ComparePlayer\"\n"
+			+ "click \"" + Profile + "/BottomPanel/Container/SquadContent/SquadContainer/ScrollView/SquadPanel/Player812\"\n"
 			+ "show \"" + Profile + "/BottomPanel/Container/ComparePlayer\"\nclick \"" + Profile + "/TopPanel/CloseBtn\"\n"
 			+ "click GameCanvas/SquadScreen/AddPlayerButton\n"
 			+ "type " + Search + "Container/InputField field\n" + search
@@ -37,7 +41,9 @@ public class PlayerTests
 		// Without credits a fitness boost is refused, unless he is fully fit and it is off.
 		Assert.Contains(run.Output.Contains("PlayerBio/Fitness/Value: 100%") ? "BoostFitness is not interactable" : Refusal + "/BottomPanel/ModalText: You do not have enough credits.", run.Output);
 		Assert.Contains(Profile + "/BottomPanel/Container/ComparePlayer/Player2/Name: H. Millworth", run.Output);
-		Assert.Equal(8, Regex.Matches(run.Output, @"/ComparePlayer/ComparisonContent/Stat\d/P2StatVal: \d+").Count);
+		string[] comparisons = run.Output.Split("/ComparePlayer/Player2/Name: H. Millworth");
+		Assert.Equal(8, Regex.Matches(comparisons[0], @"/ComparePlayer/ComparisonContent/Stat\d/P2StatVal: \d+").Count);
+		Assert.Equal(6, Regex.Matches(comparisons[1], @"/ComparePlayer/ComparisonContent/Stat\d/P2StatVal: \d+").Count);
 
 		string[] results = run.Output.Split(Search + "Container/Panel/AgeSearch/Button/Text: 20 - 26");
 		Assert.Equal(2, results.Length);
