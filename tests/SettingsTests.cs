@@ -34,15 +34,17 @@ public class SettingsTests
 	}
 
 	[Fact]
-	public void ChoosingALanguageReloadsTheGameToItsStartScreen()
+	public void ChoosingALanguageOrExitReloadsTheGameToItsStartScreen()
 	{
 		string data = GameRun.NewDataFolder();
 		GameRun run = GameRun.Play(NewGame + "click " + Rows + "Language/Button\n"
-			+ "click OverlayCanvas/ModalPanel(Clone)/LanguageModal_Desktop(Clone)/BottomPanel/ScrollView/Content/LangBtn(Clone)\nwait 2\nshow GameCanvas\n"
+			+ "click OverlayCanvas/ModalPanel(Clone)/LanguageModal_Desktop(Clone)/BottomPanel/ScrollView/Content/LangBtn(Clone)\nshow GameCanvas\n"
 			+ "click GameCanvas/MainMenu/InternationalMode/IntGameBtn\n"
-			+ "click OverlayCanvas/ModalPanel(Clone)/LaunchGameModal_Int(Clone)/BottomPanel/Content/InternationalBackground/Grid/IntGameBtn\nshow OverlayCanvas/TopBar\n", data);
+			+ "click OverlayCanvas/ModalPanel(Clone)/LaunchGameModal_Int(Clone)/BottomPanel/Content/InternationalBackground/Grid/IntGameBtn\nshow OverlayCanvas/TopBar\n"
+			// Exit goes back to the start screen as well.
+			+ "click OverlayCanvas/SideBar/Menu/Panel/Settings\nclick " + Rows + "Exit/Button\nshow GameCanvas\n", data);
 
-		Assert.Contains("GameCanvas/MainMenu/InternationalMode/IntGameBtn/Text: International Mode", run.Output);
+		Assert.Equal(2, run.Output.Split("GameCanvas/MainMenu/InternationalMode/IntGameBtn/Text: International Mode").Length - 1);
 		Assert.DoesNotContain("GameCanvas/OverviewScreen", run.Output);
 		Assert.Contains("OverlayCanvas/TopBar/GameCalendar/Game Date: Fri 01 Jun 2018", run.Output);
 		Assert.DoesNotContain("error:", run.Output);

@@ -73,6 +73,12 @@ namespace UnityEngine
 		static AsyncOperationRunner runner;
 		readonly List<AsyncOperation> pending = new List<AsyncOperation>();
 
+		// True while an operation that may finish is still pending, such as a scene load asked for.
+		internal static bool Loading
+		{
+			get { return runner != null && runner.pending.Exists(operation => operation.allowSceneActivation); }
+		}
+
 		internal static void Watch(AsyncOperation operation)
 		{
 			if (runner == null)

@@ -9,9 +9,10 @@
 //   drag FROM TO      presses on the object at FROM, holds and moves, lets go over the object at TO
 // PATH is a hierarchy path from a root object, e.g. "Canvas/StartScreen/PlayBtn"; one holding spaces
 // may be put in double quotes. After each click, type or drag, frames run until no coroutine is at work,
-// for at least two frames and at most five seconds of game time; one counting down a timed wait of two
-// seconds or more (a message's time on the screen, a poll, a timeout) is not waited for, so the next
-// command sees what such a wait still shows. The end of input ends the run.
+// no scene load is pending and no running script waits for its Start, for at least two frames and at
+// most five seconds of game time; one counting down a timed wait of two seconds or more (a message's
+// time on the screen, a poll, a timeout) is not waited for, so the next command sees what such a wait
+// still shows. The end of input ends the run.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -316,13 +317,14 @@ namespace UnityEngine
 			return path;
 		}
 
-		// Frames run until no coroutine is at work, at least two and at most SettleSeconds of game time.
+		// Frames run until no coroutine is at work, no scene load is pending and every running script has
+		// had its Start, at least two and at most SettleSeconds of game time.
 		static void Settle()
 		{
 			double until = now + SettleSeconds;
 			Frame();
 			Frame();
-			while (!quitRequested && now < until && coroutines.Exists(AtWork))
+			while (!quitRequested && now < until && (coroutines.Exists(AtWork) || AsyncOperationRunner.Loading || behaviours.Exists(Unstarted)))
 			{
 				Frame();
 			}
@@ -337,6 +339,11 @@ namespace UnityEngine
 				return false;
 			}
 			return coroutine.wait != Coroutine.Wait.Routine || coroutine.waitingFor.done || AtWork(coroutine.waitingFor);
+		}
+
+		static bool Unstarted(MonoBehaviour script)
+		{
+			return !script.started && script.awoken && Running(script);
 		}
 
 		static void RunFor(double seconds)
@@ -361,7 +368,7 @@ namespace UnityEngine
 			behaviours.RemoveAll(script => script.IsDestroyed());
 			foreach (MonoBehaviour script in behaviours.ToArray())
 			{
-				if (!script.started && script.awoken && Running(script))
+				if (Unstarted(script))
 				{
 					script.started = true;
 					if (Call(script, "Start") is IEnumerator routine)
