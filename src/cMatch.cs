@@ -82,7 +82,7 @@ public class cMatch
 	/// </summary>
 	public bool forceSub;
 	/// <summary>
-	/// Set when the tactics screen closes: the engine stops waiting.
+	/// Set when the tactics screen closes: the engine stops waiting and takes up the tactics handed in.
 	/// </summary>
 	public bool rollback;
 	/// <summary>
@@ -126,8 +126,8 @@ public class cMatch
 	}
 
 	/// <summary>
-	/// Hands the side's new tactics to the engine, which takes them up (substitutions included) at
-	/// its next step.
+	/// Hands the side's new tactics to the engine, which takes them up (substitutions included) as
+	/// the match resumes (rollback), or else at the end of its current action.
 	/// </summary>
 	public void setTeamTactics(cTactics tactics, string homeAway)
 	{

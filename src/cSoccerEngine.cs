@@ -96,9 +96,9 @@ public class cSoccerEngine
 	}
 
 	/// <summary>
-	/// Plays dt more sim seconds. The engine waits while forceSub is set, until rollback; when it
-	/// asks the managed side to look at its tactics it stops at that moment, so the caller sees
-	/// the question before the match goes on.
+	/// Plays dt more sim seconds. The engine waits while forceSub is set, until rollback, where it
+	/// takes up the tactics handed in; when it asks the managed side to look at its tactics it
+	/// stops at that moment, so the caller sees the question before the match goes on.
 	/// </summary>
 	public void update(float dt)
 	{
@@ -106,6 +106,10 @@ public class cSoccerEngine
 		{
 			match.rollback = false;
 			match.forceSub = false;
+			if (!match.finished)
+			{
+				TakeUpTactics(onEnd);
+			}
 		}
 		if (match.finished || match.forceSub)
 		{
@@ -757,10 +761,11 @@ public class cSoccerEngine
 	}
 
 	/// <summary>
-	/// Takes up tactics handed in with setTeamTactics. Players moved from the bench into slots 1
-	/// to 11 come on for whoever held those slots (three substitutions at most, nobody back on
-	/// after going off, nobody sent off replaced); a lineup breaking that keeps the old one. True
-	/// when substitutions were made: a substitution pause then runs before next.
+	/// Takes up tactics handed in with setTeamTactics, as the match resumes or at the end of an
+	/// action. Players moved from the bench into slots 1 to 11 come on for whoever held those
+	/// slots (three substitutions at most, nobody back on after going off, nobody sent off
+	/// replaced); a lineup breaking that keeps the old one. True when substitutions were made: a
+	/// substitution pause then runs before next.
 	/// </summary>
 	private bool TakeUpTactics(Action next)
 	{

@@ -24,24 +24,28 @@ public class LiveMatchTests
 				run.Type("click " + TopPanel + "/MatchControls/Speed");
 			}
 
-			// The first outfield player on the bench comes on for the striker, and the side turns attacking.
+			// The first outfield player on the bench that the screen takes (an injured one is refused)
+			// comes on for the striker, and the side turns attacking.
 			run.Type("click " + Menu + "/Tactics");
 			string shown = run.Type("show " + Tactics);
 			List<string> pitch = Shirts(shown, "TacticPitch/Formation");
-			List<string> bench = Shirts(shown, "SubBench");
-			run.Type("drag " + Tactics + "/SubBench/" + bench[0] + "/PlayerShirt " + Tactics + "/TacticPitch/Formation/" + pitch.Last() + "/PlayerShirt");
+			string on = Shirts(shown, "SubBench").First(player =>
+			{
+				run.Type("drag " + Tactics + "/SubBench/" + player + "/PlayerShirt " + Tactics + "/TacticPitch/Formation/" + pitch.Last() + "/PlayerShirt");
+				return run.Type("show " + Tactics + "/TacticPitch/Formation").Contains("/" + player + "/");
+			});
 			run.Type("click " + Tactics + "/TeamInstructions/Content/TeamInstrPanel/Mentality/RightBtn");
 			Assert.Contains("Mentality/Options/OptionsText: Attacking", run.Type("show " + Tactics + "/TeamInstructions"));
+			run.Type("click " + TopPanel + "/TacticsControls/ConfirmBtn");
+			// Opening the tactics again at once and confirming nothing new, which puts the screen back
+			// to the tactics the engine plays, loses neither change.
+			run.Type("click " + Menu + "/Tactics");
 			run.Type("click " + TopPanel + "/TacticsControls/ConfirmBtn");
 			run.Type("wait 3");
 			run.Type("click " + Menu + "/PlayerStats");
 			string players = run.Type("show OverlayCanvasMatch/PlayerStatsScreen");
-			Assert.True(Marked(players, Name(shown, bench[0]), "SubOn"), players);
+			Assert.True(Marked(players, Name(shown, on), "SubOn"), players);
 			Assert.True(Marked(players, Name(shown, pitch.Last()), "SubOff"), players);
-
-			// Confirming nothing new puts the screen back to the tactics the engine plays: the change holds.
-			run.Type("click " + Menu + "/Tactics");
-			run.Type("click " + TopPanel + "/TacticsControls/ConfirmBtn");
 			run.Type("click " + Menu + "/Tactics");
 			Assert.Contains("Mentality/Options/OptionsText: Attacking", run.Type("show " + Tactics + "/TeamInstructions"));
 			run.Type("click " + TopPanel + "/TacticsControls/ConfirmBtn");
