@@ -18,15 +18,14 @@ public class PlayerTests
 		// of the pool outside the squad searched by name (the four whose names hold "field"), by age
 		// (20 to 26), and by a name no one has.
 		string search = "click " + Search + "SearchBtn\nshow " + Search + "SearchResults/ResultsContainer\nclick " + Search + "ResetBtn\n";
+		// The open profile compared with another player of the squad, shown, then closed.
+		string CompareWith(int player) => "click \"" + Profile + "/BottomPanel/Container/ActionButtons/ComparePlayer\"\n"
+			+ "click \"" + Profile + "/BottomPanel/Container/SquadContent/SquadContainer/ScrollView/SquadPanel/Player" + player + "\"\n"
+			+ "show \"" + Profile + "/BottomPanel/Container/ComparePlayer\"\nclick \"" + Profile + "/TopPanel/CloseBtn\"\n";
 		GameRun run = GameRun.Play(NewGame + "click GameCanvas/SquadScreen/SquadContainer/ScrollView/SquadPanel/Player815\n"
 			+ "show \"" + Profile + "\"\nclick \"" + Profile + "/BottomPanel/Container/ProfileContent/PlayerBio/BoostPanel/BoostFitness\"\n"
 			+ "show \"" + Refusal + "\"\nclick \"" + Refusal + "/BottomPanel/CancelBtn\"\nclick \"" + Profile + "/BottomPanel/ProfileNavBar/StatsTab\"\nshow \"" + Profile + "/BottomPanel/Container/StatsContent\"\n"
-			+ "click \"" + Profile + "/BottomPanel/Container/ActionButtons/ComparePlayer\"\n"
-			+ "click \"" + Profile + "/BottomPanel/Container/SquadContent/SquadContainer/ScrollView/SquadPanel/Player816\"\n"
-			+ "show \"" + Profile + "/BottomPanel/Container/ComparePlayer\"\nclick \"" + Profile + "/TopPanel/CloseBtn\"\n"
-			+ "click GameCanvas/SquadScreen/SquadContainer/ScrollView/SquadPanel/Player811\nclick \"" + Profile + "/BottomPanel/Container/ActionButtons/ComparePlayer\"\n"
-			+ "click \"" + Profile + "/BottomPanel/Container/SquadContent/SquadContainer/ScrollView/SquadPanel/Player812\"\n"
-			+ "show \"" + Profile + "/BottomPanel/Container/ComparePlayer\"\nclick \"" + Profile + "/TopPanel/CloseBtn\"\n"
+			+ CompareWith(816) + "click GameCanvas/SquadScreen/SquadContainer/ScrollView/SquadPanel/Player811\n" + CompareWith(812)
 			+ "click GameCanvas/SquadScreen/AddPlayerButton\n"
 			+ "type " + Search + "Container/InputField field\n" + search
 			+ "click " + Search + "Container/Panel/AgeSearch/Button\ntype \"" + AgeModal + "MaxAgeSlider\" 26\ntype \"" + AgeModal + "MinAgeSlider\" 20\n"
