@@ -4,8 +4,9 @@ using System.Globalization;
 using UnityEngine;
 
 /// <summary>
-/// The game's database: the countries of the international cup, their national teams, stadiums
-/// and players, and the squads the countries have named, read from the text files under
+/// The game's database: the countries of the international cup, and 20 more whose national teams
+/// only meet the cup's teams in friendlies; the national teams, stadiums and players, and the
+/// squads the cup's countries have named, read from the text files under
 /// Resources/Database (comma separated, a header line naming the columns). The club career's
 /// tables (clubs, leagues, club squads) have no data here and start empty.
 /// </summary>

@@ -32,7 +32,7 @@ public class InboxTests
 		// The first message has no previous one, and an important one cannot be deleted.
 		Assert.Contains("LastMsg is not interactable", run.Output);
 		Assert.Contains("deleteBtn is not active", run.Output);
-		Assert.Contains("OldText: Welcome, Manager. You have been appointed manager of the Egyptian national team", run.Output);
+		Assert.Contains("OldText: Welcome, Manager. You have been appointed manager of the Tunisian national team", run.Output);
 		Assert.Contains("MessageHeading/Title: Squad deadline approaching", run.Output);
 		// Both read: the unread count is gone.
 		Assert.Single(Regex.Matches(run.Output, "MessageBlob"));

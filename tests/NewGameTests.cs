@@ -60,6 +60,9 @@ public class NewGameTests
 
 		Assert.Contains("OverlayCanvas/TopBar/TeamName: " + draw[7][3], run.Output);
 		Assert.Contains("OverlayCanvas/TopBar/PageName: Overview", run.Output);
+		// Every group team gets its two friendlies, with teams from outside the draw among the partners.
+		Assert.DoesNotContain("not enough friendlies", run.Log);
+		Assert.Contains(Regex.Matches(run.Log, @"FRIENDLIES: country \d+ \((.+)\), has ([12]) friendlies"), m => !draw.Any(group => group.Contains(m.Groups[1].Value)));
 		Assert.True(File.Exists(Path.Combine(data, "SM2018_save_INT")));
 		Assert.DoesNotMatch(@"prefnumintertickets\t[1-9]", File.ReadAllText(Path.Combine(data, "PlayerPrefs.txt")));
 		Assert.DoesNotContain("Exception", run.Log);

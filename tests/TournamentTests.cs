@@ -28,11 +28,10 @@ public class TournamentTests
 	{
 		using (LiveRun run = LiveRun.NewGame())
 		{
-			// The friendlies (two, or one when the friendly draw finds no second partner) and the
-			// first group match, each watched live on its own day.
+			// The two friendlies and the first group match, each watched live on its own day.
 			List<string> dates = new List<string>();
 			string results = string.Empty;
-			for (int match = 0; match < 3 && !dates.Contains("Thu 14 Jun 2018"); match++)
+			for (int match = 0; match < 3 && !dates.Contains("Fri 15 Jun 2018"); match++)
 			{
 				string[] report = Lines(run.NextReport());
 				dates.Add(Value(report, Report + "MatchStats/Competition/Date"));
@@ -48,7 +47,7 @@ public class TournamentTests
 				Assert.Equal(Value(report, Report + "TopPanel/ScorePanel/hometeamscore"), Value(Lines(results), prefix + "/Score/HomeScore"));
 				Assert.Equal(Value(report, Report + "TopPanel/ScorePanel/awayteamscore"), Value(Lines(results), prefix + "/Score/AwayScore"));
 			}
-			Assert.Equal("Thu 14 Jun 2018", dates.Last());
+			Assert.Equal("Fri 15 Jun 2018", dates.Last());
 			Assert.Equal(dates.Count, dates.Distinct().Count());
 			// The group match counts once in the group table shown with the results.
 			int england = Enumerable.Range(1, 4).First(r => Value(Lines(results), Results + "GroupHelper/Row" + r + "/TeamName") == "England");
@@ -170,14 +169,13 @@ public class TournamentTests
 			run.NextReport();
 			string[] after = Lines(run.Type("click " + Report + "Continue/ContinueBtn\n" + show));
 
-			// The friendlies (two, or one when the friendly draw finds no second partner), then the
-			// three group matches, in date order.
+			// The two friendlies, then the three group matches, in date order.
 			string[] competitions = Enumerable.Range(0, 6).Select(f => Value(before, Schedule + "Fixture" + f + "/CompName")).TakeWhile(c => c != null).ToArray();
 			string[] days = Enumerable.Range(0, competitions.Length).Select(f => Value(before, Schedule + "Fixture" + f + "/Date")).ToArray();
 			Assert.Equal(new[] { "International Cup", "International Cup", "International Cup" }, competitions.SkipWhile(c => c == "Friendly"));
-			Assert.InRange(competitions.Length, 4, 5);
-			Assert.Equal(new[] { "Thu 14 Jun", "Tue 19 Jun", "Sun 24 Jun" }, days.Skip(competitions.Length - 3));
-			Assert.Contains(days[0], new[] { "Wed 06 Jun", "Sat 09 Jun" });
+			Assert.Equal(5, competitions.Length);
+			Assert.Equal(new[] { "Fri 15 Jun", "Wed 20 Jun", "Mon 25 Jun" }, days.Skip(competitions.Length - 3));
+			Assert.Equal(new[] { "Wed 06 Jun", "Sat 09 Jun" }, days.Take(2));
 			Assert.DoesNotContain(before, l => l.Contains("/Score/"));
 			Assert.NotNull(Value(before, Schedule + "Fixture0/KickOff/Value"));
 			// After the first friendly its row gives the score and the report; the next still the kick-off.
