@@ -1740,10 +1740,9 @@ public class CompetitionScreenInternational : MonoBehaviour
                         GameObject[] currSection = GetKnockoutTreeSections(turnType);
                         GameObject[] nextSection = GetKnockoutTreeSections(turnType + 1);
 
-                        // idx alternates 1, 2, 1, 2 over played fixtures only. It decides whether
-                        // a winner goes into Team1 or Team2 of the next-round match. Odd-numbered
-                        // played fixtures fill Team1 and even-numbered ones fill Team2. This
-                        // pairing holds only while fixtures are played in bracket order.
+                        // idx is 1 for even fixture indexes and 2 for odd ones. It decides whether
+                        // a winner goes into Team1 or Team2 of the next-round match, whatever
+                        // order the fixtures are played in.
                         int idx = 0;
                         for(int i = 0; i < knockoutDataTurn.Fixture.Count; i++)
                         {
@@ -1752,11 +1751,7 @@ public class CompetitionScreenInternational : MonoBehaviour
                             // third-place panels are filled from their own turns (cases 3 and 4).
                             if(knockoutDataTurn.Fixture[i].possession[0] != 0 && turnType < 2)
                             {
-                                if(idx == 2)
-                                {
-                                    idx = 0;
-                                }
-                                idx ++ ;
+                                idx = i % 2 + 1;
 
                                 // Home wins on a higher score or on more penalties. Any other
                                 // outcome, including a level score with no penalties, is treated
