@@ -68,7 +68,7 @@ public class EngineQuick {
             // Only check during the cup stage and awaiting the cup draw
             // If we're awaiting the cup draw then that means the league stage has just been 
             // completed and therefore this is the last fixture of the league stage.
-            if (comp.Status == ContinentalCompStatus.CupStage || comp.Status == ContinentalCompStatus.AwaitingCupDraw)
+            if ((comp.Status == ContinentalCompStatus.CupStage || comp.Status == ContinentalCompStatus.AwaitingCupDraw) && comp.cup != null)
             {
                 // Final doesn't have a second leg, the last game is the final.
                 bool isFinal = comp.cup != null && comp.cup.InCup.Count == 2;
