@@ -120,10 +120,11 @@ public class InternationalInboxScreen : MonoBehaviour
         }
         // The template row is hidden in both branches so it never shows as a real message.
         messageRow.SetActive(false);
-        msgBlob.transform.Find("Text").GetComponent<Text>().text = (game.ManagedClub[game.g_currUser].messages.Count - msgReadCount).ToString();
+        int unreadCount = (game.ManagedClub == null || game.ManagedClub.Length == 0 || game.ManagedClub[game.g_currUser] == null) ? 0 : game.ManagedClub[game.g_currUser].messages.Count - msgReadCount;
+        msgBlob.transform.Find("Text").GetComponent<Text>().text = unreadCount.ToString();
         // The badge is hidden at zero unread. For example, 7 messages with 7 read shows no badge,
         // and 7 with 4 read shows "3".
-        if (game.ManagedClub[game.g_currUser].messages.Count - msgReadCount == 0) { msgBlob.SetActive(false); }
+        if (unreadCount == 0) { msgBlob.SetActive(false); }
         else { msgBlob.SetActive(true); }
     }
 
