@@ -42,8 +42,9 @@ public class MatchPreviewScreenInternational : MonoBehaviour {
 		fixtureKitHelper = new FixtureKitHelper();
 		fixtureKitHelper.SetFixtureKits(InternationalGame.Instance.g_InternationalTeamData[homeClubId].HomeColour1, InternationalGame.Instance.g_InternationalTeamData[homeClubId].HomeColour2, InternationalGame.Instance.g_InternationalTeamData[awayClubId].HomeColour1, InternationalGame.Instance.g_InternationalTeamData[awayClubId].HomeColour2, InternationalGame.Instance.g_InternationalTeamData[awayClubId].AwayColour1, InternationalGame.Instance.g_InternationalTeamData[awayClubId].AwayColour2);
 
-		// AddListener adds to what is already there, so each call of this method stacks another
-		// handler on the button.
+		// AddListener adds to what is already there, so earlier handlers are cleared first to keep
+		// a single handler on the button.
+		playMatchBtn.onClick.RemoveAllListeners();
 		playMatchBtn.onClick.AddListener(() => {
 			InternationalGame.Instance.StartCoroutine(UI.GetInstance().ContinueButtonClickInt(playMatchBtn));
 		});
@@ -109,8 +110,8 @@ public class MatchPreviewScreenInternational : MonoBehaviour {
 		foreach (int player in players)
 		{
 			// Opponent players whose suspension checks pass with these arguments are collected.
-			// The list is not capped here, but only Player1 to Player3 are hidden when unused, so
-			// more than three suspensions would look for a Player4 row.
+			// The list is not capped here, but only Player1 to Player3 exist, so only the first
+			// three suspensions are shown.
 			if (InternationalPlayer.IsSuspended(player, clubId, 6, 1))
 			{
 				suspendedPlayers.Add(player);
@@ -123,7 +124,9 @@ public class MatchPreviewScreenInternational : MonoBehaviour {
 		int i = 1;
 		foreach (int playerId in suspendedPlayers)
 		{
+			if (i > 3) break;
 			GameObject playerGO = playersGO.transform.Find("Player" + i).gameObject;
+			playerGO.SetActive(true);
 			playerGO.transform.Find("Text").GetComponent<Text>().text = Player.GetName(playerId, false);
 			DrawPlayerImage(playerId, playerGO.transform.Find("image").GetComponent<Image>());
 
@@ -147,6 +150,7 @@ public class MatchPreviewScreenInternational : MonoBehaviour {
 			playerGO.SetActive(false);
 		}
 
+		bottomPanel.transform.Find("Info Panel/Suspended/None").gameObject.SetActive(false);
 		// An i that is still 1 means nobody was listed, so the placeholder text is shown instead.
 		if (i == 1)
 		{
@@ -180,7 +184,9 @@ public class MatchPreviewScreenInternational : MonoBehaviour {
 		int i = 1;
 		foreach (int playerId in injuredPlayers)
 		{
+			if (i > 3) break;
 			GameObject playerGO = playersGO.transform.Find("Player" + i).gameObject;
+			playerGO.SetActive(true);
 			playerGO.transform.Find("Text").GetComponent<Text>().text = Player.GetName(playerId, false);
 			DrawPlayerImage(playerId, playerGO.transform.Find("image").GetComponent<Image>());
 
@@ -198,6 +204,7 @@ public class MatchPreviewScreenInternational : MonoBehaviour {
 			playerGO.SetActive(false);
 		}
 
+		bottomPanel.transform.Find("Info Panel/Injured/None").gameObject.SetActive(false);
 		if (i == 1)
 		{
 			bottomPanel.transform.Find("Info Panel/Injured/None").GetComponent<Text>().text = Translation.GetText("randev-PG-MUNMHF-0");
