@@ -824,6 +824,7 @@ public class Matchday
 
             gameEvent.homeScore = 0;
             gameEvent.awayScore = 0;
+            gameEvent.redCard = false;
 
             fixture.goal.Sort(delegate(Goal a, Goal b) { return a.time.CompareTo(b.time); });
 
@@ -1304,6 +1305,8 @@ public class Matchday
 		for (int i = 0; i < playersScoredIDs.Length; i++)
 		{
 			
+			if (playersScoredIDs[i] == 0)
+				continue;
 			for (int j = 0; j < playersScoredIDs.Length; j++)
 			{
 				if (playersScoredIDs[i] == playersScoredIDs[j])
@@ -1325,6 +1328,8 @@ public class Matchday
 		
 		for (int i = 0; i < playersAssisted.Length; i++)
 		{
+			if (playersAssisted[i] == 0)
+				continue;
 			for (int j = 0; j < playersAssisted.Length; j++)
 			{
 				if (playersAssisted[i] == playersAssisted[j])
@@ -1725,7 +1730,7 @@ public class Matchday
             {
                 
 
-                if (InternationalPlayer.IsInjured(playerid, Game.instance.CurrentDate))
+                if (InternationalPlayer.IsInjured(playerid, InternationalGame.Instance.CurrentDate))
 				{
 					isValid = false;
 					reason = "tact-submit-inj-suspended-err";
