@@ -382,6 +382,10 @@ public partial class ModalController : MonoBehaviour
     {
         GameObject prefab = Resources.Load("Modals/SendErrorReportModal") as GameObject;
         GameObject modal = DisplayModal(prefab, Translation.GetText("bug-report"));
+        if (modal == null)
+        {
+            return;
+        }
 
         modal.transform.Find("BottomPanel/Text1").GetComponent<Text>().text = Translation.GetText("dialog-error");
         modal.transform.Find("BottomPanel/Text2").GetComponent<Text>().text = Translation.GetText("please-report-bug");
@@ -607,8 +611,8 @@ public partial class ModalController : MonoBehaviour
                         activeModal.transform.Find("BottomPanel/Panel/Credits/Text").GetComponent<Text>().text = "+" + ((string)N["credits"]);
 
                         // Credits are set to the absolute total in CustomerSPData. The "+" label
-                        // shows N["credits"], the amount gained. Both balance updates (credits
-                        // here, cash in case 3) only happen when a modal is open, while club
+                        // shows N["credits"], the amount gained. The credit update here only
+                        // happens when a modal is open, while cash in case 3 and club
                         // points in case 2 are always added.
                         Game.instance.SaveSMCreditValue(Convert.ToInt32((string)customerData["Credits"]));
                     }
@@ -629,12 +633,13 @@ public partial class ModalController : MonoBehaviour
                     // 50 = 500,000.
                     float tmpCash = (Game.instance.GetCashAmount(25000000)) / 50f;
 
+                    Game.instance.ManagedClub[Game.instance.g_currUser].Balance += tmpCash;
+                    // The same amount is also booked as OtherIncome on the current balance
+                    // sheet, so the sheet stays in step with Balance.
+                    Game.instance.ManagedClub[Game.instance.g_currUser].BalanceSheet[Game.instance.ManagedClub[Game.instance.g_currUser].CurrentBalanceSheet].OtherIncome += tmpCash;
+
                     if (activeModal != null)
                     {
-                        Game.instance.ManagedClub[Game.instance.g_currUser].Balance += tmpCash;
-                        // The same amount is also booked as OtherIncome on the current balance
-                        // sheet, so the sheet stays in step with Balance.
-                        Game.instance.ManagedClub[Game.instance.g_currUser].BalanceSheet[Game.instance.ManagedClub[Game.instance.g_currUser].CurrentBalanceSheet].OtherIncome += tmpCash;
                         activeModal.transform.Find("BottomPanel/Panel/Cash").gameObject.SetActive(true);
                         activeModal.transform.Find("BottomPanel/Panel/Cash/Text").GetComponent<Text>().text = "+" + Helpers.GetValueText(tmpCash, true);
                     }
