@@ -464,10 +464,10 @@ public partial class ModalController : MonoBehaviour {
         string prev = string.Empty;
         // Player country IDs are sorted descending so that equal IDs sit next to each other. The
         // loop then counts each run of equal country codes, which works as a group-by without
-        // building a dictionary.
-        foreach (int countryId in players.Values.Select(x => x.CountryDataID).OrderByDescending(i => i).ToList())
+        // building a dictionary. A closing short.MinValue, which has no code, ends the last run.
+        foreach (int countryId in players.Values.Select(x => x.CountryDataID).OrderByDescending(i => i).Concat(new[] { short.MinValue }).ToList())
         {
-            current = CountryData.GetCode(countryId);
+            current = countryId == short.MinValue ? null : CountryData.GetCode(countryId);
             if (current == prev)
             {
                 temp++;
