@@ -214,7 +214,7 @@ public partial class ModalController : MonoBehaviour
             GameObject inboxMessageModal_Int = Resources.Load<GameObject>("Modals/InboxMessageModal_Int");
             GameObject modal = DisplayModal(inboxMessageModal_Int, "Message");
 
-            if (Game.isDesktop == true)
+            if (Game.isDesktop == true && modal != null)
             {
                 RectTransform transformRect = modal.GetComponent<RectTransform>();
                 // Insets the rect 600 px left and right and 300 px top and bottom from its
