@@ -254,16 +254,15 @@ public partial class ModalController : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows one month's best team. The back and forward buttons move by 28 days and stay usable
+    /// Shows one month's best team. The back and forward buttons move by one month and stay usable
     /// only when a team exists for that month number.
     /// </summary>
     public void showTeamOfTheMonth(BestTeamDictionary team, DateTime previousMonthDate)
     {
-        // 2419200 seconds is exactly 28 days, so neighbouring months are reached by stepping 28
-        // days from the shown date. For example, 20 May steps back to 22 April and forward to 17
-        // June.
-        DateTime PreviousToMDate = previousMonthDate.AddSeconds(-2419200);
-        DateTime nextToMDate = previousMonthDate.AddSeconds(2419200);
+        // Neighbouring months are reached by stepping one calendar month from the shown date. For
+        // example, 20 May steps back to 20 April and forward to 20 June.
+        DateTime PreviousToMDate = previousMonthDate.AddMonths(-1);
+        DateTime nextToMDate = previousMonthDate.AddMonths(1);
         // Stored language codes use an underscore, but culture names need a hyphen, e.g. "pt_BR"
         // becomes "pt-BR". "en-EN" is not a culture name, so it is mapped to en-GB.
         var lang = PlayerPrefs.GetString("PrefLang").Replace("_", "-");
@@ -271,6 +270,7 @@ public partial class ModalController : MonoBehaviour
             lang = "en-GB";
 
         GameObject newModal;
+        bool modalCreated = false;
         if (Game.isDesktop)
         {
             // An open team-of-the-month modal is reused, so browsing months repaints the same
@@ -282,6 +282,7 @@ public partial class ModalController : MonoBehaviour
                 // The month name and year follow the player's language, e.g. "May 2018" in
                 // English.
                 newModal = DisplayModal(modalToShow, Translation.GetText("string-msg-team-of-month-title") + " - " + previousMonthDate.ToString("MMMM", CultureInfo.CreateSpecificCulture(lang)) + " " + previousMonthDate.ToString("yyyy", CultureInfo.CreateSpecificCulture(lang)));
+                modalCreated = true;
             }
                 
             else
@@ -294,20 +295,21 @@ public partial class ModalController : MonoBehaviour
                 GameObject modalToShow2 = Resources.Load<GameObject>("Modals/TeamOfTheMonthModal");
 
                 newModal = DisplayModal(modalToShow2, Translation.GetText("string-msg-team-of-month-title") + " - " + previousMonthDate.ToString("MMMM", CultureInfo.CreateSpecificCulture(lang)) + " " + previousMonthDate.ToString("yyyy", CultureInfo.CreateSpecificCulture(lang)));
+                modalCreated = true;
             }
             else
                 newModal = GameObject.Find("OverlayCanvas/ModalPanel(Clone)/TeamoftheMonthModal(Clone)");
         }
 
+        if (newModal == null)
+            return;
         GameObject team_of_the_month_modal;
         if (Game.isDesktop)
             team_of_the_month_modal = GameObject.Find("TeamoftheMonthModal_Desktop(Clone)/TopPanel").gameObject;
        else
             team_of_the_month_modal = GameObject.Find("TeamoftheMonthModal(Clone)/TopPanel").gameObject;
 
-        team_of_the_month_modal.transform.Find("Text").GetComponent<Text>().text = Translation.GetText("string-msg-team-of-month-title") + " - " + PreviousToMDate.ToString("MMMM", CultureInfo.CreateSpecificCulture(lang)) + " " + PreviousToMDate.ToString("yyyy");
-        if (newModal == null)
-            return;
+        team_of_the_month_modal.transform.Find("Text").GetComponent<Text>().text = Translation.GetText("string-msg-team-of-month-title") + " - " + previousMonthDate.ToString("MMMM", CultureInfo.CreateSpecificCulture(lang)) + " " + previousMonthDate.ToString("yyyy");
         GameObject formationLoc= newModal.transform.Find("BottomPanel/Pitch").gameObject;
         GameObject position;
         GameObject team_modal;
@@ -359,6 +361,7 @@ public partial class ModalController : MonoBehaviour
             forwardButton.interactable = false;
         }
 
+        if (modalCreated)
             team_close.GetComponent<Button>().onClick.AddListener(delegate () {
             if (statsView != null)
             {
@@ -367,7 +370,8 @@ public partial class ModalController : MonoBehaviour
 
         });
 
-        team_modal.GetComponent<Button>().onClick.AddListener(delegate () {
+        if (modalCreated)
+            team_modal.GetComponent<Button>().onClick.AddListener(delegate () {
             if (GameObject.Find("PlayerProfileModalCard(Clone)"))
             {
                 CloseModal();
