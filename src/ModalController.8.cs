@@ -12,6 +12,8 @@ public partial class ModalController : MonoBehaviour {
 		GameObject modalPrefab = Resources.Load<GameObject>("Modals/CrossPromotionModal");
 
 		GameObject modal = DisplayModal(modalPrefab, string.Empty);
+		if (modal == null)
+			return;
 
 		modal.transform.Find("BottomPanel/BuyButton/Text").GetComponent<Text>().text = Translation.GetText("play");
 
@@ -181,10 +183,9 @@ public partial class ModalController : MonoBehaviour {
         playerProfileScreenInt.InitPlayerProfileScreenCard(allowEdit, playerID, clubID);
 
         if (!Game.instance.IsChinaBuild) {
-            // This changes the loaded prefab asset, not the shown clone. The change shows on the
-            // next time the modal is opened.
-            modalPrefab.transform.Find("BottomPanel/Container/PlayerCardContainer/PlayerCard/ATK").gameObject.SetActive(true);
-            modalPrefab.transform.Find("BottomPanel/Container/PlayerCardContainer/PlayerCard/DEF").gameObject.SetActive(true);
+            // This changes the shown clone, not the loaded prefab asset.
+            myobj.transform.Find("BottomPanel/Container/PlayerCardContainer/PlayerCard/ATK").gameObject.SetActive(true);
+            myobj.transform.Find("BottomPanel/Container/PlayerCardContainer/PlayerCard/DEF").gameObject.SetActive(true);
         }
 
         if (Game.isDesktop) {
@@ -192,9 +193,8 @@ public partial class ModalController : MonoBehaviour {
             string parentObj = Game.isInternational ? "PlayerProfileModalCard_Int(Clone)" : "PlayerProfileModalCard(Clone)";
             GameObject modal = GameObject.Find(parentObj);
             RectTransform rect = modal.GetComponent<RectTransform>();
-            // Fixed offsets in pixels. Because the X values of offsetMin and offsetMax are equal,
-            // the horizontal size depends on the anchors.
-            rect.offsetMax = new Vector2(600f, -300f);
+            // Fixed offsets in pixels. The modal is inset by 600 on the left and the right.
+            rect.offsetMax = new Vector2(-600f, -300f);
             rect.offsetMin = new Vector2(600f, 300f);
         }
     }
@@ -242,9 +242,9 @@ public partial class ModalController : MonoBehaviour {
             modalPrefab = Resources.Load<GameObject>("Modals/TeamOfTheCompModal_Desktop_Int");
 
         GameObject myobj = DisplayModal(modalPrefab, Translation.GetText("team-of-the-tournament"));
+        if (myobj == null)
+            return;
 
-        // Unlike the other modals, there is no null check here, so a failed DisplayModal would
-        // throw.
         GameObject pitchBox = myobj.transform.Find("BottomPanel/Pitch").gameObject;
         GameObject row;
 
