@@ -9,8 +9,12 @@ public partial class ModalController : MonoBehaviour
 		GameObject modalObject = null;
 		modalObject = Resources.Load<GameObject> ("Modals/Opposition_Report_Modal_Int");
 		// DisplayModal returns the spawned instance, or null when it shows nothing; this method
-		// dereferences it without the null check the other two make.
+		// returns early in that case, as the other two do.
 		GameObject modal = DisplayModal(modalObject, Translation.GetText("scout-report"));
+		if (modal == null)
+		{
+			return;
+		}
 		if(Game.isDesktop){
 			// Looked up by clone path, so it only resolves while the ModalPanel clone holds this
 			// modal as a direct child.
