@@ -463,7 +463,7 @@ public partial class ModalController : MonoBehaviour
 
 		tempModal.transform.Find("BottomPanel/CancelBtn/Text").GetComponent<Text>().text = Translation.GetText("cancel");
 		tempModal.transform.Find("BottomPanel/CancelBtn").GetComponent<Button>().onClick.AddListener(delegate { CloseModal(); });
-        if (Game.isDesktop) {
+        if (Game.isDesktop && Game.isInternational) {
             RectTransform modalConfirmInt = GameObject.Find("ModalPanel(Clone)/ConfirmModal_Int(Clone)").GetComponent<RectTransform>();
             modalConfirmInt.offsetMax = new Vector2(-600, -300);
             modalConfirmInt.offsetMin = new Vector2(600, 300);
