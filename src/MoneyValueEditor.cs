@@ -190,11 +190,11 @@ public class MoneyValueEditor : MonoBehaviour
 	
 	private void SetMillions(InputField input)
 	{
-		if (input.text.Length > 0)
+		int parsed;
+		if (input.text.Length > 0 && int.TryParse(input.text, out parsed) && parsed >= 0 && parsed <= 999)
 		{
-			// Typed input is not range-checked here, so values above 999 or non-numeric text reach
-			// millionsVal or throw.
-			millionsVal = int.Parse(input.text);
+			// Typed input outside 0-999 or non-numeric text is ignored.
+			millionsVal = parsed;
 			UpdateMillions();
 		}
 		input.text = string.Empty;
@@ -234,7 +234,7 @@ public class MoneyValueEditor : MonoBehaviour
 	private void SetThousands(InputField input)
 	{
 		
-		if (input.text.Length > 0)
+		if (input.text.Length > 0 && IsAllDigits(input.text))
 		{
 			char[] value = input.text.ToCharArray();
 			int valueLength = value.Length;
@@ -252,7 +252,7 @@ public class MoneyValueEditor : MonoBehaviour
 	
 	private void SetHundreds(InputField input)
 	{
-		if(input.text.Length > 0)
+		if(input.text.Length > 0 && IsAllDigits(input.text))
 		{
 			char[] value = input.text.ToCharArray();
 			int valueLength = value.Length;
@@ -263,6 +263,18 @@ public class MoneyValueEditor : MonoBehaviour
 			UpdateValue();
 		}
 		input.text =  string.Empty;
+	}
+	
+	private static bool IsAllDigits(string text)
+	{
+		foreach (char c in text)
+		{
+			if (c < '0' || c > '9')
+			{
+				return false;
+			}
+		}
+		return true;
 	}
 	
 	private void IncWheel(int index)

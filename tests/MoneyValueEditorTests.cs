@@ -26,6 +26,8 @@ public class MoneyValueEditorTests
 			"click MoneyValueEditor(Clone)/Millions/Inc",
 			"type MoneyValueEditor(Clone)/MillionsInput 999",
 			"click MoneyValueEditor(Clone)/Millions/Inc",
+			"type MoneyValueEditor(Clone)/MillionsInput 1000",
+			"type MoneyValueEditor(Clone)/ThousandsInput 4x0",
 			"type MoneyValueEditor(Clone)/MillionsInput 1",
 			"click MoneyValueEditor(Clone)/Ones/Dec",
 			"click MoneyValueEditor(Clone)/Ones/Dec",
@@ -34,8 +36,9 @@ public class MoneyValueEditorTests
 			"click MoneyValueEditor(Clone)/Ones/Dec",
 			"click MoneyValueEditor(Clone)/Ones/Dec")), new StringWriter());
 
-		// The millions stop at 999 and a wheel at 0, without a report; above the maximum the digits
-		// turn red, at or under it they are black.
+		// The millions stop at 999 and a wheel at 0, without a report, and typed millions above 999
+		// or a typed non-digit leave the amount as it is; above the maximum the digits turn red, at
+		// or under it they are black.
 		Assert.Equal(new double[] { 1480000, 1480001, 1480345, 1480335, 2480335, 999480335, 1480335, 1480334, 1480333, 1480332, 1480331, 1480330 }, amounts);
 		Assert.Equal(1480330, editor.GetNewValue());
 		Assert.Equal(Color.black, editorObject.transform.Find("Ones").GetComponentInChildren<Text>().color);
