@@ -617,9 +617,9 @@ public class OverviewScreenInternational : MonoBehaviour
             if (status == InternationalCompStatus.GroupStage
                 || status == InternationalCompStatus.GroupStageComplete)
             {
-                // Only the first two clubid slots of each group are checked here when deciding
-                // between the waiting note and the knocked-out note.
-                awaitingGroupDraw = InternationalGame.Instance.Competition.groups.Any(i => i.clubid[0] == clubid || i.clubid[1] == clubid);
+                // The clubs in the first two table places (clubix) of each group are the ones
+                // waiting for the draw; every other club is knocked out.
+                awaitingGroupDraw = InternationalGame.Instance.Competition.groups.Any(i => i.clubix.Take(2).Any(ix => i.clubid[ix] == clubid));
             }
             else if (status == InternationalCompStatus.CupStage
                     || status == InternationalCompStatus.AwaitingCupDraw)
