@@ -139,13 +139,13 @@ public class SaveInt : MonoBehaviour
             // The flag must be cleared before the queued save runs, or that save would queue
             // itself again.
             saveInProgress = false;
-            if (saveQueued)
+            // Cleared before the replay, so the replayed save does not replay itself again.
+            bool replayQueued = saveQueued;
+            saveQueued = false;
+            if (replayQueued)
             {
                 SaveData(queuedAnimation);
             }
-            // Cleared after the replay, so a request made during the replayed save is also dropped
-            // here.
-            saveQueued = false;
 
             if (showSaveAnimation)
             {
