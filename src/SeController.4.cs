@@ -255,6 +255,8 @@ public partial class SeController : MonoBehaviour
         currentAwayRow.transform.Find("GoalDiff").GetComponent<Text>().text = seLiveTable[iarr[1]].currentGoalDifference.ToString();
 
         // update the current table list
+        var homeEntry = seLiveTable[iarr[0]];
+        var awayEntry = seLiveTable[iarr[1]];
         seLiveTable = seLiveTable.OrderByDescending(value => value.currentPoints)
                         .ThenByDescending(value => value.currentGoalDifference).ToList();
 
@@ -290,8 +292,8 @@ public partial class SeController : MonoBehaviour
             posTracker++;
         }
 
-        seLiveTable[iarr[0]].redraw = false;
-        seLiveTable[iarr[1]].redraw = false;
+        homeEntry.redraw = false;
+        awayEntry.redraw = false;
 
     }
 
@@ -373,6 +375,8 @@ public partial class SeController : MonoBehaviour
         currentAwayRow.transform.Find("GoalDiff").GetComponent<Text>().text = seLiveTable[iarr[1]].currentGoalDifference.ToString();
 
         // update the current table list
+        var homeEntry = seLiveTable[iarr[0]];
+        var awayEntry = seLiveTable[iarr[1]];
         seLiveTable = seLiveTable.OrderByDescending(value => value.currentPoints)
                                 .ThenByDescending(value => value.currentGoalDifference).ThenByDescending(value => value.clubName)
                                         .ToList();
@@ -396,8 +400,8 @@ public partial class SeController : MonoBehaviour
             posTracker++;
         }
 
-        seLiveTable[iarr[0]].redraw = false;
-        seLiveTable[iarr[1]].redraw = false;
+        homeEntry.redraw = false;
+        awayEntry.redraw = false;
 
     }
 
