@@ -27,7 +27,7 @@ partial class InternationalGame : MonoBehaviour {
 	public string CurrentNamePackName = "Ultra World Pack";
 
 	//squad deadline date
-	public System.DateTime squadDeadlineDate = System.DateTime.ParseExact("10/06/2018", "dd/MM/yyyy", null).AddDays(1).AddTicks(-1);
+	public System.DateTime squadDeadlineDate = System.DateTime.ParseExact("10/06/2018", "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture).AddDays(1).AddTicks(-1);
 
 	//Game matchday data holders
 	public TeamInter[] g_tm         = new TeamInter[2];
@@ -463,7 +463,7 @@ partial class InternationalGame : MonoBehaviour {
 
 	private void SendWelcomeMessage()
     {
-		System.DateTime welcomeMsgDate = System.DateTime.ParseExact("06/01/2018", "MM/dd/yyyy", null);
+		System.DateTime welcomeMsgDate = System.DateTime.ParseExact("06/01/2018", "MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture);
 
         // Sent at most once per session, and only on a fresh game whose current date is the
         // welcome date. msgSent is a plain field, so it resets when the object is recreated.
@@ -1021,9 +1021,9 @@ partial class InternationalGame : MonoBehaviour {
 				break;
 			}
 
-            System.DateTime deadlineDay = System.DateTime.ParseExact("10/06/2018", "dd/MM/yyyy", null);
-            System.DateTime deadlineDayApproaching = System.DateTime.ParseExact("07/06/2018", "dd/MM/yyyy", null);
-            System.DateTime deadlineDayPassed = System.DateTime.ParseExact("11/06/2018", "dd/MM/yyyy", null);
+            System.DateTime deadlineDay = System.DateTime.ParseExact("10/06/2018", "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+            System.DateTime deadlineDayApproaching = System.DateTime.ParseExact("07/06/2018", "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+            System.DateTime deadlineDayPassed = System.DateTime.ParseExact("11/06/2018", "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
 
 			// These compare exact DateTime values, so they only fire on the midnight tick of each
 			// date. Midnight is reached only when the hour counter lands on it.

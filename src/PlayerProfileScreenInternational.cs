@@ -130,7 +130,7 @@ public class PlayerProfileScreenInternational : MonoBehaviour
         var moveToFirstBtn = playerActions[PlayerActions.MoveToFirst].GetComponent<Button>();
         moveToFirstBtn.gameObject.SetActive(false);
 
-        DateTime finishDate = DateTime.ParseExact("11/06/2018", "dd/MM/yyyy", null);
+        DateTime finishDate = DateTime.ParseExact("11/06/2018", "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
 
         var removePlayerBtn = playerActions[PlayerActions.RemovePlayer].GetComponent<Button>();
         // Remove is hidden after the cutoff date, for other clubs, or when the player is not

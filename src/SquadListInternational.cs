@@ -193,7 +193,7 @@ public class SquadListInternational : MonoBehaviour {
 
                 // Before this date the remove button is shown and wired to screen 211. On or after
                 // it, both the header and the row button are hidden.
-                DateTime natChangesTime = DateTime.ParseExact("11/06/2018", "dd/MM/yyyy", null);
+                DateTime natChangesTime = DateTime.ParseExact("11/06/2018", "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
                 if (InternationalGame.Instance.CurrentDate >= natChangesTime)
                 {
                     screen.transform.Find("SquadContainer/PlayerGeneralHeaders/Remove").gameObject.SetActive(false);
@@ -513,7 +513,7 @@ public class SquadListInternational : MonoBehaviour {
                 if (infoToDisplay[infoType].Contains(child.GetSiblingIndex()))
                 {
                     child.gameObject.SetActive(true);
-                    DateTime natChangesTime = DateTime.ParseExact("11/06/2018", "dd/MM/yyyy", null);
+                    DateTime natChangesTime = DateTime.ParseExact("11/06/2018", "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
                     // Index 18 is the remove control. It stays hidden on or after the parsed date,
                     // and also when this list is not the user's current club.
                     if(child.GetSiblingIndex() == 18 && (InternationalGame.Instance.CurrentDate >= natChangesTime || clubID != InternationalGame.Instance.GetCurrentUserClubID()))

@@ -16,8 +16,9 @@ public class GameRun
 		return Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 	}
 
-	// platform: a RuntimePlatform name (e.g. "Android") for the program to run as, instead of the desktop.
-	public static GameRun Play(string commands, string dataFolder = null, string platform = null)
+	// platform: a RuntimePlatform name (e.g. "Android") for the program to run as, instead of the desktop;
+	// locale: the LANG the program runs under (e.g. "th_TH.UTF-8"), instead of this machine's.
+	public static GameRun Play(string commands, string dataFolder = null, string platform = null, string locale = null)
 	{
 		// The program is built beside the tests: start/bin/<configuration>/<framework>/Start.dll.
 		DirectoryInfo framework = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
@@ -34,6 +35,10 @@ public class GameRun
 		if (platform != null)
 		{
 			start.Environment["UNITY_PLATFORM"] = platform;
+		}
+		if (locale != null)
+		{
+			start.Environment["LANG"] = locale;
 		}
 		using (Process process = Process.Start(start))
 		{

@@ -12,10 +12,11 @@ public class SquadTests
 	[Fact]
 	public void APlayerIsSwappedForOneFromThePoolAndTheSquadSortsByAge()
 	{
-		// England's squad before the deadline: J. Bradwell (DR) makes way for L. Thornford (DR).
+		// England's squad before the deadline: J. Bradwell (DR) makes way for L. Thornford (DR). Under
+		// a Thai locale, whose calendar counts years from another era, the deadline is still 2018's.
 		GameRun run = GameRun.Play(NewGame + "show " + Panel + "\nclick " + Panel + "/Player820/PlayerContentGeneral/RemovePlayerBtn\n"
 			+ "click GameCanvas/searchScreen/SearchBtn\nclick \"" + Results + "L. Thornford/AddPlayer\"\nshow OverlayCanvas/TopBar/PageName\n"
-			+ "click GameCanvas/SquadScreen/SquadContainer/PlayerGeneralHeaders/Age\nshow " + Panel + "\n");
+			+ "click GameCanvas/SquadScreen/SquadContainer/PlayerGeneralHeaders/Age\nshow " + Panel + "\n", locale: "th_TH.UTF-8");
 
 		string[] squads = run.Output.Split("OverlayCanvas/TopBar/PageName: Squad");
 		Assert.Equal(2, squads.Length);
