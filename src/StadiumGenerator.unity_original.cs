@@ -42,8 +42,7 @@ public class StadiumGenerator : MonoBehaviour
                 pieceObjects = new GameObject[yourClubPieces.Length];
             else
             {
-                // The array keeps the size it was first given, so a later stadium with more pieces
-                // than the first one would index past its end when pieces are generated.
+                // The array is sized again below, once end caps have been worked out.
                 for (int i = 0; i < pieceObjects.Length; i++)
                     Destroy(pieceObjects[i]);
             }
@@ -87,6 +86,7 @@ public class StadiumGenerator : MonoBehaviour
             // End caps must be worked out before the loop, because GeneratePiece builds from this
             // returned array.
             yourClubPieces = Stadium.CalculateEndCaps(yourClubPieces);
+            pieceObjects = new GameObject[yourClubPieces.Length];
 
             for (int i = 0; i < yourClubPieces.Length; i++)
             {
@@ -179,6 +179,7 @@ public class StadiumGenerator : MonoBehaviour
 
             int amount = 0;
             yourClubPieces = Stadium.CalculateEndCaps(yourClubPieces);
+            pieceObjects = new GameObject[yourClubPieces.Length];
 
             for (int i = 0; i < yourClubPieces.Length; i++)
             {
