@@ -335,7 +335,7 @@ public class StatsScreenInt : MonoBehaviour
             // Only the winner row can unlock an achievement. Second and third only supply names.
             case CompStats.Winner:
                 value = InternationalClub.GetName(InternationalGame.Instance.winner);
-                if(InternationalPlayer.GetClubID(InternationalGame.Instance.winner) == clubId)
+                if(InternationalGame.Instance.winner == clubId)
                 {
                     Achievements.CheckWinCup_Int();
                 }
