@@ -520,7 +520,7 @@ public class TeamInter
         {
           // Ratings are written to the class field plyrating; the ratings argument only supplies
           // the value for the incoming player.
-          for (int j = 11; j < lineup.Length; j++)
+          for (int j = 11; j < lineup.Length && j < players.Count; j++)
           {
             if ((InternationalGame.Instance.g_PlayerData[players[j]].Position & 1) == 0)
             {
@@ -538,7 +538,7 @@ public class TeamInter
               {
                 int pos = 0;
                 // When the incoming player is not in the lineup, pos ends at lineup.Length. The
-                // write below would then go past the end of the array.
+                // write of the outgoing player below is then skipped.
                 for ( ; pos < lineup.Length; pos++)
                 {
                   if (players[j] == lineup[pos])
@@ -550,8 +550,11 @@ public class TeamInter
                 int temp2 = plyrating[i];
                 lineup[i] = players[j];
                 plyrating[i] = ratings[j];
-                lineup[pos] = temp;
-                plyrating[pos] = temp2;
+                if (pos < lineup.Length)
+                {
+                  lineup[pos] = temp;
+                  plyrating[pos] = temp2;
+                }
 
                 break;
               }
