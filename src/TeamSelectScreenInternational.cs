@@ -219,7 +219,7 @@ public class TeamSelectScreenInternational:UnityEngine.MonoBehaviour {
                 // Copied per iteration so each click closure captures its own slot index.
                 var teamNum=k;
                 if (clubID==64) {
-                    cptObj=groupTable.transform.Find("Team"+teamNum).gameObject;
+                    cptObj=groupTable;
                     cptTeamNum=teamNum;
                 }
 
