@@ -501,7 +501,7 @@ public partial class UI : MonoBehaviour
 
     public void ShowLoadGameButton()
     {
-        screens[0].transform.Find("LoadGameButton").gameObject.SetActive(true);
+        screens[0].transform.Find("Panel/LoadGameButton").gameObject.SetActive(true);
     }
 
     public void UpdateSaveStatus()
