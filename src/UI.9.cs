@@ -144,9 +144,10 @@ public partial class UI : MonoBehaviour
 				ChangeScreenInternational( (int)Constants.ScreenIDs.Overview, false );
 			} );
 
-		// This one listener is added without RemoveAllListeners, so each call adds another
-		// BackButton handler and one click then fires it several times.
+		// This listener is cleared before it is added too, so repeated calls keep a single
+		// BackButton handler.
 		var backButton = sideBar.transform.Find( "Menu/Panel/BackBtn" ).gameObject;
+		backButton.GetComponent<Button>().onClick.RemoveAllListeners();
 		backButton.GetComponent<Button>().onClick.AddListener( () =>
 			{ 
 				BackButton();
