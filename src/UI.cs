@@ -529,20 +529,30 @@ public partial class UI : MonoBehaviour
 		GameObject currTokens = topBar.transform.Find("CurrencyBar/Clubpoints").gameObject;
 
 		GameObject backBtn = Menu.transform.Find("BackBtn").gameObject;
+		backBtn.GetComponent<Button>().onClick.RemoveAllListeners();
 		backBtn.GetComponent<Button>().onClick.AddListener(() => BackButton());
 
 		Button continueBtn = topBar.transform.Find("ContinueBtn").GetComponent<Button>();
 		continueBtn.onClick.RemoveAllListeners();
 		continueBtn.onClick.AddListener(() => Game.instance.StartCoroutine(ContinueButtonClick(continueBtn)));
 		
+		managerName.GetComponent<Button>().onClick.RemoveAllListeners();
 		managerName.GetComponent<Button>().onClick.AddListener(() => ChangeScreen(15, ManagerScreen.ScreenTypes.Profile));
+		managerXP.GetComponent<Button>().onClick.RemoveAllListeners();
 		managerXP.GetComponent<Button>().onClick.AddListener(() => ChangeScreen(45));
+		clubName.GetComponent<Button>().onClick.RemoveAllListeners();
 		clubName.GetComponent<Button>().onClick.AddListener(() => ChangeScreen(4, false));
+		screenName.GetComponent<Button>().onClick.RemoveAllListeners();
 		screenName.GetComponent<Button>().onClick.AddListener(() => ChangeScreen(4, false));
+		clubLogo.GetComponent<Button>().onClick.RemoveAllListeners();
 		clubLogo.GetComponent<Button>().onClick.AddListener(() => ChangeScreen(4, false));
+		gameCalendar.GetComponent<Button>().onClick.RemoveAllListeners();
 		gameCalendar.GetComponent<Button>().onClick.AddListener(() => ChangeScreen(11, false));
+		currClubCash.GetComponent<Button>().onClick.RemoveAllListeners();
 		currClubCash.GetComponent<Button>().onClick.AddListener(() => ChangeScreen(1, false));
+		currCredits.GetComponent<Button>().onClick.RemoveAllListeners();
 		currCredits.GetComponent<Button>().onClick.AddListener(() => ChangeScreen(8, ShopScreen.ScreenTypes.Credits));
+		currTokens.GetComponent<Button>().onClick.RemoveAllListeners();
 		currTokens.GetComponent<Button>().onClick.AddListener(() => ChangeScreen(8, ShopScreen.ScreenTypes.Points));
 	}
 
