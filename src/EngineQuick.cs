@@ -286,18 +286,18 @@ public class EngineQuick {
 
     /// <summary>
     /// Builds the assist pool in the reverse mask order from GetGoalScorer, so the players that
-    /// match mask 1 come first. idnfd counts those players. The scorer argument is not read here;
+    /// match mask 1 come first. keeperCount counts those players. The scorer argument is not read here;
     /// the caller rejects a pick equal to the scorer.
     /// </summary>
     public static int GetGoalAssist(Team tm, int scorer) {
-        int idnfd = 0;
+        int keeperCount = 0;
         int[] wol_outfield = new int[18];
         int wol_count = 0;
         int num_players = tm.lineup.Length;
         for (int i = 0; ((i < num_players) && (wol_count < wol_outfield.Length)); i++) {
             if (((PlayerData.GetPosition(tm.lineup[i]) & 1) != 0)) {
                 wol_outfield[wol_count++] = i;
-                idnfd++;
+                keeperCount++;
             }
         }
         for (int i = 0; ((i < num_players) && (wol_count < wol_outfield.Length)); i++) {
@@ -315,7 +315,7 @@ public class EngineQuick {
                 wol_outfield[wol_count++] = i;
             }
         }
-        int cdsfd = (num_players - idnfd);
+        int outfieldCount = (num_players - keeperCount);
         int retnum= 0;
         int tmpindex = 0;
         try {
@@ -323,7 +323,7 @@ public class EngineQuick {
             // one) is never picked except through the fallback. The upper bound is the lineup size
             // minus the mask-1 count. If the draw fails, the error is logged and slot 0 is
             // returned.
-            tmpindex = (Game.instance.Random.GetRand(1, cdsfd));
+            tmpindex = (Game.instance.Random.GetRand(1, outfieldCount));
             retnum = wol_outfield[tmpindex];
         }catch(Exception){
             Debug.LogError("EngineQuick::GetGoalAssist failed (index: "+tmpindex+")");
@@ -338,14 +338,14 @@ public class EngineQuick {
     /// numbers.
     /// </summary>
     public static int GetGoalAssistInt(TeamInter tm, int scorer) {
-        int idnfd = 0;
+        int keeperCount = 0;
         int[] wol_outfield = new int[23];
         int wol_count = 0;
         int num_players = tm.lineup.Length;
         for (int i = 0; ((i < num_players) && (wol_count < wol_outfield.Length)); i++) {
             if (((PlayerData.GetPosition(tm.lineup[i]) & 1) != 0)) {
                 wol_outfield[wol_count++] = i;
-                idnfd++;
+                keeperCount++;
             }
         }
         for (int i = 0; ((i < num_players) && (wol_count < wol_outfield.Length)); i++) {
@@ -363,11 +363,11 @@ public class EngineQuick {
                 wol_outfield[wol_count++] = i;
             }
         }
-        int cdsfd = (num_players - idnfd);
+        int outfieldCount = (num_players - keeperCount);
         int retnum=0;
         int tmpindex = 0;
         try {
-            tmpindex = (InternationalGame.Instance.Random.GetRand(1, cdsfd));
+            tmpindex = (InternationalGame.Instance.Random.GetRand(1, outfieldCount));
             retnum = wol_outfield[tmpindex];
         }catch(Exception){
             Debug.LogError("EngineQuick::GetGoalAssist failed (index: " + tmpindex + ")");
@@ -582,24 +582,24 @@ public class EngineQuick {
             ti_ovr[0] = 0;
             ti_ovr[1] = 0;
             
-            for (int ic1 = 0; (ic1 < 2); ++ic1) {
-                fixture.formation[ic1] = new Formation();
-                fixture.formation[ic1].formationid = tms[ic1].formationid;
-                fixture.formation[ic1].clubid = tms[ic1].clubid;
-                fixture.formation[ic1].time = 0;
-                List<int> playerIds = ClubPlayer.GetPlayers(tms[ic1].clubid);
+            for (int side = 0; (side < 2); ++side) {
+                fixture.formation[side] = new Formation();
+                fixture.formation[side].formationid = tms[side].formationid;
+                fixture.formation[side].clubid = tms[side].clubid;
+                fixture.formation[side].time = 0;
+                List<int> playerIds = ClubPlayer.GetPlayers(tms[side].clubid);
                 int[] playerDayRatings = null;
 
                 try {
-                    playerDayRatings = Game.instance.g_ClubPlayer[tms[ic1].clubid].matchdayratings;
+                    playerDayRatings = Game.instance.g_ClubPlayer[tms[side].clubid].matchdayratings;
                 }catch (Exception exc) {
                     Debug.LogError("EngineQuick Playfixture error:" + exc.Message);
                 }
-                int num_plys = Game.instance.g_ClubPlayer[tms[ic1].clubid].NumPlys;
+                int num_plys = Game.instance.g_ClubPlayer[tms[side].clubid].NumPlys;
                 for (int i = 0; (i < 11); ++i) {
                     for (int j = 0; (j < num_plys); ++j) {
-                        if ((tms[ic1].lineup[i] == playerIds[j])) {
-                            ti_ovr[ic1] = (ti_ovr[ic1] + playerDayRatings[j]);
+                        if ((tms[side].lineup[i] == playerIds[j])) {
+                            ti_ovr[side] = (ti_ovr[side] + playerDayRatings[j]);
                         }
                     }
                 }
@@ -671,17 +671,17 @@ public class EngineQuick {
                     teamix = 2;
                 }
             }
-            int feelix;
+            int heavyWin;
             // This marks a heavy win. The margin needed is 3 or 4, drawn again for each side, and
             // the flag is not tied to one team.
             if (((fixture.score[0] >= (fixture.score[1] + (3 + 
                 (Game.instance.Random.GetRand() % 2)))) || 
                 ( fixture.score[1] >= (fixture.score[0] + (3 + 
                 (Game.instance.Random.GetRand() % 2)))))) {
-                feelix = 1;
+                heavyWin = 1;
             }
             else { 
-                feelix = 0;
+                heavyWin = 0;
             }
             int goalix = 0;
             int subix = 0;
@@ -806,11 +806,11 @@ public class EngineQuick {
                             }
                         }
                         fixture.sub.Add(new Sub());
-                        int r5 = (fixture.sub.Count - 1);
-                        fixture.sub[r5].playeroffid = tms[tm].lineup[to_o];
-                        fixture.sub[r5].playeronid = tms[tm].lineup[subix];
-                        fixture.sub[r5].time = to_n;
-                        r5 = (r5 + 1);
+                        int substitutionIndex = (fixture.sub.Count - 1);
+                        fixture.sub[substitutionIndex].playeroffid = tms[tm].lineup[to_o];
+                        fixture.sub[substitutionIndex].playeronid = tms[tm].lineup[subix];
+                        fixture.sub[substitutionIndex].time = to_n;
+                        substitutionIndex = (substitutionIndex + 1);
                         tmstats[tm].timefinnish[to_o] = to_n;
                         tmstats[tm].timestart[subix] = to_n;
                         tmstats[tm].timefinnish[subix] = 90;
@@ -833,10 +833,10 @@ public class EngineQuick {
                             to_p = ((Game.instance.Random.GetRand() % (num_players - 1)) + 1);
                         }
                         fixture.red.Add(new GameEvent());
-                        int clcbp = (fixture.red.Count - 1);
-                        fixture.red[clcbp].playerid = tms[tm].lineup[to_p];
-                        fixture.red[clcbp].time = to_n;
-                        clcbp = (clcbp + 1);
+                        int redIndex = (fixture.red.Count - 1);
+                        fixture.red[redIndex].playerid = tms[tm].lineup[to_p];
+                        fixture.red[redIndex].time = to_n;
+                        redIndex = (redIndex + 1);
                         tmstats[tm].red[to_p] = 1;
                         tmstats[tm].timefinnish[to_p] = to_n;
                         eq_events[to_n] = (eq_events[to_n] | 1);
@@ -858,25 +858,25 @@ public class EngineQuick {
                         }
                         if ((tmstats[tm].yellow[to_p] == 0)) {
                             fixture.yellow.Add(new GameEvent());
-                            int cuscp = (fixture.yellow.Count - 1);
-                            fixture.yellow[cuscp].playerid = tms[tm].lineup[to_p];
-                            fixture.yellow[cuscp].time = to_n;
-                            cuscp = (cuscp + 1);
+                            int yellowIndex = (fixture.yellow.Count - 1);
+                            fixture.yellow[yellowIndex].playerid = tms[tm].lineup[to_p];
+                            fixture.yellow[yellowIndex].time = to_n;
+                            yellowIndex = (yellowIndex + 1);
                             tmstats[tm].yellow[to_p] = 1;
                             eq_events[to_n] = (eq_events[to_n] | 2);
                         }else {
                             fixture.yellow.Add(new GameEvent());
-                            int cuscp = (fixture.yellow.Count - 1);
-                            fixture.yellow[cuscp].playerid = tms[tm].lineup[to_p];
-                            fixture.yellow[cuscp].time = to_n;
-                            cuscp = (cuscp + 1);
+                            int yellowIndex = (fixture.yellow.Count - 1);
+                            fixture.yellow[yellowIndex].playerid = tms[tm].lineup[to_p];
+                            fixture.yellow[yellowIndex].time = to_n;
+                            yellowIndex = (yellowIndex + 1);
                             tmstats[tm].yellow[to_p]++;
                             eq_events[to_n] = (eq_events[to_n] | 2);
                             fixture.red.Add(new GameEvent());
-                            int clcbp = (fixture.red.Count - 1);
-                            fixture.red[clcbp].playerid = tms[tm].lineup[to_p];
-                            fixture.red[clcbp].time = to_n;
-                            clcbp = (clcbp + 1);
+                            int redIndex = (fixture.red.Count - 1);
+                            fixture.red[redIndex].playerid = tms[tm].lineup[to_p];
+                            fixture.red[redIndex].time = to_n;
+                            redIndex = (redIndex + 1);
                             tmstats[tm].red[to_p] = 1;
                             tmstats[tm].timefinnish[to_p] = to_n;
                             eq_events[to_n] = (eq_events[to_n] | 1);
@@ -912,20 +912,20 @@ public class EngineQuick {
                                 to_p = ((Game.instance.Random.GetRand() % (num_players - 1)) + 1);
                             }
                             fixture.injury.Add(new Injury());
-                            int cncxp = (fixture.injury.Count - 1);
-                            fixture.injury[cncxp].playerid = tms[tm].lineup[to_p];
-                            fixture.injury[cncxp].time = to_n;
+                            int injuryIndex = (fixture.injury.Count - 1);
+                            fixture.injury[injuryIndex].playerid = tms[tm].lineup[to_p];
+                            fixture.injury[injuryIndex].time = to_n;
                             // The injury length comes from three nested draws, which favour short
                             // spells. The result runs from 2 up to 84. A length with no matching
                             // injury id falls back to type 0.
-                            fixture.injury[cncxp].length = ((Game.instance.Random.GetRand() % ((Game.instance.Random.GetRand() % ((Game.instance.Random.GetRand() % 83) + 1)) + 1)) + 2);
-                            List<int> _le = InjuriesData.GetInjuryIDsFromLength(fixture.injury[cncxp].length);
-                            if (_le.Count > 0) {
-                                fixture.injury[cncxp].type = _le[Game.instance.Random.GetRand() % _le.Count];
+                            fixture.injury[injuryIndex].length = ((Game.instance.Random.GetRand() % ((Game.instance.Random.GetRand() % ((Game.instance.Random.GetRand() % 83) + 1)) + 1)) + 2);
+                            List<int> injuryIds = InjuriesData.GetInjuryIDsFromLength(fixture.injury[injuryIndex].length);
+                            if (injuryIds.Count > 0) {
+                                fixture.injury[injuryIndex].type = injuryIds[Game.instance.Random.GetRand() % injuryIds.Count];
                             }else {
-                                fixture.injury[cncxp].type = 0;
+                                fixture.injury[injuryIndex].type = 0;
                             }
-                            cncxp = (cncxp + 1);
+                            injuryIndex = (injuryIndex + 1);
                             tmstats[tm].injury[to_p] = 1;
                             tmstats[tm].timefinnish[to_p] = to_n;
                             eq_events[to_n] = (eq_events[to_n] | 4);
@@ -948,11 +948,11 @@ public class EngineQuick {
                         eq_goaltype[to_n] = 4;
                         eq_goaltype2[to_n] = 0;
                         fixture.goal.Add(new Goal());
-                        int p5p = (fixture.goal.Count - 1);
-                        fixture.goal[p5p].playerid = tms[(1 - tm)].lineup[to_p];
-                        fixture.goal[p5p].time = to_n;
-                        fixture.goal[p5p].type = eq_goaltype[to_n];
-                        p5p = (p5p + 1);
+                        int goalIndex = (fixture.goal.Count - 1);
+                        fixture.goal[goalIndex].playerid = tms[(1 - tm)].lineup[to_p];
+                        fixture.goal[goalIndex].time = to_n;
+                        fixture.goal[goalIndex].type = eq_goaltype[to_n];
+                        goalIndex = (goalIndex + 1);
                         tmstats[(1 - tm)].owngoal[to_p]++;
                     }else {
                         to_n = ((Game.instance.Random.GetRand() % 90) + 1);
@@ -1006,21 +1006,21 @@ public class EngineQuick {
                                     }
 
                                     fixture.assist.Add(new Assist());
-                                    int r4p = (fixture.assist.Count - 1);
-                                    fixture.assist[r4p].playerid = tms[tm].lineup[to_t];
-                                    fixture.assist[r4p].time = to_n;
-                                    fixture.assist[r4p].type = eq_goaltype2[to_n];
+                                    int assistIndex = (fixture.assist.Count - 1);
+                                    fixture.assist[assistIndex].playerid = tms[tm].lineup[to_t];
+                                    fixture.assist[assistIndex].time = to_n;
+                                    fixture.assist[assistIndex].type = eq_goaltype2[to_n];
                                     tmstats[tm].assist[to_t]++;
-                                    r4p = (r4p + 1);
+                                    assistIndex = (assistIndex + 1);
                                 }
                             }
                         }
                         fixture.goal.Add(new Goal());
-                        int p5p = (fixture.goal.Count - 1);
-                        fixture.goal[p5p].playerid = tms[tm].lineup[to_p];
-                        fixture.goal[p5p].time = to_n;
-                        fixture.goal[p5p].type = eq_goaltype[to_n];
-                        p5p = (p5p + 1);
+                        int goalIndex = (fixture.goal.Count - 1);
+                        fixture.goal[goalIndex].playerid = tms[tm].lineup[to_p];
+                        fixture.goal[goalIndex].time = to_n;
+                        fixture.goal[goalIndex].type = eq_goaltype[to_n];
+                        goalIndex = (goalIndex + 1);
                         tmstats[tm].goal[to_p]++;
                     }
                     subix = (subix + 1);
@@ -1046,7 +1046,7 @@ public class EngineQuick {
                             res = (5 + ((Game.instance.Random.GetRand() % 3) + (Game.instance.Random.GetRand() % 3)));
                         }
                     }
-                    if ((feelix == 1)) {
+                    if ((heavyWin == 1)) {
                         res = (res + (Game.instance.Random.GetRand() % 2));
                         if ((res > 10)) {
                             res = 10;
@@ -1100,7 +1100,7 @@ public class EngineQuick {
                                         (Game.instance.Random.GetRand() % 3)));
                         }
                     }
-                    if ((feelix == 1)) {
+                    if ((heavyWin == 1)) {
                         res = (res + (Game.instance.Random.GetRand() % 2));
                         if ((res > 10)) {
                             res = 10;
@@ -1138,7 +1138,7 @@ public class EngineQuick {
             // The winner's possession is 46 to 70, or 46 to 65 without a heavy win, and the loser
             // gets 100 minus that. The shot totals follow the same split.
             if ((teamix == 0)) {
-                if ((feelix == 1)) {
+                if ((heavyWin == 1)) {
                     fixture.possession[0] = (70 - (Game.instance.Random.GetRand() % ((Game.instance.Random.GetRand() % 25) + 1)));
                     fixture.shotsongoal[0] = (12 + ((Game.instance.Random.GetRand() % 5) + (Game.instance.Random.GetRand() % 5)));
                 }else {
@@ -1149,7 +1149,7 @@ public class EngineQuick {
                 fixture.shotsongoal[1] = (4 + ((Game.instance.Random.GetRand() % 6) + (Game.instance.Random.GetRand() % 6)));
             }
             else if ((teamix == 1)) {
-                if ((feelix == 1)) {
+                if ((heavyWin == 1)) {
                     fixture.possession[1] = (70 - (Game.instance.Random.GetRand() % ((Game.instance.Random.GetRand() % 25) + 1)));
                     fixture.shotsongoal[1] = (12 + ((Game.instance.Random.GetRand() % 5) + (Game.instance.Random.GetRand() % 5)));
                 }else {
@@ -1185,8 +1185,8 @@ public class EngineQuick {
             fixture.manofmatch = FindMoM();
             fixture.managerid[0] = Club.GetManagerID(fixture.clubid[0]);
             fixture.managerid[1] = Club.GetManagerID(fixture.clubid[1]);
-            for (int ic1 = 0; (ic1 < 2); ++ic1) {
-                fixture.corners[ic1] = (3 + (Game.instance.Random.GetRand() % 6));
+            for (int side = 0; (side < 2); ++side) {
+                fixture.corners[side] = (3 + (Game.instance.Random.GetRand() % 6));
             }
 
             // Club messages are generated only for fixtures involving the current user's club.
@@ -1285,24 +1285,24 @@ public class EngineQuick {
         if (((tms[0].lineup != null) && (tms[1].lineup != null))) {
             ti_ovr[0] = 0;
             ti_ovr[1] = 0;
-            for (int ic1 = 0; (ic1 < 2); ++ic1) {
-                fixture.formation[ic1] = new Formation();
-                fixture.formation[ic1].formationid = tms[ic1].formationid;
-                fixture.formation[ic1].clubid = tms[ic1].clubid;
-                fixture.formation[ic1].time = 0;
-                List<int> _l = InternationalGame.Instance.g_ClubPlayer[tms[ic1].clubid].GetPlayersNonStatic();
-                int[] _lz = null;
+            for (int side = 0; (side < 2); ++side) {
+                fixture.formation[side] = new Formation();
+                fixture.formation[side].formationid = tms[side].formationid;
+                fixture.formation[side].clubid = tms[side].clubid;
+                fixture.formation[side].time = 0;
+                List<int> playerIds = InternationalGame.Instance.g_ClubPlayer[tms[side].clubid].GetPlayersNonStatic();
+                int[] playerDayRatings = null;
                 try {
-                    _lz = InternationalGame.Instance.g_ClubPlayer[tms[ic1].clubid].matchdayratings;
+                    playerDayRatings = InternationalGame.Instance.g_ClubPlayer[tms[side].clubid].matchdayratings;
                 }
                 catch (Exception exc) {
                     Debug.LogError("EngineQuick Playfixture error:" + exc.Message);
                 }
-                int pc = InternationalGame.Instance.g_ClubPlayer[tms[ic1].clubid].NumPlys;
+                int pc = InternationalGame.Instance.g_ClubPlayer[tms[side].clubid].NumPlys;
                 for (int i = 0; (i < 11); ++i) {
                     for (int j = 0; (j < pc); ++j) {
-                        if ((tms[ic1].lineup[i] == _l[j])) {
-                            ti_ovr[ic1] = (ti_ovr[ic1] + _lz[j]);
+                        if ((tms[side].lineup[i] == playerIds[j])) {
+                            ti_ovr[side] = (ti_ovr[side] + playerDayRatings[j]);
                         }
                     }
                 }
@@ -1385,9 +1385,9 @@ public class EngineQuick {
                 _IsTeam1Good = true;
             }
 
-            // feelix stays 0 in this method, so the harsher card odds branch below is never taken.
+            // heavyWin stays 0 in this method, so the harsher card odds branch below is never taken.
             // The heavy-win flags are kept per team instead.
-            int feelix = 0;
+            int heavyWin = 0;
             int subix = 0;
             int tmpix = 0;
             int skillp;
@@ -1401,7 +1401,7 @@ public class EngineQuick {
             int to_c;
 
             for (int tm = 0; (tm < 2); ++tm) {
-                if (((feelix == 1) && ((m_rand.GetRand() % 4) == 0))) {
+                if (((heavyWin == 1) && ((m_rand.GetRand() % 4) == 0))) {
                     skillc = 80;
                     to_c = 3;
                 }
@@ -1528,11 +1528,11 @@ public class EngineQuick {
 
                         //add the substitution
                         fixture.sub.Add(new Sub());
-                        int r5 = (fixture.sub.Count - 1);
-                        fixture.sub[r5].playeroffid = tms[tm].lineup[to_o];
-                        fixture.sub[r5].playeronid = tms[tm].lineup[subix];
-                        fixture.sub[r5].time = to_n;
-                        r5 = (r5 + 1);
+                        int substitutionIndex = (fixture.sub.Count - 1);
+                        fixture.sub[substitutionIndex].playeroffid = tms[tm].lineup[to_o];
+                        fixture.sub[substitutionIndex].playeronid = tms[tm].lineup[subix];
+                        fixture.sub[substitutionIndex].time = to_n;
+                        substitutionIndex = (substitutionIndex + 1);
 
                         //update the match stats for this teams players
                         tmstats[tm].timefinnish[to_o] = to_n;
@@ -1562,10 +1562,10 @@ public class EngineQuick {
                         }
 
                         fixture.red.Add(new GameEvent());
-                        int clcbp = (fixture.red.Count - 1);
-                        fixture.red[clcbp].playerid = tms[tm].lineup[to_p];
-                        fixture.red[clcbp].time = to_n;
-                        clcbp = (clcbp + 1);
+                        int redIndex = (fixture.red.Count - 1);
+                        fixture.red[redIndex].playerid = tms[tm].lineup[to_p];
+                        fixture.red[redIndex].time = to_n;
+                        redIndex = (redIndex + 1);
 
                         //update the match stats 
                         tmstats[tm].red[to_p] = 1;
@@ -1598,10 +1598,10 @@ public class EngineQuick {
                         //if this is the first yellow
                         if ((tmstats[tm].yellow[to_p] == 0)) {
                             fixture.yellow.Add(new GameEvent());
-                            int cuscp = (fixture.yellow.Count - 1);
-                            fixture.yellow[cuscp].playerid = tms[tm].lineup[to_p];
-                            fixture.yellow[cuscp].time = to_n;
-                            cuscp = (cuscp + 1);
+                            int yellowIndex = (fixture.yellow.Count - 1);
+                            fixture.yellow[yellowIndex].playerid = tms[tm].lineup[to_p];
+                            fixture.yellow[yellowIndex].time = to_n;
+                            yellowIndex = (yellowIndex + 1);
                             //update the match stats 
                             tmstats[tm].yellow[to_p] = 1;
                             //tag this as a yellow card event on the timeline
@@ -1610,18 +1610,18 @@ public class EngineQuick {
                         else {
                             //a second yellow is a red !
                             fixture.yellow.Add(new GameEvent());
-                            int cuscp = (fixture.yellow.Count - 1);
-                            fixture.yellow[cuscp].playerid = tms[tm].lineup[to_p];
-                            fixture.yellow[cuscp].time = to_n;
-                            cuscp = (cuscp + 1);
+                            int yellowIndex = (fixture.yellow.Count - 1);
+                            fixture.yellow[yellowIndex].playerid = tms[tm].lineup[to_p];
+                            fixture.yellow[yellowIndex].time = to_n;
+                            yellowIndex = (yellowIndex + 1);
                             tmstats[tm].yellow[to_p]++;
                             //tag this as a yellow card event on the timeline
                             eq_events[to_n] = (eq_events[to_n] | 2);
                             fixture.red.Add(new GameEvent());
-                            int clcbp = (fixture.red.Count - 1);
-                            fixture.red[clcbp].playerid = tms[tm].lineup[to_p];
-                            fixture.red[clcbp].time = to_n;
-                            clcbp = (clcbp + 1);
+                            int redIndex = (fixture.red.Count - 1);
+                            fixture.red[redIndex].playerid = tms[tm].lineup[to_p];
+                            fixture.red[redIndex].time = to_n;
+                            redIndex = (redIndex + 1);
                             //update the match stats 
                             tmstats[tm].red[to_p] = 1;
                             //emulates sending off
@@ -1658,22 +1658,22 @@ public class EngineQuick {
                             }
 
                             fixture.injury.Add(new Injury());
-                            int cncxp = (fixture.injury.Count - 1);
-                            fixture.injury[cncxp].playerid = tms[tm].lineup[to_p];
-                            fixture.injury[cncxp].time = to_n;
-                            fixture.injury[cncxp].length = ((m_rand.GetRand() %
+                            int injuryIndex = (fixture.injury.Count - 1);
+                            fixture.injury[injuryIndex].playerid = tms[tm].lineup[to_p];
+                            fixture.injury[injuryIndex].time = to_n;
+                            fixture.injury[injuryIndex].length = ((m_rand.GetRand() %
                                                             ((m_rand.GetRand() %
                                                                      ((m_rand.GetRand() %
                                                                         83) + 1)) + 1)) + 2);
                             //get appropriate injury id
-                            List<int> injuries = InjuriesData.GetInjuryIDsFromLength(fixture.injury[cncxp].length);
+                            List<int> injuries = InjuriesData.GetInjuryIDsFromLength(fixture.injury[injuryIndex].length);
                             if (injuries.Count > 0) {
-                                fixture.injury[cncxp].type = injuries[m_rand.GetRand() % injuries.Count];
+                                fixture.injury[injuryIndex].type = injuries[m_rand.GetRand() % injuries.Count];
                             }
                             else {
-                                fixture.injury[cncxp].type = 0;
+                                fixture.injury[injuryIndex].type = 0;
                             }
-                            cncxp = (cncxp + 1);
+                            injuryIndex = (injuryIndex + 1);
                             //update the match stats 
                             tmstats[tm].injury[to_p] = 1;
                             //injury implies the player must leave - finish time is the injury time
@@ -1704,11 +1704,11 @@ public class EngineQuick {
                         eq_goaltype[to_n] = 4;
                         eq_goaltype2[to_n] = 0;
                         fixture.goal.Add(new Goal());
-                        int p5p = (fixture.goal.Count - 1);
-                        fixture.goal[p5p].playerid = tms[(1 - tm)].lineup[to_p];
-                        fixture.goal[p5p].time = to_n;
-                        fixture.goal[p5p].type = eq_goaltype[to_n];
-                        p5p = (p5p + 1);
+                        int goalIndex = (fixture.goal.Count - 1);
+                        fixture.goal[goalIndex].playerid = tms[(1 - tm)].lineup[to_p];
+                        fixture.goal[goalIndex].time = to_n;
+                        fixture.goal[goalIndex].type = eq_goaltype[to_n];
+                        goalIndex = (goalIndex + 1);
                         tmstats[(1 - tm)].owngoal[to_p]++;
                     }
                     else {
@@ -1782,26 +1782,26 @@ public class EngineQuick {
 
                                     //add the assist
                                     fixture.assist.Add(new Assist());
-                                    int r4p = (fixture.assist.Count - 1);
-                                    fixture.assist[r4p].playerid = tms[tm].lineup[to_t];
-                                    fixture.assist[r4p].time = to_n;
-                                    fixture.assist[r4p].type = eq_goaltype2[to_n];
+                                    int assistIndex = (fixture.assist.Count - 1);
+                                    fixture.assist[assistIndex].playerid = tms[tm].lineup[to_t];
+                                    fixture.assist[assistIndex].time = to_n;
+                                    fixture.assist[assistIndex].type = eq_goaltype2[to_n];
 
                                     //update the match stats 
                                     tmstats[tm].assist[to_t]++;
                                     //assist count
-                                    r4p = (r4p + 1);
+                                    assistIndex = (assistIndex + 1);
                                 }
                             }
                         }
 
                         //add the goal
                         fixture.goal.Add(new Goal());
-                        int p5p = (fixture.goal.Count - 1);
-                        fixture.goal[p5p].playerid = tms[tm].lineup[to_p];
-                        fixture.goal[p5p].time = to_n;
-                        fixture.goal[p5p].type = eq_goaltype[to_n];
-                        p5p = (p5p + 1);
+                        int goalIndex = (fixture.goal.Count - 1);
+                        fixture.goal[goalIndex].playerid = tms[tm].lineup[to_p];
+                        fixture.goal[goalIndex].time = to_n;
+                        fixture.goal[goalIndex].type = eq_goaltype[to_n];
+                        goalIndex = (goalIndex + 1);
 
                         //update the match stats 
                         tmstats[tm].goal[to_p]++;
@@ -1975,8 +1975,8 @@ public class EngineQuick {
             }
             //flag the player of the match
             fixture.manofmatch = FindMoMInt();
-            for (int ic1 = 0; (ic1 < 2); ++ic1) {
-                fixture.corners[ic1] = (3 + (m_rand.GetRand() % 6));
+            for (int side = 0; (side < 2); ++side) {
+                fixture.corners[side] = (3 + (m_rand.GetRand() % 6));
             }
 
         }
