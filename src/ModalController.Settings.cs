@@ -37,14 +37,14 @@ public partial class ModalController : MonoBehaviour {
 
 		// GetString returns the empty default when no customer code has been stored, and the label
 		// then stays blank.
-		string playc_id = PlayerPrefs.GetString("prefservercid", string.Empty);
-		if (!string.IsNullOrEmpty(playc_id)) {
+		string customerID = PlayerPrefs.GetString("prefservercid", string.Empty);
+		if (!string.IsNullOrEmpty(customerID)) {
 			// The stored code is decimal text, shown as uppercase hex between "#D" and "X". For
 			// example "255" becomes "FF" and is shown as "#DFFX". Convert.ToInt32 throws on text
 			// that is not a decimal number that fits in an int.
-			playc_id = "#D" + Convert.ToString (Convert.ToInt32 (playc_id), 16).ToUpper() + "X";
+			customerID = "#D" + Convert.ToString (Convert.ToInt32 (customerID), 16).ToUpper() + "X";
 		}
-		modal.transform.Find("TopPanel/CustomerID").GetComponent<UnityEngine.UI.Text>().text = playc_id;
+		modal.transform.Find("TopPanel/CustomerID").GetComponent<UnityEngine.UI.Text>().text = customerID;
 
 		GameObject contents = modal.transform.Find("BottomPanel/SettingsContents").gameObject;
 		GameObject languageBtn = contents.transform.Find ("Language/Button").gameObject;
@@ -267,13 +267,13 @@ public partial class ModalController : MonoBehaviour {
 			regularSettingsPanel.offsetMin = new Vector2(600, 300);
 		}
 
-		string playc_id = PlayerPrefs.GetString("prefservercid", string.Empty);
-		if (!string.IsNullOrEmpty(playc_id)) {
+		string customerID = PlayerPrefs.GetString("prefservercid", string.Empty);
+		if (!string.IsNullOrEmpty(customerID)) {
 			// Same conversion as the desktop path: "255" is shown as "#DFFX". Text that is not a
 			// decimal int throws.
-			playc_id = "#D" + Convert.ToString (Convert.ToInt32 (playc_id), 16).ToUpper() + "X";
+			customerID = "#D" + Convert.ToString (Convert.ToInt32 (customerID), 16).ToUpper() + "X";
 		}
-		modal.transform.Find("TopPanel/CustomerID").GetComponent<UnityEngine.UI.Text>().text = playc_id;
+		modal.transform.Find("TopPanel/CustomerID").GetComponent<UnityEngine.UI.Text>().text = customerID;
 
 		GameObject contents = modal.transform.Find("BottomPanel/SettingsContents").gameObject;
 		GameObject languageBtn = contents.transform.Find ("Language/Button").gameObject;

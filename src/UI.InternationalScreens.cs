@@ -266,11 +266,11 @@ public partial class UI : MonoBehaviour {
 
             case 209:
 
-                string urlurl = Game.isDesktop ?
+                string url209 = Game.isDesktop ?
                         "Screens/MatchReportScreen_Desktop_Int" :
                         "Screens/MatchReportScreen_Int";
 
-                screen = (GameObject)Instantiate(Resources.Load<GameObject>(urlurl), gameCanvas.transform, false);
+                screen = (GameObject)Instantiate(Resources.Load<GameObject>(url209), gameCanvas.transform, false);
                 screen.name = "MatchReportScreen";
                 this.MatchReportScreenInt = screen.GetComponent<MatchReportScreenInt>();
 
