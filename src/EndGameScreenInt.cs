@@ -31,7 +31,7 @@ public class EndGameScreenInt : MonoBehaviour
 		// screen twice.
 		btn.onClick.AddListener(() => 
 		{
-			UI.GetInstance().ChangeScreenInternational(215);
+			UI.GetInstance().ChangeScreenInternational((int)Constants.ScreenIDs.InfoStats);
 		});
 	}
 

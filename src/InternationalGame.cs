@@ -1182,7 +1182,7 @@ partial class InternationalGame : MonoBehaviour {
             UI.GetInstance().ChangeScreenInternational(nextScreen);
         } else if (g_matchday_flowpos == 0)
         {
-            UI.GetInstance().ChangeScreenInternational(202, false);
+            UI.GetInstance().ChangeScreenInternational((int)Constants.ScreenIDs.Overview, false);
         }
            
 		#endregion Post Loop

@@ -341,7 +341,7 @@ public class InternationalInboxScreen : MonoBehaviour
                 showMedia = true;
                 singlePanelButtons2.SetActive(true);
                 singlePanelButton2.GetComponent<Button>().onClick.RemoveAllListeners();
-                singlePanelButton2.GetComponent<Button>().onClick.AddListener(delegate { UI.GetInstance().ChangeScreenInternational(203); ModalController.Instance().CloseInboxMessageModal(); });
+                singlePanelButton2.GetComponent<Button>().onClick.AddListener(delegate { UI.GetInstance().ChangeScreenInternational((int)Constants.ScreenIDs.Squad); ModalController.Instance().CloseInboxMessageModal(); });
                 singlePanelButton2.transform.Find("Text").GetComponent<Text>().text = Translation.GetText("scouting-squad-selections");
                 break;
             case InfoBoxType.ScoutingLetter:
@@ -417,7 +417,7 @@ public class InternationalInboxScreen : MonoBehaviour
                 showMedia = true;
                 singlePanelButtons2.SetActive(true);
                 singlePanelButton2.GetComponent<Button>().onClick.RemoveAllListeners();
-                singlePanelButton2.GetComponent<Button>().onClick.AddListener(delegate { UI.GetInstance().ChangeScreenInternational(204, new CompetitionScreenInternationalScreenStackOpts { tabIndex = 4 }); ModalController.Instance().CloseInboxMessageModal(); });
+                singlePanelButton2.GetComponent<Button>().onClick.AddListener(delegate { UI.GetInstance().ChangeScreenInternational((int)Constants.ScreenIDs.Comps, new CompetitionScreenInternationalScreenStackOpts { tabIndex = 4 }); ModalController.Instance().CloseInboxMessageModal(); });
                 singlePanelButton2.transform.Find("Text").GetComponent<Text>().text = Translation.GetText("knockout");
                 break;
             case InfoBoxType.Prize:
@@ -426,7 +426,7 @@ public class InternationalInboxScreen : MonoBehaviour
                 singlePanelButton2.GetComponent<Button>().onClick.RemoveAllListeners();
                 // The dropdown index on the competition screen is derived from the message type
                 // through GetMessageType.
-                singlePanelButton2.GetComponent<Button>().onClick.AddListener(delegate { UI.GetInstance().ChangeScreenInternational(204, new CompetitionScreenInternationalScreenStackOpts { tabIndex = 3, dropDownIndex = GetMessageType(message) }); ModalController.Instance().CloseInboxMessageModal(); });
+                singlePanelButton2.GetComponent<Button>().onClick.AddListener(delegate { UI.GetInstance().ChangeScreenInternational((int)Constants.ScreenIDs.Comps, new CompetitionScreenInternationalScreenStackOpts { tabIndex = 3, dropDownIndex = GetMessageType(message) }); ModalController.Instance().CloseInboxMessageModal(); });
                 singlePanelButton2.transform.Find("Text").GetComponent<Text>().text = Translation.GetText("player-stats-screen");
 
                 // Player icon and ICA
@@ -441,7 +441,7 @@ public class InternationalInboxScreen : MonoBehaviour
                 showMedia = true;
                 singlePanelButtons2.SetActive(true);
                 singlePanelButton2.GetComponent<Button>().onClick.RemoveAllListeners();
-                singlePanelButton2.GetComponent<Button>().onClick.AddListener(delegate { UI.GetInstance().ChangeScreenInternational(204, new CompetitionScreenInternationalScreenStackOpts { tabIndex = 4 }); ModalController.Instance().CloseInboxMessageModal(); });
+                singlePanelButton2.GetComponent<Button>().onClick.AddListener(delegate { UI.GetInstance().ChangeScreenInternational((int)Constants.ScreenIDs.Comps, new CompetitionScreenInternationalScreenStackOpts { tabIndex = 4 }); ModalController.Instance().CloseInboxMessageModal(); });
                 singlePanelButton2.transform.Find("Text").GetComponent<Text>().text = Translation.GetText("knockout");
                 // Flags of the 2 countries who played
                 opponentImage = playerSentPanel.transform.Find("HomeImage").GetComponent<Image>();
@@ -453,7 +453,7 @@ public class InternationalInboxScreen : MonoBehaviour
                 showMedia = true;
                 singlePanelButtons2.SetActive(true);
                 singlePanelButton2.GetComponent<Button>().onClick.RemoveAllListeners();
-                singlePanelButton2.GetComponent<Button>().onClick.AddListener(delegate { UI.GetInstance().ChangeScreenInternational(204); ModalController.Instance().CloseInboxMessageModal(); });
+                singlePanelButton2.GetComponent<Button>().onClick.AddListener(delegate { UI.GetInstance().ChangeScreenInternational((int)Constants.ScreenIDs.Comps); ModalController.Instance().CloseInboxMessageModal(); });
                 singlePanelButton2.transform.Find("Text").GetComponent<Text>().text = Translation.GetText("groups");
                 break;
         }

@@ -131,7 +131,7 @@ public class OverviewScreenInternational : MonoBehaviour
         statsNode.transform.Find("StatsHeader/TitleBtn").GetComponent<Button>().onClick.RemoveAllListeners();
         statsNode.transform.Find("StatsHeader/TitleBtn").GetComponent<Button>().onClick.AddListener(() => 
         {
-            UI.GetInstance().ChangeScreenInternational(204, new CompetitionScreenInternationalScreenStackOpts()
+            UI.GetInstance().ChangeScreenInternational((int)Constants.ScreenIDs.Comps, new CompetitionScreenInternationalScreenStackOpts()
             {
                 tabIndex = 3,
                 dropDownIndex = (int) currentStatView  //this is the same value as the competitionScreenInternational italss Statscontroller enum, 
@@ -447,7 +447,7 @@ public class OverviewScreenInternational : MonoBehaviour
         InterCupGroup group = InternationalGame.Instance.Competition.groups.FirstOrDefault(i => i.clubid.Contains(InternationalGame.Instance.ManagedClub[0].ClubID));
 
         leftElementsNode.transform.Find("InternationalTableHeader").GetComponent<Button>().onClick.RemoveAllListeners();
-        leftElementsNode.transform.Find("InternationalTableHeader").GetComponent<Button>().onClick.AddListener(() => { UI.GetInstance().ChangeScreenInternational(204); });
+        leftElementsNode.transform.Find("InternationalTableHeader").GetComponent<Button>().onClick.AddListener(() => { UI.GetInstance().ChangeScreenInternational((int)Constants.ScreenIDs.Comps); });
 
         int j = 0;
         int position = 1;
@@ -527,7 +527,7 @@ public class OverviewScreenInternational : MonoBehaviour
         // Listeners are removed before adding, because this screen is redrawn and each redraw
         // would otherwise stack another handler on the same button.
         NextFixtureScreenBtn.onClick.RemoveAllListeners();
-        NextFixtureScreenBtn.onClick.AddListener(() => { UI.GetInstance().ChangeScreenInternational(205); });
+        NextFixtureScreenBtn.onClick.AddListener(() => { UI.GetInstance().ChangeScreenInternational((int)Constants.ScreenIDs.Schedule); });
 
         //Set the culture so dates are correct
         string culture = PlayerPrefs.GetString("PrefLang").Replace("_", "-");

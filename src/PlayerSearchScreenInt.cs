@@ -88,7 +88,7 @@ public class PlayerSearchScreenInt : ClubSearchScreen {
 
 		Button backButton = searchScreen.transform.Find ("BackBtn").GetComponent<Button> ();
 		backButton.GetComponent<Button> ().onClick.AddListener (delegate {
-			UI.GetInstance().ChangeScreenInternational(203);
+			UI.GetInstance().ChangeScreenInternational((int)Constants.ScreenIDs.Squad);
 		});
 
 		// Clears the filter buttons before the position and age handlers are added again below, so
@@ -443,7 +443,7 @@ public class PlayerSearchScreenInt : ClubSearchScreen {
 								resetSearch();
 								InternationalPlayer.SwapPlayer(playerID, PlayerToSwap);
 								Helpers.ShowToast(Translation.GetText("player-added"));
-								UI.GetInstance().ChangeScreenInternational(203);
+								UI.GetInstance().ChangeScreenInternational((int)Constants.ScreenIDs.Squad);
 							});
 						}else{
 							instance.transform.Find("AddPlayer").GetComponent<Button>().onClick.AddListener(delegate {

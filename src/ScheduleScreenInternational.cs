@@ -93,7 +93,7 @@ public class ScheduleScreenInternational : MonoBehaviour
             // Only competition type 6 makes its name open screen 204.
             if (scheduleItem.CompetitionType == 6)
             {
-                fixture.transform.Find("CompName").GetComponent<Button>().onClick.AddListener(() => { UI.GetInstance().ChangeScreenInternational(204); });
+                fixture.transform.Find("CompName").GetComponent<Button>().onClick.AddListener(() => { UI.GetInstance().ChangeScreenInternational((int)Constants.ScreenIDs.Comps); });
             }
 
 

@@ -204,7 +204,7 @@ public class SquadListInternational : MonoBehaviour {
                     screen.transform.Find("SquadContainer/PlayerGeneralHeaders/Remove").gameObject.SetActive(true);
                     playerClone.transform.Find("PlayerContentGeneral/RemovePlayerBtn").gameObject.SetActive(true);
                     playerClone.transform.Find("PlayerContentGeneral/RemovePlayerBtn").GetComponent<Button>().onClick.AddListener(() => {
-                        UI.GetInstance().ChangeScreenInternational(211, playerID);
+                        UI.GetInstance().ChangeScreenInternational((int)Constants.ScreenIDs.TransferSearch, playerID);
                     });
                 }
                 break;

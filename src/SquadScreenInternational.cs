@@ -72,7 +72,7 @@ public class SquadScreenInternational : MonoBehaviour
         btn3.onClick.RemoveAllListeners();
         btn3.onClick.AddListener(() =>
         {
-            UI.GetInstance().ChangeScreenInternational(211, null); 
+            UI.GetInstance().ChangeScreenInternational((int)Constants.ScreenIDs.TransferSearch, null); 
         });
 
         // Initiate dropdown

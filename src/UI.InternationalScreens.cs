@@ -116,11 +116,11 @@ public partial class UI : MonoBehaviour {
             // overview (202).
             if (InternationalGame.Instance.CurrentDate > Extensions.FromEpochSeconds(new DateTime(), 1531756800))
             {
-                ChangeScreenInternational(215);
+                ChangeScreenInternational((int)Constants.ScreenIDs.InfoStats);
             }
             else
             {
-                ChangeScreenInternational(202);
+                ChangeScreenInternational((int)Constants.ScreenIDs.Overview);
             }
         }
     }
@@ -595,7 +595,7 @@ public partial class UI : MonoBehaviour {
             Button Home = overlayCanvas.transform.Find("TopBar/Home").GetComponent<Button>();
             Home.onClick.RemoveAllListeners();
             // The boolean is passed as the options object, not as the back-button flag.
-            Home.onClick.AddListener(delegate { ChangeScreenInternational(202, false); });
+            Home.onClick.AddListener(delegate { ChangeScreenInternational((int)Constants.ScreenIDs.Overview, false); });
 
             Button Settings = sideBar.transform.Find("Menu/Settings").GetComponent<Button>();
             Settings.onClick.RemoveAllListeners();
@@ -611,30 +611,30 @@ public partial class UI : MonoBehaviour {
             //Overview
             Button InternationalOverviewScreenBtn = sideBar.transform.Find("Menu/Panel/Overview").GetComponent<Button>();
             InternationalOverviewScreenBtn.onClick.RemoveAllListeners();
-            InternationalOverviewScreenBtn.onClick.AddListener(delegate { ChangeScreenInternational(202, false); });
+            InternationalOverviewScreenBtn.onClick.AddListener(delegate { ChangeScreenInternational((int)Constants.ScreenIDs.Overview, false); });
 
             //Competition screen
 
             Button InternationalCompScreenBtn = sideBar.transform.Find("Menu/Panel/Competitions").GetComponent<Button>();
             InternationalCompScreenBtn.onClick.RemoveAllListeners();
-            InternationalCompScreenBtn.onClick.AddListener(delegate { ChangeScreenInternational(204); });
+            InternationalCompScreenBtn.onClick.AddListener(delegate { ChangeScreenInternational((int)Constants.ScreenIDs.Comps); });
 
             Button InternationalSquadScreenBtn = sideBar.transform.Find("Menu/Panel/Squad").GetComponent<Button>();
             InternationalSquadScreenBtn.onClick.RemoveAllListeners();
-            InternationalSquadScreenBtn.onClick.AddListener(delegate { ChangeScreenInternational(203, false); });
+            InternationalSquadScreenBtn.onClick.AddListener(delegate { ChangeScreenInternational((int)Constants.ScreenIDs.Squad, false); });
 
             Button InternationalTacticsScreenBtn = sideBar.transform.Find("Menu/Panel/Tactics").GetComponent<Button>();
             InternationalTacticsScreenBtn.onClick.RemoveAllListeners();
-            InternationalTacticsScreenBtn.onClick.AddListener(delegate { ChangeScreenInternational(206, false); });
+            InternationalTacticsScreenBtn.onClick.AddListener(delegate { ChangeScreenInternational((int)Constants.ScreenIDs.Tactics, false); });
 
             Button InternationalCalendarScreenBtn = sideBar.transform.Find("Menu/Panel/Schedule").GetComponent<Button>();
             InternationalCalendarScreenBtn.onClick.RemoveAllListeners();
-            InternationalCalendarScreenBtn.onClick.AddListener(delegate { ChangeScreenInternational(205, false); });
+            InternationalCalendarScreenBtn.onClick.AddListener(delegate { ChangeScreenInternational((int)Constants.ScreenIDs.Schedule, false); });
 
             //calendar button
             Button InternationalScheduleScreenBtn = topBarInt.transform.Find("GameCalendar").GetComponent<Button>();
             InternationalScheduleScreenBtn.onClick.RemoveAllListeners();
-            InternationalScheduleScreenBtn.onClick.AddListener(delegate { ChangeScreenInternational(205, false); });
+            InternationalScheduleScreenBtn.onClick.AddListener(delegate { ChangeScreenInternational((int)Constants.ScreenIDs.Schedule, false); });
 
 
             sideBar.transform.Find("Menu/Panel/Overview/Text").GetComponent<Text>().text = Translation.GetText("overview");
@@ -646,15 +646,15 @@ public partial class UI : MonoBehaviour {
 
             Button Screen = topBarInt.transform.Find("PageName").GetComponent<Button>();
             Screen.onClick.RemoveAllListeners();
-            Screen.onClick.AddListener(delegate { ChangeScreenInternational(202, false); });
+            Screen.onClick.AddListener(delegate { ChangeScreenInternational((int)Constants.ScreenIDs.Overview, false); });
                 
             Button TopBarTeamLogo = topBarInt.transform.Find("TeamLogo").GetComponent<Button>();
             TopBarTeamLogo.onClick.RemoveAllListeners();
-            TopBarTeamLogo.onClick.AddListener(delegate { ChangeScreenInternational(202, false); });
+            TopBarTeamLogo.onClick.AddListener(delegate { ChangeScreenInternational((int)Constants.ScreenIDs.Overview, false); });
 
             Button TopBarTeamName = topBarInt.transform.Find("TeamName").GetComponent<Button>();
             TopBarTeamName.onClick.RemoveAllListeners();
-            TopBarTeamName.onClick.AddListener(delegate { ChangeScreenInternational(202, false); });
+            TopBarTeamName.onClick.AddListener(delegate { ChangeScreenInternational((int)Constants.ScreenIDs.Overview, false); });
 
 
             // The flag sprite is looked up from the country code of the same club id used for the
@@ -664,7 +664,7 @@ public partial class UI : MonoBehaviour {
 
             Button competition = overlayCanvas.transform.Find("SideBar/Menu/Panel/Competitions").GetComponent<Button>();
                 competition.onClick.RemoveAllListeners();
-                competition.onClick.AddListener(delegate { ChangeScreenInternational(204); });
+                competition.onClick.AddListener(delegate { ChangeScreenInternational((int)Constants.ScreenIDs.Comps); });
             }
             else
             {
