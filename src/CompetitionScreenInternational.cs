@@ -1685,7 +1685,7 @@ public class CompetitionScreenInternational : MonoBehaviour
                             // The fixture is copied to a local so the click handler keeps this
                             // fixture rather than reading knockoutDataTurn later.
                             Fixture Fix = knockoutDataTurn.Fixture[0];
-                            thirdPlace.GetComponent<UnityEngine.UI.Button>().GetComponent<UnityEngine.UI.Button>().onClick.RemoveAllListeners();
+                            thirdPlace.GetComponent<UnityEngine.UI.Button>().onClick.RemoveAllListeners();
                             thirdPlace.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() =>
                             {   
                                 ModalController.Instance().ShowMatchReportModalInt(new MatchReportScreenStackOpts()
@@ -1720,7 +1720,7 @@ public class CompetitionScreenInternational : MonoBehaviour
                                 final.transform.Find("Team2/PenScoreImage/Text").GetComponent<Text>().text = knockoutDataTurn.Fixture[0].pen[1].ToString();
                             }
                             Fixture Fix = knockoutDataTurn.Fixture[0];
-                            final.GetComponent<UnityEngine.UI.Button>().GetComponent<UnityEngine.UI.Button>().onClick.RemoveAllListeners();
+                            final.GetComponent<UnityEngine.UI.Button>().onClick.RemoveAllListeners();
                             final.GetComponent<UnityEngine.UI.Button>().onClick.AddListener(() =>
                             {   
                                 ModalController.Instance().ShowMatchReportModalInt(new MatchReportScreenStackOpts()

@@ -236,7 +236,7 @@ public partial class ModalController : MonoBehaviour
         var tempObjs = helpArray.array.Where(p => p.dataID == select);
         foreach (paragraph n in tempObjs)
         {
-            GameObject qClone = Instantiate(Q) as GameObject;
+            GameObject qClone = Instantiate(Q);
             // Setting transform.parent keeps the world transform, which can change the local
             // scale. The scale is reset to 1 right after.
             qClone.transform.parent = FAQ.transform;
@@ -245,7 +245,7 @@ public partial class ModalController : MonoBehaviour
             // never tagged, so they survive.
             qClone.tag = "HelpOptions";
 
-            GameObject aClone = Instantiate(A) as GameObject;
+            GameObject aClone = Instantiate(A);
             aClone.transform.parent = FAQ.transform;
             aClone.transform.localScale = new Vector3(1f, 1f, 1f);
             aClone.tag = "HelpOptions";

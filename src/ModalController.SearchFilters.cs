@@ -133,7 +133,7 @@ public partial class ModalController : MonoBehaviour {
             // && binds tighter than ||, so the test reads as (first continent and popular) or
             // (second continent and popular).
             if (countryData.Continent == continentID1 && countryData.Popular || countryData.Continent == continentId2 && countryData.Popular) {
-                GameObject tempRow = GameObject.Instantiate(countryRef) as GameObject;
+                GameObject tempRow = GameObject.Instantiate(countryRef);
                 tempRow.transform.SetParent(content.transform);
                 tempRow.transform.localScale = countryRef.transform.localScale;
                 tempRow.name = "Country " + countryData.Code;
@@ -201,7 +201,7 @@ public partial class ModalController : MonoBehaviour {
         for (int i = 4; i < game.g_CountryData.Count; i++) {
             CountryData countryData = game.g_CountryData[i];
             if (countryData.Continent == continentID && countryData.Popular) {
-                GameObject tempRow = GameObject.Instantiate(countryRef) as GameObject;
+                GameObject tempRow = GameObject.Instantiate(countryRef);
                 tempRow.transform.SetParent(content.transform);
                 tempRow.transform.localScale = countryRef.transform.localScale;
                 tempRow.name = "Country " + countryData.Code;
@@ -237,7 +237,7 @@ public partial class ModalController : MonoBehaviour {
         foreach (LeagueData league in game.g_LeagueData.Values) {
             // Leagues are matched to the chosen country through AssociationID.
             if (league.AssociationID == countryID) {
-                GameObject tempLeague = GameObject.Instantiate(leagueRef) as GameObject;
+                GameObject tempLeague = GameObject.Instantiate(leagueRef);
                 tempLeague.transform.SetParent(leagueRef.transform.parent);
                 tempLeague.transform.localScale = leagueRef.transform.localScale;
                 tempLeague.name = "League" + league.LeagueID;
@@ -298,7 +298,7 @@ public partial class ModalController : MonoBehaviour {
             if (Club.GetLeagueDataId((short)team.Key) == leagueID) {
                 Club teamData = team.Value;
                 int clubID = team.Key;
-                GameObject tempRow = GameObject.Instantiate(teamRef) as GameObject;
+                GameObject tempRow = GameObject.Instantiate(teamRef);
                 tempRow.transform.SetParent(resultsContent.transform);
                 tempRow.transform.localScale = teamRef.transform.localScale;
                 tempRow.SetActive(true);
@@ -394,7 +394,7 @@ public partial class ModalController : MonoBehaviour {
             string posString = Helpers.GetPlayerPositionString(allPositions[i]);
             int position = allPositions[i];
 
-            GameObject posBtnClone = GameObject.Instantiate(posBtnRef) as GameObject;
+            GameObject posBtnClone = GameObject.Instantiate(posBtnRef);
             posBtnClone.transform.SetParent(posBtnRef.transform.parent);
             posBtnClone.transform.localScale = posBtnRef.transform.localScale;
             posBtnClone.GetComponentInChildren<Text>().text = posString;
@@ -429,7 +429,7 @@ public partial class ModalController : MonoBehaviour {
             int roleID = allDescriptions[i];
             string roleText = Helpers.GetPlayerDescriptionString(allDescriptions[i]);
 
-            GameObject roleBtnClone = GameObject.Instantiate(roleBtnRef) as GameObject;
+            GameObject roleBtnClone = GameObject.Instantiate(roleBtnRef);
             roleBtnClone.transform.SetParent(roleBtnRef.transform.parent);
             roleBtnClone.transform.localScale = roleBtnRef.transform.localScale;
             roleBtnClone.GetComponentInChildren<Text>().text = roleText;
@@ -483,7 +483,7 @@ public partial class ModalController : MonoBehaviour {
                     var countryData = CountryData.getCountryDataFromCode(prev);
                     int countryID = CountryData.GetCountryIDFromCode(countryData.Code);
 
-                    GameObject natBtnClone = GameObject.Instantiate(natBtnRef) as GameObject;
+                    GameObject natBtnClone = GameObject.Instantiate(natBtnRef);
                     natBtnClone.transform.SetParent(natBtnRef.transform.parent);
                     natBtnClone.transform.localScale = natBtnRef.transform.localScale;
                     natBtnClone.GetComponentInChildren<Text>().text = CountryData.GetNationality(countryID);
@@ -537,7 +537,7 @@ public partial class ModalController : MonoBehaviour {
                 // key. Name, flag and search filter all use this looked-up ID.
                 int countryID = CountryData.GetCountryIDFromCode(data.Code);
                 string countryName = CountryData.GetName(countryID);
-                GameObject natBtnClone = GameObject.Instantiate(natBtnRef) as GameObject;
+                GameObject natBtnClone = GameObject.Instantiate(natBtnRef);
                 natBtnClone.transform.SetParent(natBtnRef.transform.parent);
                 natBtnClone.transform.localScale = natBtnRef.transform.localScale;
                 natBtnClone.GetComponentInChildren<Text>().text = countryName;

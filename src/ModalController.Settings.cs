@@ -263,7 +263,7 @@ public partial class ModalController : MonoBehaviour {
 			// Insets the panel from its parent: 600 on the left and right, 300 on the top and
 			// bottom. offsetMin is the lower-left corner and offsetMax the upper-right, so they
 			// take opposite signs.
-			regularSettingsPanel.offsetMax = new Vector2((float) -600, (float)-300);
+			regularSettingsPanel.offsetMax = new Vector2(-600, -300);
 			regularSettingsPanel.offsetMin = new Vector2(600, 300);
 		}
 

@@ -316,7 +316,7 @@ public partial class ModalController : MonoBehaviour
 			string langCode = currLanguage.Key;
 			string langText = currLanguage.Value;
 
-			GameObject langBtnAdded = GameObject.Instantiate(langBtn) as GameObject;
+			GameObject langBtnAdded = GameObject.Instantiate(langBtn);
 			langBtnAdded.transform.SetParent(langBtn.transform.parent);
 			langBtnAdded.transform.localScale = langBtn.transform.localScale;
 			langBtnAdded.GetComponentInChildren<Text>().text = langText;

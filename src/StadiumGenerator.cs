@@ -224,7 +224,7 @@ public class StadiumGenerator : MonoBehaviour
                 else
                     loadString = "ConstructionLevel";
 
-                newPiece = (GameObject)Instantiate(Resources.Load<GameObject>(loadString + piece.pieceLevel), transform.GetChild(piece.pieceLocation));
+                newPiece = Instantiate(Resources.Load<GameObject>(loadString + piece.pieceLevel), transform.GetChild(piece.pieceLocation));
                 return newPiece;
             }
             // A stand under construction shows the level below the one it is being built to.
@@ -236,7 +236,7 @@ public class StadiumGenerator : MonoBehaviour
         else
             loadString = "StandLevel";
 
-        newPiece = (GameObject)Instantiate(Resources.Load<GameObject>(loadString + pieceLevel), transform.GetChild(piece.pieceLocation));
+        newPiece = Instantiate(Resources.Load<GameObject>(loadString + pieceLevel), transform.GetChild(piece.pieceLocation));
 
         //Turn on the construction props for a stadium piece that is under construction.
         if (piece.underConstruction)

@@ -150,7 +150,7 @@ public partial class UI : MonoBehaviour {
                         "Screens/CountrySelectScreen_Desktop_Int" :
                         "Screens/CountrySelectScreen_Mobile_Int";
 
-                screen = (GameObject)Instantiate(Resources.Load<GameObject>(url201), gameCanvas.transform, false);
+                screen = Instantiate(Resources.Load<GameObject>(url201), gameCanvas.transform, false);
                 screen.name = "TeamSelectScreen";
                 this.teamSelectScreenInt = screen.GetComponent<TeamSelectScreenInternational>();
 
@@ -160,11 +160,11 @@ public partial class UI : MonoBehaviour {
 
                 if (!Game.isDesktop)
                 {
-                    screen = (GameObject)Instantiate(Resources.Load<GameObject>("Screens/OverviewScreen_Mobile_Int"), gameCanvas.transform, false);
+                    screen = Instantiate(Resources.Load<GameObject>("Screens/OverviewScreen_Mobile_Int"), gameCanvas.transform, false);
                 }
                 else
                 {
-                    screen = (GameObject)Instantiate(Resources.Load<GameObject>("Screens/OverviewScreen_Desktop_Int"), gameCanvas.transform, false);
+                    screen = Instantiate(Resources.Load<GameObject>("Screens/OverviewScreen_Desktop_Int"), gameCanvas.transform, false);
                 }
 
 
@@ -177,7 +177,7 @@ public partial class UI : MonoBehaviour {
             case 203:
 
                 string url = Game.isDesktop ? "Screens/SquadScreen_Desktop_Int" : "Screens/SquadScreen_Mobile_Int";
-                screen = (GameObject)Instantiate(Resources.Load<GameObject>(url), gameCanvas.transform, false);
+                screen = Instantiate(Resources.Load<GameObject>(url), gameCanvas.transform, false);
                 this.squadScreenInt = screen.GetComponent<SquadScreenInternational>();
             screen.name = "SquadScreen";
 
@@ -191,7 +191,7 @@ public partial class UI : MonoBehaviour {
                 break;
             case 210:
                  url = Game.isDesktop ? "Screens/SquadScreen_Desktop_Int" : "Screens/SquadScreen_Mobile_Int";
-                screen = (GameObject)Instantiate(Resources.Load<GameObject>(url), gameCanvas.transform, false);
+                screen = Instantiate(Resources.Load<GameObject>(url), gameCanvas.transform, false);
                 screen.name = "unmanagedSquadScreenInt";
                 unmanagedSquadScreenInt = screen.GetComponent<SquadScreenInternational>();
 
@@ -203,11 +203,11 @@ public partial class UI : MonoBehaviour {
 
                 if (!Game.isDesktop)
                 {
-                    screen = (GameObject)Instantiate(Resources.Load<GameObject>("Screens/CompetitionScreen_Mobile_Int"), gameCanvas.transform, false);
+                    screen = Instantiate(Resources.Load<GameObject>("Screens/CompetitionScreen_Mobile_Int"), gameCanvas.transform, false);
                 }
                 else
                 {
-                    screen = (GameObject)Instantiate(Resources.Load<GameObject>("Screens/CompetitionScreen_Desktop_Int"), gameCanvas.transform, false);
+                    screen = Instantiate(Resources.Load<GameObject>("Screens/CompetitionScreen_Desktop_Int"), gameCanvas.transform, false);
                 }
 
                 screen.name = "CompetitionScreen";
@@ -220,11 +220,11 @@ public partial class UI : MonoBehaviour {
 
                 if (!Game.isDesktop)
                 {
-                    screen = (GameObject)Instantiate(Resources.Load<GameObject>("Screens/TacticsScreen_Mobile_Int"), gameCanvas.transform, false);
+                    screen = Instantiate(Resources.Load<GameObject>("Screens/TacticsScreen_Mobile_Int"), gameCanvas.transform, false);
                 }
                 else
                 {
-                   screen = (GameObject)Instantiate(Resources.Load<GameObject>("Screens/TacticsScreen_Desktop_Int"), gameCanvas.transform, false);
+                   screen = Instantiate(Resources.Load<GameObject>("Screens/TacticsScreen_Desktop_Int"), gameCanvas.transform, false);
                 }
 
                 screen.name = "TacticsScreen";
@@ -235,11 +235,11 @@ public partial class UI : MonoBehaviour {
             case 207:
                 if (!Game.isDesktop)
                 {
-                    screen = (GameObject)Instantiate(Resources.Load<GameObject>("Screens/MatchDayResultsFixturesScreenMobile_Int"), gameCanvas.transform, false);
+                    screen = Instantiate(Resources.Load<GameObject>("Screens/MatchDayResultsFixturesScreenMobile_Int"), gameCanvas.transform, false);
                 }
                 else
                 {
-                    screen = (GameObject)Instantiate(Resources.Load<GameObject>("Screens/MatchDayResultsFixtures_Desktop_Int"), gameCanvas.transform, false);
+                    screen = Instantiate(Resources.Load<GameObject>("Screens/MatchDayResultsFixtures_Desktop_Int"), gameCanvas.transform, false);
                 }
 
                 screen.name = "MatchdayResultsFixtureScreen";
@@ -252,11 +252,11 @@ public partial class UI : MonoBehaviour {
 
                 if (!Game.isDesktop)
                 {
-                    screen = (GameObject)Instantiate(Resources.Load<GameObject>("Screens/MatchPreviewScreen_Int"), gameCanvas.transform, false);
+                    screen = Instantiate(Resources.Load<GameObject>("Screens/MatchPreviewScreen_Int"), gameCanvas.transform, false);
                 }
                 else
                 {
-                    screen = (GameObject)Instantiate(Resources.Load<GameObject>("Screens/MatchPreviewScreen_Desktop_Int"), gameCanvas.transform, false);
+                    screen = Instantiate(Resources.Load<GameObject>("Screens/MatchPreviewScreen_Desktop_Int"), gameCanvas.transform, false);
                 }
 
                 screen.name = "MatchdayPreviewScreen";
@@ -270,7 +270,7 @@ public partial class UI : MonoBehaviour {
                         "Screens/MatchReportScreen_Desktop_Int" :
                         "Screens/MatchReportScreen_Int";
 
-                screen = (GameObject)Instantiate(Resources.Load<GameObject>(url209), gameCanvas.transform, false);
+                screen = Instantiate(Resources.Load<GameObject>(url209), gameCanvas.transform, false);
                 screen.name = "MatchReportScreen";
                 this.MatchReportScreenInt = screen.GetComponent<MatchReportScreenInt>();
 
@@ -282,7 +282,7 @@ public partial class UI : MonoBehaviour {
 
                 url = Game.isDesktop ? "Screens/ScheduleScreen_Desktop_Int" : "Screens/ScheduleScreen_Mobile_Int";
 
-                screen = (GameObject)Instantiate(Resources.Load<GameObject>(url), gameCanvas.transform, false);
+                screen = Instantiate(Resources.Load<GameObject>(url), gameCanvas.transform, false);
                 screen.name = "ScheduleScreen";
                 this.scheduleScreenInt = screen.GetComponent<ScheduleScreenInternational>();
 
@@ -292,12 +292,12 @@ public partial class UI : MonoBehaviour {
 
                 if (!Game.isDesktop)
                 {
-                    screen = (GameObject)Instantiate(Resources.Load<GameObject>("Screens/PlayerSearchScreen_Mobile_Int"), gameCanvas.transform, false);
+                    screen = Instantiate(Resources.Load<GameObject>("Screens/PlayerSearchScreen_Mobile_Int"), gameCanvas.transform, false);
 
                 }
                 else
                 {
-                    screen = (GameObject)Instantiate(Resources.Load<GameObject>("Screens/PlayerSearchScreen_Desktop"), gameCanvas.transform, false);
+                    screen = Instantiate(Resources.Load<GameObject>("Screens/PlayerSearchScreen_Desktop"), gameCanvas.transform, false);
 
                 }
 
@@ -310,12 +310,12 @@ public partial class UI : MonoBehaviour {
 
                 if (!Game.isDesktop)
                 {
-                    screen = (GameObject)Instantiate(Resources.Load<GameObject>("Screens/ScheduleScreen_Mobile_Int"), gameCanvas.transform, false);
+                    screen = Instantiate(Resources.Load<GameObject>("Screens/ScheduleScreen_Mobile_Int"), gameCanvas.transform, false);
 
                 }
                 else
                 {
-                    screen = (GameObject)Instantiate(Resources.Load<GameObject>("Screens/ScheduleScreen_Desktop_Int"), gameCanvas.transform, false);
+                    screen = Instantiate(Resources.Load<GameObject>("Screens/ScheduleScreen_Desktop_Int"), gameCanvas.transform, false);
                 }
 
                 screen.name = "unmanagedScheduleScreen";
@@ -324,7 +324,7 @@ public partial class UI : MonoBehaviour {
                 break;
 
             case 214:
-                screen = (GameObject)Instantiate(Resources.Load<GameObject>("Screens/EndCompetitionScreen_Int"), gameCanvas.transform, false);
+                screen = Instantiate(Resources.Load<GameObject>("Screens/EndCompetitionScreen_Int"), gameCanvas.transform, false);
                 screen.name = "EndGameScreen";
 
                 this.endGameScreenInt = screen.GetComponent<EndGameScreenInt>();
@@ -334,11 +334,11 @@ public partial class UI : MonoBehaviour {
 
                 if (!Game.isDesktop)
                 {
-                    screen = (GameObject)Instantiate(Resources.Load<GameObject>("Screens/StatsScreen_Mobile_Int"), gameCanvas.transform, false);
+                    screen = Instantiate(Resources.Load<GameObject>("Screens/StatsScreen_Mobile_Int"), gameCanvas.transform, false);
                 }
                 else
                 {
-                    screen = (GameObject)Instantiate(Resources.Load<GameObject>("Screens/StatsScreen_Desktop_Int"), gameCanvas.transform, false);
+                    screen = Instantiate(Resources.Load<GameObject>("Screens/StatsScreen_Desktop_Int"), gameCanvas.transform, false);
                 }
 
                 screen.name = "StatsScreen";
@@ -459,11 +459,11 @@ public partial class UI : MonoBehaviour {
             case Constants.OverlayElement.SIDE_BAR:
                 if (!Game.isDesktop)
                 {
-                    overlayElement = (GameObject)Instantiate(Resources.Load<GameObject>("CanvasPrefabs/SideBar_Mobile_Int"), overlayCanvas.transform, false);
+                    overlayElement = Instantiate(Resources.Load<GameObject>("CanvasPrefabs/SideBar_Mobile_Int"), overlayCanvas.transform, false);
                 }
                 else
                 {
-                    overlayElement = (GameObject)Instantiate(Resources.Load<GameObject>("CanvasPrefabs/SideBar_Desktop_Int"), overlayCanvas.transform, false);
+                    overlayElement = Instantiate(Resources.Load<GameObject>("CanvasPrefabs/SideBar_Desktop_Int"), overlayCanvas.transform, false);
                 }
                 overlayElement.name = "SideBar";
 
@@ -475,11 +475,11 @@ public partial class UI : MonoBehaviour {
 
                 if (!Game.isDesktop)
                 {
-                    overlayElement = (GameObject)Instantiate(Resources.Load<GameObject>("CanvasPrefabs/TopBar_Mobile_Int"), overlayCanvas.transform, false);
+                    overlayElement = Instantiate(Resources.Load<GameObject>("CanvasPrefabs/TopBar_Mobile_Int"), overlayCanvas.transform, false);
                 }
                 else
                 {
-                    overlayElement = (GameObject)Instantiate(Resources.Load<GameObject>("CanvasPrefabs/TopBar_Desktop_Int"), overlayCanvas.transform, false);
+                    overlayElement = Instantiate(Resources.Load<GameObject>("CanvasPrefabs/TopBar_Desktop_Int"), overlayCanvas.transform, false);
                 }
 
                 overlayElement.name = "TopBar";
@@ -490,7 +490,7 @@ public partial class UI : MonoBehaviour {
 
             case Constants.OverlayElement.MODAL_CONTROLLER:
 
-                overlayElement = (GameObject)Instantiate(Resources.Load<GameObject>("ModalController"), overlayCanvas.transform, false);
+                overlayElement = Instantiate(Resources.Load<GameObject>("ModalController"), overlayCanvas.transform, false);
                 overlayElement.name = "ModalController";
 
                 this.modalController = overlayElement;
