@@ -2212,8 +2212,7 @@ partial class InternationalGame : MonoBehaviour {
         {
             return null;
         }
-        var userClub = Instance.ManagedClub[currUser];
-        return userClub;
+        return Instance.ManagedClub[currUser];
     }
 
     public NextFixtureInfo GetNextFixture(int clubid)

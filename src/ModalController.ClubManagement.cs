@@ -229,14 +229,11 @@ public partial class ModalController : MonoBehaviour
         if (Game.isDesktop == true)
         {
             GameObject inboxMessageModal_desktop = Resources.Load<GameObject>("InboxMessageModal_Desktop");
-            GameObject modal = DisplayModal(inboxMessageModal_desktop, "Message");
-            return modal;
+            return DisplayModal(inboxMessageModal_desktop, "Message");
         }
 
         GameObject inboxMessageModal = Resources.Load<GameObject>("Modals/InboxMessageModal");
-        GameObject modal2 = DisplayModal(inboxMessageModal, "Message");
-
-        return modal2;
+        return DisplayModal(inboxMessageModal, "Message");
     }
 
     public void showLeagueSelectModal()
@@ -309,14 +306,11 @@ public partial class ModalController : MonoBehaviour
         if (Game.isDesktop == true)
         {
             GameObject desktopModal = Resources.Load<GameObject>("AssignScoutModal_Desktop");
-            GameObject modalDs = DisplayModal(desktopModal, Translation.GetText("scouting-assignment"));
-            return modalDs;
+            return DisplayModal(desktopModal, Translation.GetText("scouting-assignment"));
         }
 
         GameObject assignScoutModal = Resources.Load<GameObject>("Modals/AssignScoutModal");
-        GameObject modal = DisplayModal(assignScoutModal, Translation.GetText("scouting-assignment"));
-
-        return modal;
+        return DisplayModal(assignScoutModal, Translation.GetText("scouting-assignment"));
     }
 
     public void ShowLevelUpModal(int managerLevel)
