@@ -73,7 +73,8 @@ public class InternationalInboxScreen : MonoBehaviour
 
 
         // An empty inbox, a missing club array or a null current club all show the "no messages"
-        // placeholder instead of rows.
+        // placeholder instead of rows, and no unread messages.
+        int unreadCount = 0;
         if (game.ManagedClub == null || game.ManagedClub.Length == 0 || game.ManagedClub[game.g_currUser] == null || game.ManagedClub[game.g_currUser].messages.Count == 0)
         {
             noMessages.SetActive(true);
@@ -117,10 +118,10 @@ public class InternationalInboxScreen : MonoBehaviour
                 row.GetComponent<Button>().onClick.AddListener(() => { int currentIndex = index;  GameObject modal = ModalController.Instance().showInboxMessageModal(); if (modal == null) { return; } DisplayMessageContent(modal, currentIndex); });
                 row.SetActive(true);
             }
+            unreadCount = game.ManagedClub[game.g_currUser].messages.Count - msgReadCount;
         }
         // The template row is hidden in both branches so it never shows as a real message.
         messageRow.SetActive(false);
-        int unreadCount = (game.ManagedClub == null || game.ManagedClub.Length == 0 || game.ManagedClub[game.g_currUser] == null) ? 0 : game.ManagedClub[game.g_currUser].messages.Count - msgReadCount;
         msgBlob.transform.Find("Text").GetComponent<Text>().text = unreadCount.ToString();
         // The badge is hidden at zero unread. For example, 7 messages with 7 read shows no badge,
         // and 7 with 4 read shows "3".
