@@ -227,7 +227,8 @@ public class TacticsScreenInternational : MonoBehaviour
 
     /// <summary>
     /// Replaces the whole 23-player lineup with the team picker's choice for the current formation.
-    /// Instructions held by starters who drop out move to whoever now holds the same slot.
+    /// Instructions held by starters who drop out move to whoever now holds the same slot. A starter
+    /// who is picked again keeps his instructions in his new slot.
     /// </summary>
     public void AutoPickTeam()
     {
@@ -261,7 +262,15 @@ public class TacticsScreenInternational : MonoBehaviour
             {
                 // Called before the overwrite, because lineup[i] still holds the outgoing player
                 // at this point.
-                PlayerInstructionSwap(lineup[i], team.lineup[i], i);
+                int keptIx = Array.IndexOf(team.lineup, lineup[i], 0, 11);
+                if (keptIx != -1)
+                {
+                    PlayerInstructionSwap(lineup[i], lineup[i], keptIx);
+                }
+                else
+                {
+                    PlayerInstructionSwap(lineup[i], team.lineup[i], i);
+                }
             }
 
             lineup[i] = team.lineup[i];

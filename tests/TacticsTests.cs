@@ -63,6 +63,28 @@ public class TacticsTests
 		Assert.DoesNotContain("Exception", first.Log + second.Log);
 	}
 
+	[Fact]
+	public void AutoPickLeavesTheCaptainHisRolesWhenHeIsPickedAgainInAnotherSlot()
+	{
+		// In the assistant's eleven the captain (a defender) and the two defenders before him are
+		// moved round; the assistant picks him again, and he keeps his roles.
+		using (LiveRun run = LiveRun.NewGame())
+		{
+			run.Type(Tactics.Trim());
+			run.Type("click GameCanvas/TacticsScreen/AutoPickButton");
+			string shown = run.Type("show GameCanvas/TacticsScreen");
+			string[] pitch = Regex.Matches(shown, Pitch + @"(Player\d+)/PlayerShirt/Pos: ").Select(m => m.Groups[1].Value).ToArray();
+			run.Type("drag " + Pitch + Holder(shown, "Captain") + "/PlayerShirt " + Pitch + pitch[2] + "/PlayerShirt");
+			run.Type("drag " + Pitch + pitch[2] + "/PlayerShirt " + Pitch + pitch[1] + "/PlayerShirt");
+			run.Type("click GameCanvas/TacticsScreen/AutoPickButton");
+			string picked = run.Type("show GameCanvas/TacticsScreen");
+			Assert.Contains(Pitch + Holder(shown, "Captain") + "/", picked);
+			Assert.Equal(Values(shown, "Captain"), Values(picked, "Captain"));
+			Assert.Equal(Values(shown, "FreeKicks"), Values(picked, "FreeKicks"));
+			Assert.DoesNotContain("Exception", run.Finish());
+		}
+	}
+
 	// The pitch player who holds a role in the first tactics shown: the one whose name ends the role's.
 	static string Holder(string output, string role)
 	{
