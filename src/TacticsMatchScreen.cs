@@ -422,9 +422,10 @@ public class TacticsMatchScreen : MonoBehaviour
     }
 
     /// <summary>
-    /// Substitution: every role held by outgoing slot playerIx1 moves to incoming slot playerIx2.
-    /// Both are 1-based, so lineup[ix - 1] is the player. Call this before SwapPositions, because
-    /// the name shown is the player who is in playerIx2's slot at this moment.
+    /// Substitution: every role held by outgoing slot playerIx1 passes to the player coming on from
+    /// slot playerIx2. He takes slot playerIx1, so the role keeps that slot. Both are 1-based, so
+    /// lineup[ix - 1] is the player. Call this before SwapPositions, because the name shown is the
+    /// player who is in playerIx2's slot at this moment.
     /// </summary>
     private void PlayerInstructionSwap(int playerIx1, int playerIx2)
     {
@@ -432,27 +433,22 @@ public class TacticsMatchScreen : MonoBehaviour
         GameObject playerInstructions = tacticsScreen.transform.Find("PlayerInstructions/Content").gameObject;
         if (playerIx1 == tacticsMatch.inst.captain)
         {
-            tacticsMatch.inst.captain = playerIx2;
             playerInstructions.transform.Find("Captain/Options/OptionsText").GetComponent<Text>().text = Player.GetName(lineup[playerIx2 - 1], false);
         }
         if (playerIx1 == tacticsMatch.inst.penaltytaker)
         {
-            tacticsMatch.inst.penaltytaker = playerIx2;
             playerInstructions.transform.Find("PenaltyTaker/Options/OptionsText").GetComponent<Text>().text = Player.GetName(lineup[playerIx2 - 1], false);
         }
         if (playerIx1 == tacticsMatch.inst.deadballtaker)
         {
-            tacticsMatch.inst.deadballtaker = playerIx2;
             playerInstructions.transform.Find("FreeKicks/Options/OptionsText").GetComponent<Text>().text = Player.GetName(lineup[playerIx2 - 1], false);
         }
         if (playerIx1 == tacticsMatch.inst.cornertaker)
         {
-            tacticsMatch.inst.cornertaker = playerIx2;
             playerInstructions.transform.Find("CornerTaker/Options/OptionsText").GetComponent<Text>().text = Player.GetName(lineup[playerIx2 - 1], false);
         }
         if (playerIx1 == tacticsMatch.inst.playmaker)
         {
-            tacticsMatch.inst.playmaker = playerIx2;
             playerInstructions.transform.Find("playmaker/Options/OptionsText").GetComponent<Text>().text = Player.GetName(lineup[playerIx2 - 1], false);
         }
 

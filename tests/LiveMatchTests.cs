@@ -120,6 +120,28 @@ public class LiveMatchTests
 	}
 
 	[Fact]
+	public void ASubstituteForTheCaptainKeepsTheCaptaincy()
+	{
+		using (LiveRun run = LiveRun.ToFirstMatch())
+		{
+			run.Type("click " + Menu + "/Tactics");
+			string shown = run.Type("show " + Tactics);
+			string captain = Regex.Match(shown, "/Captain/Options/OptionsText: (.+)\n").Groups[1].Value;
+			string off = Shirts(shown, "TacticPitch/Formation").First(shirt => captain.EndsWith(" " + Name(shown, shirt)));
+			string on = Shirts(shown, "SubBench").First(player =>
+			{
+				run.Type("drag " + Tactics + "/SubBench/" + player + "/PlayerShirt " + Tactics + "/TacticPitch/Formation/" + off + "/PlayerShirt");
+				return run.Type("show " + Tactics + "/TacticPitch/Formation").Contains("/" + player + "/");
+			});
+			run.Type("click " + TopPanel + "/TacticsControls/ConfirmBtn");
+			run.Type("wait 5");
+			run.Type("click " + Menu + "/Tactics");
+			Assert.EndsWith(" " + Name(shown, on), Regex.Match(run.Type("show " + Tactics), "/Captain/Options/OptionsText: (.+)\n").Groups[1].Value);
+			Assert.DoesNotContain("Exception", run.Finish());
+		}
+	}
+
+	[Fact]
 	public void AMatchFromASeedEndsWithTheGoalsAmongItsEventsAsScoresAndPlaysTheSameAgain()
 	{
 		int goals = 0;
