@@ -627,7 +627,7 @@ public partial class SeController : MonoBehaviour
 
 			tacticsMatchScreen.confirmChanges = true; //avoid player shirt upper/lower bug
 		}
-		tacticsMatchScreen.hasSwapped = true;
+		tacticsMatchScreen.hasSwapped = false;
 
 		DrawCurrentCam(); //note that things have changed now, just to make sure
 		// The Tactics case of ChangeView never sets currentView, so this returns to the view that
@@ -671,7 +671,7 @@ public partial class SeController : MonoBehaviour
 		tacticsMatchScreen.cancelChanges = true; //avoid player shirt upper/lower bug
 		tacticsMatchScreen.ResetPlayerGameObjects();
 		ChangeView(currentView);
-		tacticsMatchScreen.hasSwapped = true;
+		tacticsMatchScreen.hasSwapped = false;
 		DrawCurrentCam(); //note that things have changed now, just to make sure
 
 		togglePause(unpause: true);   //unpause

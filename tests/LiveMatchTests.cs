@@ -120,10 +120,16 @@ public class LiveMatchTests
 	}
 
 	[Fact]
-	public void ASubstituteForTheCaptainKeepsTheCaptaincy()
+	public void ASubstituteForTheCaptainKeepsTheCaptaincyAndACancelledSwapKeepsWhatWasConfirmed()
 	{
 		using (LiveRun run = LiveRun.ToFirstMatch())
 		{
+			// A good part of the first half is played, so that the players on the pitch are tired.
+			for (int i = 0; i < 3; i++)
+			{
+				run.Type("click " + TopPanel + "/MatchControls/Speed");
+			}
+			run.Type("wait 20");
 			run.Type("click " + Menu + "/Tactics");
 			string shown = run.Type("show " + Tactics);
 			string captain = Regex.Match(shown, "/Captain/Options/OptionsText: (.+)\n").Groups[1].Value;
@@ -134,9 +140,20 @@ public class LiveMatchTests
 				return run.Type("show " + Tactics + "/TacticPitch/Formation").Contains("/" + player + "/");
 			});
 			run.Type("click " + TopPanel + "/TacticsControls/ConfirmBtn");
-			run.Type("wait 5");
+			run.Type("wait 2");
 			run.Type("click " + Menu + "/Tactics");
-			Assert.EndsWith(" " + Name(shown, on), Regex.Match(run.Type("show " + Tactics), "/Captain/Options/OptionsText: (.+)\n").Groups[1].Value);
+			string confirmed = run.Type("show " + Tactics);
+			Assert.EndsWith(" " + Name(shown, on), Regex.Match(confirmed, "/Captain/Options/OptionsText: (.+)\n").Groups[1].Value);
+
+			// Two players on the pitch are swapped and the swap is cancelled: the fresh substitute
+			// is still shown fitter than the tired captain on the bench.
+			List<string> pitch = Shirts(confirmed, "TacticPitch/Formation");
+			run.Type("drag " + Tactics + "/TacticPitch/Formation/" + pitch[0] + "/PlayerShirt " + Tactics + "/TacticPitch/Formation/" + pitch[1] + "/PlayerShirt");
+			run.Type("click " + TopPanel + "/TacticsControls/CancelBtn");
+			run.Type("wait 2");
+			run.Type("click " + Menu + "/Tactics");
+			string cancelled = run.Type("show " + Tactics);
+			Assert.True(Fitness(cancelled, on) > Fitness(cancelled, off), cancelled);
 			Assert.DoesNotContain("Exception", run.Finish());
 		}
 	}
@@ -226,6 +243,11 @@ public class LiveMatchTests
 	static List<string> Shirts(string shown, string place)
 	{
 		return Regex.Matches(shown, "/" + place + @"/(Player\d+)/PlayerShirt/Pos: (\w+)").Where(m => m.Groups[2].Value != "GK").Select(m => m.Groups[1].Value).ToList();
+	}
+
+	static int Fitness(string shown, string shirt)
+	{
+		return int.Parse(Regex.Match(shown, "/" + shirt + @"/PlayerShirt/progbar/pointstext: (\d+)%").Groups[1].Value);
 	}
 
 	static string Name(string shown, string shirt)
