@@ -693,10 +693,10 @@ public class TacticsMatchScreen : MonoBehaviour
     /// </summary>
     /// <param name="lineupIxPlayer1">The lineup index of player 1</param>
     /// <param name="lineupPlayerIx2">The lineup index of player 2</param>
-    /// <returns>index of the pitch player swapped with a bench player, zero otherwise</returns>
+    /// <returns>index of the pitch player swapped with a bench player, -1 otherwise</returns>
     private int PlayerOffPitch(int lineupIxPlayer1, int lineupPlayerIx2)
     {
-        int playerSwapped = 0;
+        int playerSwapped = -1;
         if (lineupIxPlayer1 > 10 && lineupPlayerIx2 <= 10)
         {
             playerSwapped = lineupPlayerIx2;

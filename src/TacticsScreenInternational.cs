@@ -319,12 +319,12 @@ public class TacticsScreenInternational : MonoBehaviour
 
     /// <summary>
     /// Returns the lineup index of the starter who leaves the pitch when one index is a starter
-    /// (0-10) and the other is a sub (above 10). Otherwise it returns 0. Callers compare the result
+    /// (0-10) and the other is a sub (above 10). Otherwise it returns -1. Callers compare the result
     /// against both indices to tell the cases apart.
     /// </summary>
     private int PlayerOffPitch(int dragLineupIx, int hitLineupIx)
     {
-        int playerOffPitch = 0;
+        int playerOffPitch = -1;
         if (dragLineupIx > 10 && hitLineupIx <= 10)
         {
             playerOffPitch = hitLineupIx;
