@@ -182,8 +182,9 @@ partial class InternationalGame : MonoBehaviour {
         StartDate = default(System.DateTime).FromEpochSeconds(1527836400);
 
         CurrentDate = StartDate;
-		// The rating cache must be built before static data is copied in, because it keys every
-		// slot by the player IDs present in g_PlayerData at this moment.
+		// The rating cache must be built before static data is copied in, because building the
+		// squads reads projected ratings through it. No player data is copied in yet, so the slots
+		// start without keys, and each player's key is added when his rating is first asked for.
 		PopulatePlayerRatingCache();
 		// Copies the shared dictionaries from Game.instance and builds every national squad, so
 		// Init must not run before this has finished.
