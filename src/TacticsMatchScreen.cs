@@ -1693,28 +1693,28 @@ public class TacticsMatchScreen : MonoBehaviour
         // players.
         if (captainID == -1)
         {
-            tacticsMatch.inst.captain = 1;
             captainID = playersAvailble[0];
+            tacticsMatch.inst.captain = Array.IndexOf(lineup, captainID) + 1;
         }
         if (penaltyID == -1)
         {
-            tacticsMatch.inst.penaltytaker = playersAvailble.Count;
-            penaltyID = playersAvailble[tacticsMatch.inst.penaltytaker - 1];
+            penaltyID = playersAvailble[playersAvailble.Count - 1];
+            tacticsMatch.inst.penaltytaker = Array.IndexOf(lineup, penaltyID) + 1;
         }
         if (freeKickID == -1)
         {
-            tacticsMatch.inst.deadballtaker = 6;
-            freeKickID = playersAvailble[tacticsMatch.inst.deadballtaker - 1];
+            freeKickID = playersAvailble[5];
+            tacticsMatch.inst.deadballtaker = Array.IndexOf(lineup, freeKickID) + 1;
         }
         if (cornerID == -1)
         {
-            tacticsMatch.inst.cornertaker = 6;
-            cornerID = playersAvailble[tacticsMatch.inst.cornertaker - 1];
+            cornerID = playersAvailble[5];
+            tacticsMatch.inst.cornertaker = Array.IndexOf(lineup, cornerID) + 1;
         }
         if (playMakerID == -1)
         {
-            tacticsMatch.inst.playmaker = 6;
-            playMakerID = playersAvailble[tacticsMatch.inst.playmaker - 1];
+            playMakerID = playersAvailble[5];
+            tacticsMatch.inst.playmaker = Array.IndexOf(lineup, playMakerID) + 1;
         }
 
         // Captains may be chosen from index 0. The other roles start at index 1, so the first
@@ -1735,67 +1735,67 @@ public class TacticsMatchScreen : MonoBehaviour
         {
             capIndex--;
             captainOption.transform.Find("Options/OptionsText").GetComponent<Text>().text = ChangePlayerInstruction(ref capIndex, includeGkIndex);
-            tacticsMatch.inst.captain = capIndex + 1;
+            tacticsMatch.inst.captain = Array.IndexOf(lineup, playersAvailble[capIndex]) + 1;
         });
 
         captainOption.transform.Find("RightBtn").GetComponent<Button>().onClick.AddListener(() =>
         {
             capIndex++;
             captainOption.transform.Find("Options/OptionsText").GetComponent<Text>().text = ChangePlayerInstruction(ref capIndex, includeGkIndex);
-            tacticsMatch.inst.captain = capIndex + 1;
+            tacticsMatch.inst.captain = Array.IndexOf(lineup, playersAvailble[capIndex]) + 1;
         });
 
         penatlyOption.transform.Find("LeftBtn").GetComponent<Button>().onClick.AddListener(() =>
         {
             penaltyIndex--;
             penatlyOption.transform.Find("Options/OptionsText").GetComponent<Text>().text = ChangePlayerInstruction(ref penaltyIndex, excludeGKIndex);
-            tacticsMatch.inst.penaltytaker = penaltyIndex + 1;
+            tacticsMatch.inst.penaltytaker = Array.IndexOf(lineup, playersAvailble[penaltyIndex]) + 1;
         });
 
         penatlyOption.transform.Find("RightBtn").GetComponent<Button>().onClick.AddListener(() =>
         {
             penaltyIndex++;
             penatlyOption.transform.Find("Options/OptionsText").GetComponent<Text>().text = ChangePlayerInstruction(ref penaltyIndex, excludeGKIndex);
-            tacticsMatch.inst.penaltytaker = penaltyIndex + 1;
+            tacticsMatch.inst.penaltytaker = Array.IndexOf(lineup, playersAvailble[penaltyIndex]) + 1;
         });
 
         freeKickOption.transform.Find("LeftBtn").GetComponent<Button>().onClick.AddListener(() =>
         {
             freeKickIndex--;
             freeKickOption.transform.Find("Options/OptionsText").GetComponent<Text>().text = ChangePlayerInstruction(ref freeKickIndex, excludeGKIndex);
-            tacticsMatch.inst.deadballtaker = freeKickIndex + 1;
+            tacticsMatch.inst.deadballtaker = Array.IndexOf(lineup, playersAvailble[freeKickIndex]) + 1;
         });
         freeKickOption.transform.Find("RightBtn").GetComponent<Button>().onClick.AddListener(() =>
         {
             freeKickIndex++;
             freeKickOption.transform.Find("Options/OptionsText").GetComponent<Text>().text = ChangePlayerInstruction(ref freeKickIndex, excludeGKIndex);
-            tacticsMatch.inst.deadballtaker = freeKickIndex + 1;
+            tacticsMatch.inst.deadballtaker = Array.IndexOf(lineup, playersAvailble[freeKickIndex]) + 1;
         });
 
         cornerOption.transform.Find("LeftBtn").GetComponent<Button>().onClick.AddListener(() =>
         {
             cornerTakerIndex--;
             cornerOption.transform.Find("Options/OptionsText").GetComponent<Text>().text = ChangePlayerInstruction(ref cornerTakerIndex, excludeGKIndex);
-            tacticsMatch.inst.cornertaker = cornerTakerIndex + 1;
+            tacticsMatch.inst.cornertaker = Array.IndexOf(lineup, playersAvailble[cornerTakerIndex]) + 1;
         });
         cornerOption.transform.Find("RightBtn").GetComponent<Button>().onClick.AddListener(() =>
         {
             cornerTakerIndex++;
             cornerOption.transform.Find("Options/OptionsText").GetComponent<Text>().text = ChangePlayerInstruction(ref cornerTakerIndex, excludeGKIndex);
-            tacticsMatch.inst.cornertaker = cornerTakerIndex + 1;
+            tacticsMatch.inst.cornertaker = Array.IndexOf(lineup, playersAvailble[cornerTakerIndex]) + 1;
         });
 
         playMakerOption.transform.Find("LeftBtn").GetComponent<Button>().onClick.AddListener(() =>
         {
             playMakerIndex--;
             playMakerOption.transform.Find("Options/OptionsText").GetComponent<Text>().text = ChangePlayerInstruction(ref playMakerIndex, excludeGKIndex);
-            tacticsMatch.inst.playmaker = playMakerIndex + 1;
+            tacticsMatch.inst.playmaker = Array.IndexOf(lineup, playersAvailble[playMakerIndex]) + 1;
         });
         playMakerOption.transform.Find("RightBtn").GetComponent<Button>().onClick.AddListener(() =>
         {
             playMakerIndex++;
             playMakerOption.transform.Find("Options/OptionsText").GetComponent<Text>().text = ChangePlayerInstruction(ref playMakerIndex, excludeGKIndex);
-            tacticsMatch.inst.playmaker = playMakerIndex + 1;
+            tacticsMatch.inst.playmaker = Array.IndexOf(lineup, playersAvailble[playMakerIndex]) + 1;
         });
     }
 
