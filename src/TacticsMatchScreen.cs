@@ -324,8 +324,8 @@ public class TacticsMatchScreen : MonoBehaviour
                                 }
                                 if (Game.isInternational)
                                 {
-                                    // The injury checks here use new DateTime(), not the current
-                                    // game date that Awake uses.
+                                    // new DateTime() is DateTime.MinValue, which IsInjured reads as
+                                    // the current game date, the date that Awake uses.
                                     if (InternationalPlayer.IsInjured(hitPlayer.playerID, new DateTime()) || InternationalPlayer.IsInjured( objectToDrag.GetComponent<DragDropElement>().playerID, new DateTime()))
                                     {
                                         toast.ShowToast(Translation.GetText("tact-submit-inj-suspended-err"));
